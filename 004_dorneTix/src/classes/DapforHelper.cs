@@ -1,0 +1,38 @@
+using Dapfor.Net.Ui;
+
+namespace dorneTix.classes
+{
+    /// <summary>
+    /// Puts the app's translated strings into the grid library's shared menu and dialog texts.
+    /// </summary>
+    internal static class DapforHelper
+    {
+        /// <summary>
+        /// Localization is static, so this affects every grid. Grids built before this call may
+        /// keep the old texts.
+        /// </summary>
+        internal static void LocalizeGrid()
+        {
+            Localization.All = Properties.Resources.all;
+            Localization.AllColumns = Properties.Resources.allColumns;
+            Localization.Apply = Properties.Resources.apply;
+            Localization.Cancel = Properties.Resources.cancel;
+            Localization.ColumnConfiguration = Properties.Resources.columnConfigurator;
+            Localization.GroupBy = Properties.Resources.groupBy;
+            Localization.Grouping = Properties.Resources.grouping;
+            Localization.GroupPanel = Properties.Resources.groupPanel;
+            Localization.Ok = Properties.Resources.ok;
+            Localization.OrderAsc = Properties.Resources.orderAsc;
+            Localization.OrderCancel = Properties.Resources.orderClear;
+            Localization.OrderDesc = Properties.Resources.orderDesc;
+            Localization.SelectAll = Properties.Resources.selectAll;
+            Localization.Settings = Properties.Resources.settings;
+            Localization.Toggle = Properties.Resources.toggle;
+            Localization.UnGroupBy = Properties.Resources.ungroupBy;
+            Localization.UnOrder = Properties.Resources.unorderBy;
+            Localization.UnselectAll = Properties.Resources.unselectAll;
+            Localization.VisibleColumns = Properties.Resources.visibleColumns;
+            Localization.Visible = Properties.Resources.visible;
+        }
+    }
+}
