@@ -73,8 +73,8 @@ namespace ConverterLib
             using (DAL dal = new DAL(conString, @"System.Data.SqlServerCe.3.5"))
             using(XmlWriter writer = XmlWriter.Create(outputFile, settings))
             {
-                //get dbversion and insert it as an attribute of root node
-                object version = dal.QueryScalar("SELECT VERZE FROM NORVATEC_INTERNI ORDER BY KONVERTOVANO DESC", null);
+                //get dbversion (if the version table exists) and insert it as an attribute of root node
+                object version = dal.HasTable("NORVATEC_INTERNI") ? dal.QueryScalar("SELECT VERZE FROM NORVATEC_INTERNI ORDER BY KONVERTOVANO DESC", null) : null;
                 writer.WriteStartDocument();
                 writer.WriteStartElement("TABLES");
                 // The VERZE attribute is written only if the version table gives a value, so older
