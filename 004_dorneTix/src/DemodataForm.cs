@@ -13,7 +13,7 @@ namespace dorneTix
 {
 	public partial class DemodataForm : Form
 	{
-		readonly string PATH = "http://download.example/isiman/isilite/Demodata/";
+		readonly string PATH = System.Configuration.ConfigurationManager.AppSettings["demodataUrl"] ?? "http://download.example/isiman/isilite/Demodata/";
 
 		WebClient client;
 		

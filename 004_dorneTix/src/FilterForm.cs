@@ -1,4 +1,3 @@
-using dorneTix.Core;
 using System;
 using System.Linq;
 using System.Windows.Forms;

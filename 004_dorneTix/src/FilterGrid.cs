@@ -5,6 +5,7 @@ using Dapfor.Net.Formats;
 using Dapfor.Net.Ui;
 using dalviLio.General;
 using dorneTix.Properties;
+using dorneTix.classes;
 using System.Collections;
 using System;
 using System.Collections.Generic;
@@ -38,7 +39,29 @@ namespace dorneTix
             header["OSETRENI_ZADANO"].Format = new Dapfor.Net.Formats.StringFormat("d");
             header["VYRAZENO_OSETRENI"].Format = new Dapfor.Net.Formats.StringFormat("d");
             DapforHelper.SetGridCopy(grid);
+            grid.SelectionChanged += (s, e) => { if (SelectedRowChanged != null) SelectedRowChanged(this, EventArgs.Empty); };
 		}
+
+        /// <summary>
+        /// Raised when the selection changes; SelectedRow gives the row now selected.
+        /// </summary>
+        public event EventHandler SelectedRowChanged;
+
+        /// <summary>
+        /// Data row behind the first selected grid row, or null.
+        /// </summary>
+        public DataRow SelectedRow
+        {
+            get
+            {
+                foreach (Row r in grid.Selection)
+                {
+                    DataRowView dr = r.DataObject as DataRowView;
+                    if (dr != null) return dr.Row;
+                }
+                return null;
+            }
+        }
 
         public bool DragEnabled
         {

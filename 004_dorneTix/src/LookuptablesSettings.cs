@@ -53,6 +53,7 @@ namespace dorneTix
             listBox1.Items.Add(new ListBoxItem(Resources.total_result, "C_SAD_HODNOTA"));
             listBox1.Items.Add(new ListBoxItem(Resources.compaction, "C_ZHUTNENI"));
             listBox1.Items.Add(new ListBoxItem(Resources.type_of_site, "C_KORENOVA_MISA"));
+            listBox1.Items.Add(new ListBoxItem(Resources.surface_sealing, "C_ASFALT"));
             listBox1.Items.Add(new ListBoxItem(Resources.subcont, "C_CONTRACT"));
             listBox1.Items.Add(new ListBoxItem(Resources.qtyDeadwood, "C_SUCH_VYH"));
             listBox1.Items.Add(new ListBoxItem(Resources.codominants, "C_DEF_VETVENI"));
@@ -105,7 +106,9 @@ namespace dorneTix
             // to the next list.
             dataGridView1.DataSource = null;
             dataGridView1.Columns.Clear();
-            dataGridView1.AllowUserToAddRows = true;
+            // Mono's grid cannot size AllCells columns added while its new row exists, so the new
+            // row comes in at the end, where it follows the delete flag of the list.
+            dataGridView1.AllowUserToAddRows = false;
             dataGridView1.AllowUserToDeleteRows = true;
             
             // The six user-defined lists share one table, C_UDF_T, told apart by NUMBER.
@@ -436,6 +439,7 @@ namespace dorneTix
                     AdapterData.Tables[0].TableName = "C_TAXONY";
                 }
             }
+            dataGridView1.AllowUserToAddRows = dataGridView1.AllowUserToDeleteRows;
         }
 
         private void Save()

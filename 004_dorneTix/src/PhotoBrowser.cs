@@ -89,7 +89,8 @@ namespace dorneTix
             {
                 // Any load or rotation failure is swallowed. The file is then offered through the
                 // link to open in an external program.
-                img = AutoOrientImage(Image.FromFile(path));
+                // Read through the managed file layer, which maps the backslash paths on Mono.
+                img = AutoOrientImage(Image.FromStream(new MemoryStream(File.ReadAllBytes(path))));
             }
             catch (Exception)
             {

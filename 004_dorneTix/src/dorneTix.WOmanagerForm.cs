@@ -72,8 +72,8 @@ namespace dorneTix
             // Column 1 is DATE and column 7 is INVOICE_DATE. These indices must follow the order
             // of the Add calls above.
             woHeader.Columns[1].SortDirection = SortDirection.Descending;
-            woHeader.Columns[1].Format = new StringFormat("d");
-            woHeader.Columns[7].Format = new StringFormat("d");
+            woHeader.Columns[1].Format = new Dapfor.Net.Formats.StringFormat("d");
+            woHeader.Columns[7].Format = new Dapfor.Net.Formats.StringFormat("d");
             woHeader.AdjustColumns(true, false);
             
             foreach (Column col in woHeader.Columns) col.Appearance.CellTextAlignment = System.Drawing.ContentAlignment.MiddleLeft;
@@ -101,7 +101,7 @@ namespace dorneTix
             jobHeader.Columns[4].SortDirection = SortDirection.Ascending;
             // Column 7 is DONEDATED. Columns 0 to 4 give the sort order place, ward, type, area,
             // tree number.
-            jobHeader.Columns[7].Format = new StringFormat("d");
+            jobHeader.Columns[7].Format = new Dapfor.Net.Formats.StringFormat("d");
             jobHeader.AdjustColumns(true, false);
             
             foreach (Column col in jobHeader.Columns) col.Appearance.CellTextAlignment = System.Drawing.ContentAlignment.MiddleLeft;
@@ -189,7 +189,7 @@ namespace dorneTix
         private void LoadJobs(long woid)
         {
             var param = new Parameters("WO_ID", woid);
-            this.jobs = this.dal.Query("SELECT JOBNO, COST, DONEDATED, o.OSETRENI_ID, o.NALEHAVOST, o.TECHNOLOGIE, s.CISLO, s.RFID, p.PLOCHA, m.MESTO, k.KU, t.POPIS as TYP" +
+            this.jobs = this.dal.Query("SELECT JOBNO, COST, DONEDATED, o.OSETRENI_ID, o.NALEHAVOST, o.TECHNOLOGIE, o.OSETRENI_POZNAMKA, s.CISLO, s.RFID, p.PLOCHA, m.MESTO, k.KU, t.POPIS as TYP" +
                                         " FROM T_WO_PRACE twp, T_OSETRENI o, T_STROM s, T_PLOCHA p, T_MESTO m, T_KU k, T_TYP t" +
                                         " WHERE WO_ID={0} AND twp.OSETRENI_ID=o.OSETRENI_ID AND twp.STROM_ID=o.STROM_ID" +
                                         " AND twp.STROM_ID=s.STROM_ID AND p.PLOCHA_ID=o.PLOCHA_ID AND s.MESTO_ID=m.MESTO_ID AND s.KU_ID=k.KU_ID" +

@@ -50,7 +50,7 @@ namespace dalviLio.Data
 		        foreach (DataColumn column in dataTable.Columns)
 		        {
 			        HSSFCell cell = (HSSFCell)headerRow.CreateCell(num2);
-			        cell.SetCellType(CellType.STRING);
+			        cell.SetCellType(CellType.String);
 
 			        if (columnNames != null && columnNames.ContainsKey(column.ColumnName))
 				        cell.SetCellValue(columnNames[column.ColumnName]);

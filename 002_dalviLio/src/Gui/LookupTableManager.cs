@@ -726,7 +726,7 @@ namespace dalviLio.Gui
             Internal.Model.Ciselnik ciselnik = (Internal.Model.Ciselnik)Gdata.Tag;
             // An empty key value typed into the new-row inserter is reverted instead of accepted,
             // so a row with a blank primary key is never created from the inserter.
-            if (e.Cell.Row.IsDataInserter && ciselnik.IsPrimary(e.Cell.Column.Name))
+            if (e.Cell.Row.IsDataInserter && ciselnik.IsPrimary(e.Cell.Column.Id))
             {
                 if (e.NewValue == null || e.NewValue == DBNull.Value || string.IsNullOrEmpty(e.NewValue.ToString()))
                 {

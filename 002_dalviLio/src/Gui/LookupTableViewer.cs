@@ -11,7 +11,7 @@ using FastReport;
 using Dapfor.Net.Ui;
 using dalviLio.Data;
 using dalviLio.General;
-using dalviLio.General.Common;
+using Settings = dalviLio.General.Common.Settings;
 using dalviLio.Gui.Shared;
 
 namespace dalviLio.Gui
@@ -482,7 +482,7 @@ namespace dalviLio.Gui
                                         bw.ReportProgress(status);
                                     };
 
-                                    Data.Export.ToXLS(file, table, progress: reporter);
+                                    Data.Export.ToXLS(file, table, null, reporter);
                                 }
                                 catch (Exception ex)
                                 {
@@ -538,7 +538,7 @@ namespace dalviLio.Gui
                     {
                         try
                         {
-                            Export.ToXLS(path, data, progress: (int status, object o) =>
+                            Export.ToXLS(path, data, null, (int status, object o) =>
                             {
                                 bw.ReportProgress(status);
                             });

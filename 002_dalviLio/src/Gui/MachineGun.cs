@@ -244,7 +244,7 @@ namespace dalviLio.Gui {
             }
             // dotazy - parametry
             foreach (AKutilAkce akce in kutil.Akce) {
-                if (akce.Typ == TypAkce.ARZENAL) {
+                if (akce.Typ == Kutil.Kutil.TypAkce.ArzenalDotaz) {
                     Dotaz q = ((ArzenalAkce)akce).Dotaz;
                     // Only queries with parameters open the dialog. Cancelling any dialog aborts
                     // the whole run before any action executes.
@@ -385,7 +385,7 @@ namespace dalviLio.Gui {
                         // The flag is applied to every workspace, not only the visible tab, so
                         // switching tabs keeps the same filter.
                         foreach (TabPage tp in zalozky.TabPages) {
-                            ((Plocha)(tp.Tag)).Kategorie.FiltrujMoje = filtrujMoje;
+                            ((Plocha)(tp.Tag)).KategorieKutilu.FiltrujMoje = filtrujMoje;
                         }
                     } catch (Exception ex) {
                         args.Result = ex;

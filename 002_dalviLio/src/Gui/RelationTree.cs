@@ -165,7 +165,9 @@ namespace dalviLio.Gui
                                 // Each node is added through its own Invoke, so the tree is filled
                                 // on the UI thread while the worker walks the list; BeginUpdate
                                 // above holds off repainting until EndUpdate runs on completion.
-                                treeView.Nodes.Add(tn);
+                                // Mono raises Selected when the first tab is added, so two fills
+                                // can run at once; a node already placed is not added twice.
+                                if (tn.TreeView == null) treeView.Nodes.Add(tn);
                             };
                             Invoke(m);
                         }

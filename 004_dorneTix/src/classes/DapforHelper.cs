@@ -34,5 +34,27 @@ namespace dorneTix.classes
             Localization.VisibleColumns = Properties.Resources.visibleColumns;
             Localization.Visible = Properties.Resources.visible;
         }
+
+        /// <summary>
+        /// Ctrl+C copies the selected rows of the grid to the clipboard: the visible columns,
+        /// tab-separated, one line a row.
+        /// </summary>
+        internal static void SetGridCopy(Grid grid)
+        {
+            grid.KeyDown += (s, e) =>
+            {
+                if (!(e.Control && e.KeyCode == System.Windows.Forms.Keys.C) || grid.Selection.Count == 0) return;
+                var sb = new System.Text.StringBuilder();
+                foreach (Row row in grid.Selection)
+                {
+                    var line = new System.Collections.Generic.List<string>();
+                    foreach (Column col in grid.Headers[0].Columns)
+                        if (col.Visible) line.Add(System.Convert.ToString(row[col.Id].Value));
+                    sb.AppendLine(string.Join("\t", line));
+                }
+                System.Windows.Forms.Clipboard.SetText(sb.ToString());
+                e.Handled = true;
+            };
+        }
     }
 }

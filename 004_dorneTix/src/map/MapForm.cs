@@ -16,7 +16,6 @@ using System.Drawing.Printing;
 using dalviLio.General;
 using Dapfor.Net.Ui;
 using System.Drawing;
-using KmlStyleExtractor.Utils;
 using BSE.Windows.Forms;
 using dorneTix.classes;
 
@@ -141,7 +140,7 @@ namespace dorneTix.map
             else
             {
                 this.MainMap.MapProvider = GMapProviders.GoogleMap;
-                a = Array.CreateInstance(typeof(GMapProvider), 14);
+                a = Array.CreateInstance(typeof(GMapProvider), 13);
                 a.SetValue(GMapProviders.GoogleMap, 0);
                 a.SetValue(GMapProviders.GoogleSatelliteMap, 1);
                 a.SetValue(GMapProviders.GoogleTerrainMap, 2);

@@ -1,5 +1,4 @@
 using System.Globalization;
-using DbConnectionLib;
 
 namespace dorneTix.map
 {

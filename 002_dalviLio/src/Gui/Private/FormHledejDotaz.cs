@@ -8,7 +8,6 @@ using Dapfor.Net.Ui;
 using Dapfor.Net.Filters;
 using System.Text.RegularExpressions;
 using dalviLio.Data;
-using dalviLio.Internal.Model.Arzenal;
 using dalviLio.Internal.Model;
 using dalviLio.Internal;
 

@@ -774,7 +774,7 @@ namespace dalviLio.Internal.Model
       d.dal = this.dal;
       d.DodatecnePodminky = this.DodatecnePodminky;
       if (this.DodatecneTabulky != null)
-        d.DodatecneTabulky = this.DodatecneTabulky.Clone<string>();
+        d.DodatecneTabulky = (List<string>)this.DodatecneTabulky.Clone<string>();
       return d;
     }
 

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using dalviLio.General;
-using dalviLio.General.Cesty;
-using dalviLio.Gui.Tabular;
 using dalviLio.Data;
 using dalviLio.Internal.Model;
-using dalviLio.Gui.Dialogs;
 using dalviLio.Gui.Controls.KutilAkce;
 
 namespace dalviLio.Internal.Model {

@@ -165,7 +165,7 @@ namespace dalviLio.Internal.Model
                 catch (Exception ex)
                 {
                     loadingFailed = true;
-                    Log.Write("LoadSuggestions@SloupecCiselniku", ex);
+                    Common.Log.Write("LoadSuggestions@SloupecCiselniku", ex);
                     return false;
                 }
             }

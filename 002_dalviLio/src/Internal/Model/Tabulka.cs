@@ -225,7 +225,7 @@ namespace dalviLio.Internal.Model
                 if (IsAliasUnique(DAL, Plocha.Nazev, Alias))
                 {
                     // Insert
-                    poradi = DAL.Max("ARZ_TREE", "PORADI", "TYP='T'") + 1;
+                    poradi = Math.Max(DAL.Max("ARZ_TREE", "PORADI", "TYP='T'"), 0) + 1;
                     Parameters par = new Parameters("PLOCHA", Plocha.Nazev);
                     par.Add("TYP", "T");
                     par.Add("PORADI", ID);

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Drawing;
 using System.Windows.Forms;
 using dalviLio.General;
-using dalviLio.Gui.Dialogs;
 using dalviLio.Internal.Model;
 using dalviLio.Internal.Model.Kutil.Vysledky;
 

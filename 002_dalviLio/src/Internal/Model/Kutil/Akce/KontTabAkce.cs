@@ -142,6 +142,10 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                     // pocitana polozka a polozka ve sloupci
                     control.CBsloupec.TextChanged += CBsloupec_TextChanged;
                     control.CBpocetniPolozka.TextChanged += CBpocetniPolozka_TextChanged;
+                    // Mono při výběru položky ze seznamu nevyvolá TextChanged
+                    control.CBsource.SelectedIndexChanged += CBsource_TextChanged;
+                    control.CBsloupec.SelectedIndexChanged += CBsloupec_TextChanged;
+                    control.CBpocetniPolozka.SelectedIndexChanged += CBpocetniPolozka_TextChanged;
 
                     // zaokrouhleni
                     control.CBzaokrouhleni.SelectedValueChanged += CBzaokrouhleni_SelectedValueChanged;
@@ -159,9 +163,9 @@ namespace dalviLio.Internal.Model.Kutil.Akce
         /// <summary>
         /// Typ akce.
         /// </summary>
-        public override TypAkce Typ
+        public override Kutil.TypAkce Typ
         {
-            get { return TypAkce.KontingencniTabulka; }
+            get { return Kutil.TypAkce.KontingencniTabulka; }
         }
 
         /// <summary>
@@ -365,7 +369,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                 zdrojTab = zdrojTab,
                 sloupec = sloupec,
                 pocitat = pocitat,
-                radek = radek.Clone<string>(),
+                radek = (List<string>)radek.Clone<string>(),
                 operace = operace,
                 zaokrouhleni = zaokrouhleni,
                 vystupTab = vystupTab

@@ -14,7 +14,6 @@ using dalviLio.Data;
 using dalviLio.Internal.Model.Kutil.Vysledky;
 using dalviLio.Internal.Interfaces;
 using dalviLio.Gui;
-using dalviLio.Data.UI;
 using System.Text.RegularExpressions;
 using dalviLio.Properties;
 

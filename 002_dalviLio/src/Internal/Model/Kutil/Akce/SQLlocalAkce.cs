@@ -68,7 +68,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
 
         public override Kutil.TypAkce Typ {
         	get {
-        		return Kutil.TypAkce.SQLmain;
+        		return Kutil.TypAkce.SQLlocal;
         	}
         }
 

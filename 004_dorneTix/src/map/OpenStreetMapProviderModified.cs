@@ -1,0 +1,28 @@
+using GMap.NET.MapProviders;
+
+namespace dorneTix.map
+{
+    /// <summary>
+    /// OpenStreetMap's standard map (Mercator tiles from tile.openstreetmap.org), with the zoom
+    /// limit of its tile server.
+    /// </summary>
+    public class OpenStreetMapProviderModified : GMapProvider
+    {
+        public static readonly OpenStreetMapProviderModified Instance = new OpenStreetMapProviderModified();
+
+        private OpenStreetMapProviderModified()
+        {
+            MaxZoom = 19;
+        }
+
+        public override string Name
+        {
+            get { return "OpenStreetMap"; }
+        }
+
+        public override string GetTileUrl(long x, long y, int zoom)
+        {
+            return string.Format("https://tile.openstreetmap.org/{0}/{1}/{2}.png", zoom, x, y);
+        }
+    }
+}

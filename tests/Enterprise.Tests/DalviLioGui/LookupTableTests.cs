@@ -1,0 +1,194 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net.Mail;
+using System.Windows.Forms;
+using Dapfor.Net.Ui;
+using dalviLio.Gui;
+using Xunit;
+
+namespace Enterprise.Tests.DalviLioGui
+{
+    public class LookupTableTests
+    {
+        [Fact]
+        public void Viewer_lists_the_existing_tables_by_caption_mails_and_prints_the_shown_rows()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableViewer(db.Dal, TestDb.Config());
+                MailMessage sent = null;
+                string attachment = null;
+                long size = 0;
+                form.SendMail += m =>
+                {
+                    sent = m;
+                    attachment = m.Attachments[0].Name;
+                    size = m.Attachments[0].ContentStream.Length;
+                };
+                form.DefaultMail = "lesnik@example.org";
+                form.AutoReportsEnabled = true;
+                form.Show();
+                Grid tables = TestDb.Get<Grid>(form, "Gciselniky");
+                Grid data = TestDb.Get<Grid>(form, "Gtable");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2), string.Join(" | ", Ui.Shown));
+
+                // C_CHYBI is not in the database, so only C_DRUH is listed, by its caption.
+                Assert.Equal(1, tables.Rows.Count);
+                Assert.Equal("Druhy dřevin", TestDb.Get<string>(tables.Rows[0].DataObject, "Caption"));
+                Assert.Equal("Kód", data.Headers[0]["KOD"].Name);
+                Assert.DoesNotContain(data.Headers[0].Columns.Cast<Column>(), c => c.Id == "POZN");
+
+                // Mail: the address dialog, then the rows exported as XLS reach the SendMail event.
+                TestDb.OnModal("MailForm", f => TestDb.Call(f, "BTNok_Click"));
+                TestDb.Call(form, "BTNodeslat_Click");
+                Assert.True(Ui.PumpUntil(() => sent != null), string.Join(" | ", Ui.Shown));
+                Assert.Equal("lesnik@example.org", sent.To[0].Address);
+                Assert.Equal("ciselnik.xls", attachment);
+                Assert.True(size > 0);
+
+                // Print: the built-in template titled with the table's caption, over the shown rows.
+                TestDb.Call(form, "BTNTisk_Click");
+                var preview = Application.OpenForms.OfType<FastReport.Preview.PreviewForm>().Single();
+                Assert.Contains(dalviLio.Properties.Resources.ciselnik + " Druhy dřevin", preview.Controls.OfType<Label>().Single().Text);
+                Assert.Equal(2, preview.Controls.OfType<TabControl>().Single().TabPages[0].Controls.OfType<DataGridView>().Single().RowCount);
+                preview.Close();
+                Assert.Empty(Ui.Shown);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void A_configuration_that_the_schema_rejects_closes_the_window_with_its_message()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableManager(db.Dal, TestDb.Config(valid: false));
+                form.Show();
+                Assert.True(Ui.PumpUntil(() => form.IsDisposed), string.Join(" | ", Ui.Shown));
+                Assert.Single(Ui.Shown);
+                Assert.StartsWith(dalviLio.Properties.Resources.message26.Substring(0, 5), Ui.Shown[0]);
+            }
+        }
+
+        [Fact]
+        public void Manager_saves_edits_on_demand_deletes_rows_and_saves_when_closing()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.Yes);
+                var form = new LookupTableManager(db.Dal, TestDb.Config());
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gdata");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
+                var table = (DataTable)data.DataSource;
+
+                table.Select("KOD = 'AC'")[0]["NAZEV"] = "Javor mléč";
+                TestDb.Call(form, "BTNuloz_Click");
+                Assert.True(Ui.PumpUntil(() => !TestDb.Get<bool>(form, "PreventClosing") && "Javor mléč".Equals(db.Scalar("SELECT NAZEV FROM C_DRUH WHERE KOD = @p0", "AC"))), string.Join(" | ", Ui.Shown));
+
+                // A selected row is deleted (confirmed) and the deletion saved at once.
+                data.Rows.Cast<Row>().First(r => "AC".Equals(((DataRowView)r.DataObject)["KOD"])).Selected = true;
+                TestDb.Call(form, "BTNsmazat_Click");
+                Assert.True(Ui.PumpUntil(() => !TestDb.Get<bool>(form, "PreventClosing") && Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM C_DRUH")) == 1), string.Join(" | ", Ui.Shown));
+
+                // An unsaved change is offered for saving on closing (answered Yes).
+                table.Select("KOD = 'QU'")[0]["NAZEV"] = "Dub letní";
+                form.Close();
+                Assert.True(Ui.PumpUntil(() => form.IsDisposed), string.Join(" | ", Ui.Shown));
+                Assert.Equal(new[] { dalviLio.Properties.Resources.message6, dalviLio.Properties.Resources.message35 }, Ui.Shown);
+                Assert.Equal("Dub letní", db.Scalar("SELECT NAZEV FROM C_DRUH WHERE KOD = @p0", "QU"));
+            }
+        }
+
+        [Fact]
+        public void Manager_exports_the_tables_to_files_and_imports_them_back()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                string dir = Path.Combine(Path.GetTempPath(), "dalviLioGui_ltb_" + Guid.NewGuid().ToString("N"));
+                var form = new LookupTableManager(db.Dal, TestDb.Config());
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gdata");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
+
+                TestDb.OnModal("FormCiselnikExportImport", f =>
+                {
+                    TestDb.Get<TextBox>(f, "TBadresar").Text = dir;
+                    TestDb.Call(f, "BTNexport_Click");
+                    TestDb.Call(f, "BTNimport_Click");
+                    f.Close();
+                });
+                TestDb.Call(form, "BTNexportImport_Click");
+
+                Assert.True(File.Exists(Path.Combine(dir, "C_DRUH.ltb")));
+                Assert.Equal(2, Ui.Shown.Count);
+                Assert.All(Ui.Shown, s => Assert.Contains("v pořádku", s));
+                Assert.Equal(2, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM C_DRUH")));
+                Assert.Equal("Javor", db.Scalar("SELECT NAZEV FROM C_DRUH WHERE KOD = @p0", "AC"));
+                form.Close();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Manager_reverts_an_empty_key_typed_into_the_new_row()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableManager(db.Dal, TestDb.Config());
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gdata");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
+
+                // KOD is the key and has a caption, so the check must go by the column's id.
+                Row inserter = TestDb.Get<Row>(data, "inserterRow");
+                var key = new ValidateCellEventArgs(inserter["KOD"], "");
+                TestDb.Call(form, "Gdata_ValidateCell", data, key);
+                var other = new ValidateCellEventArgs(inserter["NAZEV"], "");
+                TestDb.Call(form, "Gdata_ValidateCell", data, other);
+
+                Assert.Equal(ValidateCellAction.Revert, key.Action);
+                Assert.Equal(ValidateCellAction.Accept, other.Action);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void Manager_offers_the_related_values_and_stamps_a_new_row()
+        {
+            using (var db = new TestDb())
+            {
+                db.Execute("CREATE TABLE C_ODRUDA (KOD NVARCHAR(10) NOT NULL, STAV INT, INS_DATE DATETIME, INS_LOGIN NVARCHAR(50), CONSTRAINT PK_C_ODRUDA PRIMARY KEY (KOD))");
+                var config = new System.Xml.XmlDocument();
+                config.LoadXml("<TABLES><TABLE NAME=\"C_ODRUDA\" CAPTION=\"Odrůdy\">" +
+                    "<FIELD NAME=\"STAV\" CAPTION=\"Stav\"><RELATION VALUE_COL_NAME=\"ID\" DESC_COL_NAME=\"POPIS\" TABLE=\"C_STAV\" /></FIELD>" +
+                    "</TABLE></TABLES>");
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableManager(db.Dal, config);
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gdata");
+                Assert.True(Ui.PumpUntil(() => data.DataSource is DataTable && !TestDb.Get<bool>(form, "PreventClosing")), string.Join(" | ", Ui.Shown));
+
+                Assert.IsType<dalviLio.General.DapforExtras.ComboBoxEditor>(data.Headers[0]["STAV"].Editor);
+                var table = (DataTable)data.DataSource;
+                DataRow row = table.NewRow();
+                row["KOD"] = "PY";
+                row["STAV"] = 1;
+                table.Rows.Add(row);
+                Assert.Equal(Environment.UserName, row["INS_LOGIN"]);
+
+                TestDb.Call(form, "BTNuloz_Click");
+                Assert.True(Ui.PumpUntil(() => !TestDb.Get<bool>(form, "PreventClosing") && Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM C_ODRUDA")) == 1), string.Join(" | ", Ui.Shown));
+                Assert.Equal(Environment.UserName, db.Scalar("SELECT INS_LOGIN FROM C_ODRUDA WHERE KOD = @p0", "PY"));
+                Assert.Empty(Ui.Shown);
+                form.Close();
+            }
+        }
+    }
+}

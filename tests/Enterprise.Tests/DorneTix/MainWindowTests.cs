@@ -1,0 +1,217 @@
+using System;
+using System.Data;
+using System.Data.SqlServerCe;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using dorneTix;
+using HarmonyLib;
+using Enterprise.Tests.Common;
+using Enterprise.Tests.WorkOrders;
+using Xunit;
+
+namespace Enterprise.Tests.DorneTix
+{
+    /// <summary>
+    /// The main window and the windows it opens, on a database made with ConverterLib's schema.
+    /// </summary>
+    public class MainWindowTests : IDisposable
+    {
+        // Trees 11 (single), 12 (a group) and 13 (deleted); treatments 1 and 3 due, 2 done, 3 in
+        // a work order.
+        const string Seed = "<TABLES>"
+            + "<T_MESTO><ROW MESTO_ID=\"1\" MESTO=\"Town\"/></T_MESTO><T_KU><ROW KU_ID=\"1\" KU=\"North\"/></T_KU>"
+            + "<T_TYP><ROW TYP_ID=\"1\" POPIS=\"Street\"/></T_TYP><T_PLOCHA><ROW PLOCHA_ID=\"1\" PLOCHA=\"Park\"/></T_PLOCHA>"
+            + "<T_STROM><ROW ID=\"1\" STROM_ID=\"11\" CISLO=\"1\" RFID=\"A1\" TAXON=\"Tilia\" MESTO_ID=\"1\" KU_ID=\"1\" TYP_ID=\"1\" PLOCHA_ID=\"1\"/>"
+            + "<ROW ID=\"2\" STROM_ID=\"12\" CISLO=\"2\" RFID=\"A2\" TAXON=\"Acer\" SKUPINA=\"X\" MESTO_ID=\"1\" KU_ID=\"1\" TYP_ID=\"1\" PLOCHA_ID=\"1\"/>"
+            + "<ROW ID=\"3\" STROM_ID=\"13\" CISLO=\"3\" RFID=\"A3\" SMAZAT=\"X\" MESTO_ID=\"1\" KU_ID=\"1\" TYP_ID=\"1\" PLOCHA_ID=\"1\"/></T_STROM>"
+            + "<T_OSETRENI><ROW OSETRENI_ID=\"1\" STROM_ID=\"11\" PLOCHA_ID=\"1\" NALEHAVOST=\"1\" TECHNOLOGIE=\"A\"/>"
+            + "<ROW OSETRENI_ID=\"2\" STROM_ID=\"11\" PLOCHA_ID=\"1\" NALEHAVOST=\"2\" TECHNOLOGIE=\"B\" VYRAZENO_OSETRENI=\"2020-01-02\"/>"
+            + "<ROW OSETRENI_ID=\"3\" STROM_ID=\"12\" PLOCHA_ID=\"1\" NALEHAVOST=\"2\" TECHNOLOGIE=\"A\"/></T_OSETRENI>"
+            + "<T_WO_PRACE><ROW WO_ID=\"1\" JOBNO=\"1\" OSETRENI_ID=\"3\" STROM_ID=\"12\"/></T_WO_PRACE>"
+            + "<T_STROM_FOTKA><ROW ID=\"1\" STROM_ID=\"11\" POPIS=\"Crown\" ZDROJ=\"C:\\photos\\A1-crown.png\"/></T_STROM_FOTKA>"
+            + "<C_NAL_ZAS><ROW ID=\"1\" CODE=\"1\" CAPTION=\"Low\"/><ROW ID=\"2\" CODE=\"2\" CAPTION=\"High\"/></C_NAL_ZAS>"
+            + "<C_TECHNOL><ROW ID=\"1\" CODE=\"A\" CAPTION=\"Pruning\" SHORT_TEXT=\"Prune\"/><ROW ID=\"2\" CODE=\"B\" CAPTION=\"Felling\"/></C_TECHNOL>"
+            + "<C_TAXONY><ROW ID=\"1\" TAXON=\"Tilia\" TAXON_LOCAL=\"Lime\"/></C_TAXONY>"
+            + "<S_LABELS><ROW ID=\"1\" CODE=\"2\" CAPTION=\"Good\"/><ROW ID=\"2\" CODE=\"3\" CAPTION=\"Fair\"/></S_LABELS>"
+            + "</TABLES>";
+
+        static string seeded;
+        readonly string sdf;
+        readonly Form1 main;
+
+        public MainWindowTests()
+        {
+            Ui.Reset(DialogResult.OK);
+            Program.photoDir = null;
+            // ConverterLib makes the database once; each test works on its own copy.
+            if (seeded == null) seeded = TestDb.Create(Seed);
+            sdf = Path.Combine(Path.GetDirectoryName(seeded), Guid.NewGuid().ToString("N"), "test.sdf");
+            Directory.CreateDirectory(Path.GetDirectoryName(sdf));
+            File.Copy(seeded, sdf);
+            main = new Form1();
+            Program.MainForm = main;
+            Assert.True(main.OpenDatabase(sdf));
+        }
+
+        public void Dispose()
+        {
+            main.Dispose();
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        static object Scalar(string sql)
+        {
+            using (var conn = new SqlCeConnection(DbHandler.ConnString))
+            using (var cmd = new SqlCeCommand(sql, conn))
+            {
+                conn.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void OpeningADatabaseShowsItsTreesAndCodeLists()
+        {
+            Assert.Equal(TestDb.ConnectionString(sdf), DbHandler.ConnString);
+            var ids = main.GridData.Tables[0].Rows.Cast<DataRow>().Select(r => r["STROM_ID"].ToString()).ToArray();
+            Assert.Equal(new[] { "11", "12" }, ids);
+            Assert.Equal(2, main.getLookupTable("C_NAL_ZAS").Tables[0].Rows.Count);
+            Assert.Equal("Pruning", main.getTreeWorkDesc("A"));
+        }
+
+        [Fact]
+        public void FilterChoicesSelectTheTreatments()
+        {
+            var f = new FilterForm();
+            Func<string> run = () =>
+            {
+                main.ApplyFilter(f);
+                return string.Join(",", main.GridData.Tables[0].Rows.Cast<DataRow>().Select(r => r["OSETRENI_ID"].ToString()).OrderBy(x => x));
+            };
+            var prio = Field<CheckedListBox>(f, "CBLpriority");
+            var work = Field<CheckedListBox>(f, "CBLtreework");
+            Action<CheckedListBox, string, bool> check = (l, text, on) => l.SetItemChecked(l.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == text), on);
+
+            Assert.Equal("1,2,3", run());
+            check(prio, "High", true);
+            Assert.Equal("2,3", run());
+            check(work, "Prune", true);
+            Assert.Equal("3", run());
+            Field<RadioButton>(f, "RBor").Checked = true;
+            Assert.Equal("1,2,3", run());
+            Assert.Equal("Pruning", main.GridData.Tables[0].Select("OSETRENI_ID=1")[0]["TECHNOLOGIE_W"]);
+            f.Clear();
+            Field<CheckBox>(f, "notWOCHB").Checked = true;
+            Assert.Equal("1,2", run());
+            Field<CheckBox>(f, "notWOCHB").Checked = false;
+            Field<RadioButton>(f, "RBdue").Checked = true;
+            Assert.Equal("1,3", run());
+            Field<RadioButton>(f, "RBdone").Checked = true;
+            Assert.Equal("2", run());
+            f.Dispose();
+        }
+
+        [Fact]
+        public void DetailShowsATreeOrAGroup()
+        {
+            using (var t = new TreeDetail("11", ""))
+            {
+                t.Show();
+                var tree = Field<Tree>(t, "tree");
+                Assert.True(tree.Visible);
+                Assert.Equal("A1", tree.Data["RFID"]);
+                Assert.Contains(All(tree).OfType<TextBox>(), b => b.Text == "Lime");
+            }
+            using (var g = new TreeDetail("12", "X"))
+            {
+                g.Show();
+                Assert.True(Field<Group>(g, "group").Visible);
+                Assert.False(Field<Tree>(g, "tree").Visible);
+            }
+        }
+
+        [Fact]
+        public void PhotoBrowserShowsStoredAndFolderPhotos()
+        {
+            string dir = Path.Combine(Path.GetDirectoryName(sdf), "photos");
+            Directory.CreateDirectory(dir);
+            using (var b = new Bitmap(4, 3)) b.Save(Path.Combine(dir, "A1-crown.png"));
+            using (var b = new Bitmap(3, 4)) b.Save(Path.Combine(dir, "A1-stem.png"));
+            Program.photoDir = dir;
+
+            main.ShowPhotos("11", "A1");
+            var pb = Program.photoBrowser;
+            // The stored photo is taken from the photo folder.
+            Assert.Equal("1/2", Field<Label>(pb, "photoCountLabel").Text);
+            Assert.Equal("Crown", Field<Label>(pb, "descriptionLabel").Text);
+            Assert.Equal(Path.Combine(dir, "A1-crown.png"), Field<Label>(pb, "statusLabel").Text.Replace('\\', '/'));
+            Assert.Equal(4, Field<ZoomPicBox>(pb, "pictureBox1").Image.Width);
+            Field<Button>(pb, "buttonR").PerformClick();
+            Assert.Equal("2/2", Field<Label>(pb, "photoCountLabel").Text);
+            Assert.Equal(3, Field<ZoomPicBox>(pb, "pictureBox1").Image.Width);
+            pb.Close();
+            Assert.Null(Program.photoBrowser);
+        }
+
+        [Fact]
+        public void EditedCodeListReachesTheDatabase()
+        {
+            var w = new LookuptablesSettings(main);
+            w.Show();
+            var list = Field<ListBox>(w, "listBox1");
+            list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == dorneTix.Properties.Resources.priority);
+            var table = (DataTable)Field<DataGridView>(w, "dataGridView1").DataSource;
+            DataRow added = table.NewRow();
+            added["CODE"] = "3";
+            added["CAPTION"] = "Urgent";
+            table.Rows.Add(added);
+            table.Select("CODE='1'")[0]["CAPTION"] = "Lowest";
+            table.Select("CODE='2'")[0].Delete();
+            w.Close();
+
+            Assert.Equal("Urgent", Scalar("SELECT CAPTION FROM C_NAL_ZAS WHERE ID=3"));
+            Assert.Equal("Lowest", Scalar("SELECT CAPTION FROM C_NAL_ZAS WHERE CODE='1'"));
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM C_NAL_ZAS")));
+            Assert.Equal(2, main.getLookupTable("C_NAL_ZAS").Tables[0].Rows.Count);
+        }
+
+        static readonly Harmony harmony = new Harmony("Enterprise.Tests.DorneTix");
+
+        static bool StartupPath(ref string __result)
+        {
+            // The glossary lies beside the program, which here is the test assembly's folder.
+            __result = Path.GetDirectoryName(new Uri(typeof(MainWindowTests).Assembly.CodeBase).LocalPath);
+            return false;
+        }
+
+        [Fact]
+        public void GlossaryEntryHasItsMarkersFilled()
+        {
+            MethodInfo getter = typeof(Application).GetProperty("StartupPath").GetGetMethod();
+            harmony.Patch(getter, prefix: new HarmonyMethod(typeof(MainWindowTests).GetMethod("StartupPath", BindingFlags.Static | BindingFlags.NonPublic)));
+            try
+            {
+                Glosary.Show("HODNOCENO", "Inspected");
+                Glosary.Show("NAL_ZAS", "Priority");
+            }
+            finally
+            {
+                harmony.Unpatch(getter, HarmonyPatchType.Prefix, harmony.Id);
+            }
+            Assert.Contains(Ui.Shown, s => s.Contains("Inspected") && s.Contains("Good, Fair, 4, 5"));
+            Assert.Contains(Ui.Shown, s => s.Contains("1:   Low") && s.Contains("2:   High"));
+        }
+    }
+}
