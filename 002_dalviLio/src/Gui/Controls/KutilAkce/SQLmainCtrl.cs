@@ -14,7 +14,7 @@ namespace dalviLio.Gui.Controls.KutilAkce {
         internal TextBox TBNazev;
         internal TextBox TBNazevTabulky;
         internal TextBox TBSelect;
-        private Label label4;
+        internal Label label4;
         internal ErrorProvider errorProvider;
         internal Label LBselect;
 
