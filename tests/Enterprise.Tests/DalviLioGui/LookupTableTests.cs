@@ -6,6 +6,7 @@ using System.Net.Mail;
 using System.Windows.Forms;
 using Dapfor.Net.Ui;
 using dalviLio.Gui;
+using Dialogs = Enterprise.Tests.Common.Dialogs;
 using Xunit;
 
 namespace Enterprise.Tests.DalviLioGui
@@ -56,6 +57,69 @@ namespace Enterprise.Tests.DalviLioGui
                 Assert.Equal(2, preview.Controls.OfType<TabControl>().Single().TabPages[0].Controls.OfType<DataGridView>().Single().RowCount);
                 preview.Close();
                 Assert.Empty(Ui.Shown);
+                form.Close();
+            }
+        }
+
+        /// <summary>Saves the shown rows through the form's Save dialog as XLSX, then as XLS, and reads them back.</summary>
+        static void Saves_the_shown_rows_to_xlsx_and_xls(Form form)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dalviLioGui_xls_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Dialogs.Choose(Path.Combine(dir, "druhy.xlsx"));
+                TestDb.Call(form, "BTNUlozit_Click");
+                using (var xlsx = new OfficeOpenXml.ExcelPackage(new FileInfo(Path.Combine(dir, "druhy.xlsx"))))
+                {
+                    var sheet = xlsx.Workbook.Worksheets[1];
+                    Assert.Equal(2, sheet.Dimension.End.Column);
+                    Assert.Equal(new[] { "Kód Název", "AC Javor", "QU Dub" }, Enumerable.Range(1, sheet.Dimension.End.Row).Select(r => sheet.Cells[r, 1].Text + " " + sheet.Cells[r, 2].Text));
+                }
+                Assert.Equal(dir, dalviLio.Common.Settings.GetValue("exportDir").ToString());
+
+                Dialogs.Choose(Path.Combine(dir, "druhy.xls"));
+                TestDb.Call(form, "BTNUlozit_Click");
+                using (FileStream xls = File.OpenRead(Path.Combine(dir, "druhy.xls")))
+                {
+                    var sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(xls).GetSheetAt(0);
+                    Assert.Equal(new[] { "Kód Název", "AC Javor", "QU Dub" }, Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r).GetCell(0).StringCellValue + " " + sheet.GetRow(r).GetCell(1).StringCellValue));
+                }
+                Assert.Empty(Ui.Shown);
+            }
+            finally
+            {
+                Dialogs.End();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Viewer_saves_the_shown_rows_to_xlsx_and_xls()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableViewer(db.Dal, TestDb.Config());
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gtable");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2), string.Join(" | ", Ui.Shown));
+                Saves_the_shown_rows_to_xlsx_and_xls(form);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void Manager_saves_the_shown_rows_to_xlsx_and_xls()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableManager(db.Dal, TestDb.Config());
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gdata");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
+                Saves_the_shown_rows_to_xlsx_and_xls(form);
                 form.Close();
             }
         }

@@ -63,7 +63,8 @@ namespace Enterprise.Tests.Kutil
 
                 Click(form, "BTNfiltrMoje_Click");
                 Assert.Equal(new[] { "Stromy/Výkazy" }, ((Plocha)TestDb.Get<TabControl>(form, "zalozky").SelectedTab.Tag).KategorieKutilu.Kategorie);
-                Assert.Empty(Names(form));
+                // The tree is rebuilt by a worker that the click starts after PreventClosing is released.
+                Assert.True(Ui.PumpUntil(() => Names(form).Length == 0));
                 tree.SelectedNode = tree.Nodes[0].Nodes[0];
                 Assert.Equal(new[] { "Můj" }, Names(form));
                 Assert.Empty(Ui.Shown);

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net.Mail;
-using System.Reflection;
 using System.Windows.Forms;
 using Dapfor.Net.Filters;
 using Dapfor.Net.Ui;
@@ -11,7 +10,6 @@ using dalviLio.Gui;
 using dalviLio.Gui.Controls;
 using Licence = Enterprise.Tests.Common.Licence;
 using Enterprise.Tests.DalviLioGui;
-using HarmonyLib;
 using Xunit;
 
 namespace Enterprise.Tests.Kutil
@@ -19,17 +17,14 @@ namespace Enterprise.Tests.Kutil
     /// <summary>The table browser of a workflow's table result, hosted in a window as the results window hosts it.</summary>
     public class TableBrowserTests
     {
-        static readonly Harmony harmony = new Harmony("Enterprise.Tests.Kutil.FileDialog");
-
         static string chosen, shownIn;
 
-        /// <summary>A file dialog (patched only during a test) shows in shownIn and answers OK with the file chosen.</summary>
-        static bool Ok(CommonDialog __instance, ref DialogResult __result)
+        /// <summary>A file dialog (answered so only during a test) shows in shownIn and answers OK with the file chosen.</summary>
+        static DialogResult Ok(CommonDialog dialog)
         {
-            shownIn = ((FileDialog)__instance).InitialDirectory;
-            ((FileDialog)__instance).FileName = chosen;
-            __result = DialogResult.OK;
-            return false;
+            shownIn = ((FileDialog)dialog).InitialDirectory;
+            ((FileDialog)dialog).FileName = chosen;
+            return DialogResult.OK;
         }
 
         static TableBrowserControl Browser(out Form host)
@@ -69,8 +64,7 @@ namespace Enterprise.Tests.Kutil
             Directory.CreateDirectory(dir);
             Form host;
             TableBrowserControl tbc = Browser(out host);
-            foreach (MethodInfo m in typeof(CommonDialog).GetMethods().Where(x => x.Name == "ShowDialog"))
-                harmony.Patch(m, prefix: new HarmonyMethod(typeof(TableBrowserTests).GetMethod("Ok", BindingFlags.Static | BindingFlags.NonPublic)));
+            Enterprise.Tests.Common.Dialogs.Answer(Ok);
             try
             {
                 Ui.Reset(DialogResult.OK);
@@ -114,7 +108,7 @@ namespace Enterprise.Tests.Kutil
             }
             finally
             {
-                harmony.UnpatchAll(harmony.Id);
+                Enterprise.Tests.Common.Dialogs.End();
                 Ui.End();
                 host.Dispose();
                 Directory.Delete(dir, true);

@@ -166,6 +166,62 @@ namespace Enterprise.Tests.Map
         }
 
         [Fact]
+        public void SavesTheMapAsPng()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "map-" + Guid.NewGuid().ToString("N") + ".png");
+            Dialogs.Choose(file);
+            Ui.Reset();
+            try
+            {
+                map.GetType().GetMethod("button3_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, new object[] { null, EventArgs.Empty });
+                byte[] png = System.IO.File.ReadAllBytes(file);
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+                using (var image = new System.Drawing.Bitmap(file))
+                    Assert.Equal(gmap.Size, image.Size);
+                Assert.Equal(new[] { Ui.Text("message14") + ": " + file }, Ui.Shown);
+            }
+            finally
+            {
+                Dialogs.End();
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void PrintsTheMapOnOnePageInItsOrientation()
+        {
+            // This machine has no printer: the settings are taken as valid and pages go to a preview.
+            MethodInfo valid = typeof(System.Drawing.Printing.PrinterSettings).GetProperty("IsValid").GetGetMethod();
+            printers.Patch(valid, prefix: new HarmonyLib.HarmonyMethod(typeof(MapTests).GetMethod("Valid", BindingFlags.Static | BindingFlags.NonPublic)));
+            var preview = new System.Drawing.Printing.PreviewPrintController();
+            Dialogs.Answer(d => { ((PrintDialog)d).Document.PrintController = preview; return DialogResult.OK; });
+            Ui.Reset();
+            try
+            {
+                Field<TextBox>(map, "TBmapTitle").Text = "Park";
+                map.GetType().GetMethod("button2_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, new object[] { null, EventArgs.Empty });
+                var page = preview.GetPreviewPageInfo().Single();
+                Assert.Equal(gmap.Width > gmap.Height, page.PhysicalSize.Width > page.PhysicalSize.Height);
+                // The page handler drew the map's image and disposed of it.
+                Assert.Throws<ArgumentException>(() => Field<System.Drawing.Image>(map, "printImage").Width);
+                Assert.Empty(Ui.Shown);
+            }
+            finally
+            {
+                Dialogs.End();
+                printers.UnpatchAll(printers.Id);
+            }
+        }
+
+        static readonly HarmonyLib.Harmony printers = new HarmonyLib.Harmony("Enterprise.Tests.Map.Printers");
+
+        static bool Valid(ref bool __result)
+        {
+            __result = true;
+            return false;
+        }
+
+        [Fact]
         public void ProxySettingsAreKeptAndApplied()
         {
             Field<TextBox>(map, "proxyAddress").Text = "localhost";
