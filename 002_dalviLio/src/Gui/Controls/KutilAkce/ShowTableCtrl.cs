@@ -14,15 +14,15 @@ namespace dalviLio.Gui.Controls.KutilAkce {
     internal class ShowTableCtrl : UserControl {
         private IContainer components = null;
         private Label label1;
-        private Label label2;
+        internal Label label2;
         internal TextBox TBNazev;
         internal TextBox TBSelect;
-        private Label label4;
+        internal Label label4;
         internal ErrorProvider errorProvider;
         internal Label LBselect;
         internal ComboBox CBtabulky;
         internal Button BTNrefresh;
-        private ToolTip toolTip1;
+        internal ToolTip toolTip1;
 
         public ShowTableCtrl() {
             InitializeComponent();
