@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using dalviLio.Data;
 
@@ -16,16 +17,21 @@ namespace Enterprise.Tests.DalviLio
     {
       DAL dal = DAL.CreateMSSQLCeDB(path);
       if (arz)
-      {
-        string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", "ARZ.sql"));
-        foreach (string command in script.Split(';'))
-        {
-          string sql = string.Join("\n", Array.FindAll(command.Split('\n'), l => !l.TrimStart().StartsWith("--"))).Trim();
-          if (sql.Length > 0)
-            dal.QueryNoResult(sql);
-        }
-      }
+        foreach (string sql in Statements())
+          dal.QueryNoResult(sql);
       return dal;
+    }
+
+    /// <summary>The statements of the ARZ_* script that ships with dalviLio, its comment lines left out.</summary>
+    public static IEnumerable<string> Statements()
+    {
+      string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", "ARZ.sql"));
+      foreach (string command in script.Split(';'))
+      {
+        string sql = string.Join("\n", Array.FindAll(command.Split('\n'), l => !l.TrimStart().StartsWith("--"))).Trim();
+        if (sql.Length > 0)
+          yield return sql;
+      }
     }
 
     public static void Delete(DAL dal, string path)

@@ -25,13 +25,8 @@ namespace Enterprise.Tests.DalviLioGui
             Licence.Lift();
             ConnectionString = "Data Source=" + File;
             new SqlCeEngine(ConnectionString).CreateDatabase();
-            string schema = System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", "ARZ.sql"));
-            foreach (string statement in schema.Split(';'))
-            {
-                string sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--"))).Trim();
-                if (sql.Length > 0)
-                    Execute(sql);
-            }
+            foreach (string sql in Enterprise.Tests.DalviLio.ArzDb.Statements())
+                Execute(sql);
             Execute("INSERT INTO ARZ_PLACE (PLOCHA, POPIS) VALUES (@p0, @p1)", "Stromy", "Pasport");
             Execute("CREATE TABLE C_DRUH (KOD NVARCHAR(10) NOT NULL, NAZEV NVARCHAR(100), POZN NVARCHAR(100), CONSTRAINT PK_C_DRUH PRIMARY KEY (KOD))");
             Execute("INSERT INTO C_DRUH (KOD, NAZEV, POZN) VALUES (@p0, @p1, @p2)", "AC", "Javor", "x");
