@@ -3,7 +3,7 @@ namespace dalviLio
     /// <summary>
     /// Společné nastavení a log knihovny (v adresáři uživatelských dat)
     /// </summary>
-    public static class Common
+    internal static class Common
     {
         private static General.Settings settings;
         private static General.Log log;
@@ -25,7 +25,7 @@ namespace dalviLio.General.Common
     /// <summary>
     /// Statický přístup ke společnému nastavení
     /// </summary>
-    public static class Settings
+    internal static class Settings
     {
         public static bool HasValue(string name) { return dalviLio.Common.Settings.HasValue(name); }
         public static object GetValue(string name) { return dalviLio.Common.Settings.GetValue(name); }

@@ -35,16 +35,6 @@ namespace dalviLio.Gui
 
         private void BTNok_Click(object sender, EventArgs e)
         {
-            // Adresa musí jít použít jako odesílatel i příjemce zprávy.
-            try
-            {
-                new System.Net.Mail.MailAddress(Mail);
-            }
-            catch (Exception)
-            {
-                MessageBox.Show("Zadejte platnou e-mailovou adresu.", Properties.Resources.upozorneni, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                return;
-            }
             if (SaveMail != null)
             {
                 SaveMail(Mail);

@@ -1,11 +1,9 @@
-using System.Windows.Forms;
-
 namespace dalviLio.Gui
 {
     /// <summary>
-    /// Okno s prohlížečem tabulky (TableBrowserControl).
+    /// Nese výčet způsobů tisku tabulky (TableBrowserControl).
     /// </summary>
-    public partial class TableBrowser : Form
+    public static class TableBrowser
     {
         /// <summary>
         /// Způsob tisku tabulky: Auto - vestavěná sestava, Manual - uživatelská sestava
@@ -16,11 +14,6 @@ namespace dalviLio.Gui
             Auto,
             Manual,
             None
-        }
-
-        public TableBrowser()
-        {
-            InitializeComponent();
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using dalviLio.General;
 using dalviLio.Data;
 
@@ -13,8 +11,6 @@ namespace dalviLio.Internal.Model {
         private Plocha plocha;
         private DAL DAL;
 
-        private bool filtrujMoje;
-
         public KategorieDotazu(Plocha plocha, DAL DAL) {
             this.DAL = DAL;
             this.plocha = plocha;
@@ -23,33 +19,15 @@ namespace dalviLio.Internal.Model {
             LoadDotazy();
         }
 
-        public List<Dotaz> this[string kat] {
-            get { return kategorie[kat]; }
-        }
-
-        public List<Dotaz> Dotazy {
-            get { return kategorie.Values; }
-        }
-
         public string[] Kategorie {
             get { return kategorie.Keys; }
-        }
-
-        public bool FiltrujMoje {
-            get { return filtrujMoje; }
-            set {
-                filtrujMoje = value;
-                LoadDotazy();
-            }
         }
 
         public void LoadDotazy() {
             kategorie.Clear();
             if (DAL != null) {
                 foreach (Dotaz d in Dotaz.GetAll(DAL, plocha)) {
-                    if (!filtrujMoje || d.Majitel.Equals(Environment.UserName)) {
-                        kategorie.Add(d.Kategorie, d);
-                    }
+                    kategorie.Add(d.Kategorie, d);
                 }
             }
         }
