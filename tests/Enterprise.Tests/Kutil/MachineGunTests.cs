@@ -130,15 +130,13 @@ namespace Enterprise.Tests.Kutil
                 TestDb.OnModal("FormNovyKutil", f =>
                 {
                     Assert.True(TestDb.Get<TextBox>(f, "TBnazev").ReadOnly);
-                    TestDb.Get<ListBox>(f, "LBakce").SelectedIndex = 1;
-                    TestDb.Call(f, "BTNnahoru_Click");
                     TestDb.Get<TextBox>(f, "TBkategorie").Text = "Stromy/Druhy";
                     TestDb.Call(f, "BTNok_Click");
                 });
                 Click(form, "BTNoprava_Click");
                 saved = K.Get(db.Dal, Plocha.Find(db.Dal, "Stromy"), "Druhy");
                 Assert.Equal("Stromy/Druhy", saved.Kategorie);
-                Assert.Equal("ZobrazeniTabulky SQLmain", Kinds(saved));
+                Assert.Equal("SQLmain ZobrazeniTabulky", Kinds(saved));
                 Assert.Equal("Druhy", Selected(form).Nazev);
                 Assert.Empty(Ui.Shown);
             }

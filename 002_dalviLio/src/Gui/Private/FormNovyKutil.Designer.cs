@@ -37,8 +37,6 @@ namespace dalviLio.Gui.Private
             this.CBtyp = new System.Windows.Forms.ComboBox();
             this.BTNpridat = new System.Windows.Forms.Button();
             this.BTNodebrat = new System.Windows.Forms.Button();
-            this.BTNnahoru = new System.Windows.Forms.Button();
-            this.BTNdolu = new System.Windows.Forms.Button();
             this.panelAkce = new System.Windows.Forms.Panel();
             this.BTNok = new System.Windows.Forms.Button();
             this.BTNcancel = new System.Windows.Forms.Button();
@@ -128,28 +126,6 @@ namespace dalviLio.Gui.Private
             this.BTNodebrat.UseVisualStyleBackColor = true;
             this.BTNodebrat.Click += new System.EventHandler(this.BTNodebrat_Click);
             // 
-            // BTNnahoru
-            // 
-            this.BTNnahoru.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.BTNnahoru.Location = new System.Drawing.Point(143, 412);
-            this.BTNnahoru.Name = "BTNnahoru";
-            this.BTNnahoru.Size = new System.Drawing.Size(29, 23);
-            this.BTNnahoru.TabIndex = 9;
-            this.BTNnahoru.Text = "▲";
-            this.BTNnahoru.UseVisualStyleBackColor = true;
-            this.BTNnahoru.Click += new System.EventHandler(this.BTNnahoru_Click);
-            // 
-            // BTNdolu
-            // 
-            this.BTNdolu.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.BTNdolu.Location = new System.Drawing.Point(176, 412);
-            this.BTNdolu.Name = "BTNdolu";
-            this.BTNdolu.Size = new System.Drawing.Size(29, 23);
-            this.BTNdolu.TabIndex = 10;
-            this.BTNdolu.Text = "▼";
-            this.BTNdolu.UseVisualStyleBackColor = true;
-            this.BTNdolu.Click += new System.EventHandler(this.BTNdolu_Click);
-            // 
             // panelAkce
             // 
             this.panelAkce.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
@@ -193,8 +169,6 @@ namespace dalviLio.Gui.Private
             this.Controls.Add(this.BTNcancel);
             this.Controls.Add(this.BTNok);
             this.Controls.Add(this.panelAkce);
-            this.Controls.Add(this.BTNdolu);
-            this.Controls.Add(this.BTNnahoru);
             this.Controls.Add(this.BTNodebrat);
             this.Controls.Add(this.BTNpridat);
             this.Controls.Add(this.CBtyp);
@@ -226,8 +200,6 @@ namespace dalviLio.Gui.Private
         private System.Windows.Forms.ComboBox CBtyp;
         private System.Windows.Forms.Button BTNpridat;
         private System.Windows.Forms.Button BTNodebrat;
-        private System.Windows.Forms.Button BTNnahoru;
-        private System.Windows.Forms.Button BTNdolu;
         private System.Windows.Forms.Panel panelAkce;
         private System.Windows.Forms.Button BTNok;
         private System.Windows.Forms.Button BTNcancel;

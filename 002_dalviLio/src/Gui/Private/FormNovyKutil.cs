@@ -63,6 +63,8 @@ namespace dalviLio.Gui.Private
 
             // Název akce zobrazuje její ToString: Mono čte DisplayMember přes vlastnost typu první akce v seznamu.
             LBakce.DataSource = this.kutil.Akce;
+            // Mono po změně názvu akce seznam sám nepřekreslí.
+            this.kutil.Akce.ListChanged += (s, e) => { if (e.ListChangedType == System.ComponentModel.ListChangedType.ItemChanged) LBakce.Invalidate(); };
         }
 
         /// <summary>
@@ -108,32 +110,6 @@ namespace dalviLio.Gui.Private
             {
                 kutil.Akce.Remove(akce);
                 LBakce_SelectedIndexChanged(null, null);
-            }
-        }
-
-        private void BTNnahoru_Click(object sender, EventArgs e)
-        {
-            Posun(-1);
-        }
-
-        private void BTNdolu_Click(object sender, EventArgs e)
-        {
-            Posun(1);
-        }
-
-        /// <summary>
-        /// Posune vybranou akci v pořadí; pořadí akcí je pořadí jejich spuštění.
-        /// </summary>
-        private void Posun(int smer)
-        {
-            int i = LBakce.SelectedIndex;
-            int j = i + smer;
-            if (i >= 0 && j >= 0 && j < kutil.Akce.Count)
-            {
-                AKutilAkce akce = kutil.Akce[i];
-                kutil.Akce.RemoveAt(i);
-                kutil.Akce.Insert(j, akce);
-                LBakce.SelectedIndex = j;
             }
         }
 
