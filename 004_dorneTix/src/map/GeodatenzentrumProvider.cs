@@ -19,10 +19,5 @@ namespace dorneTix.map
         {
             get { return "Geodatenzentrum TopPlusOpen"; }
         }
-
-        public override string GetTileUrl(long x, long y, int zoom)
-        {
-            return string.Format("https://sgx.geodatenzentrum.de/wmts_topplus_open/tile/1.0.0/web/default/WEBMERCATOR/{0}/{1}/{2}.png", zoom, y, x);
-        }
     }
 }

@@ -19,10 +19,5 @@ namespace dorneTix.map
         {
             get { return "OpenStreetMap"; }
         }
-
-        public override string GetTileUrl(long x, long y, int zoom)
-        {
-            return string.Format("https://tile.openstreetmap.org/{0}/{1}/{2}.png", zoom, x, y);
-        }
     }
 }

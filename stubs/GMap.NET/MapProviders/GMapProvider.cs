@@ -1,6 +1,5 @@
 // Stand-in for GMap.NET's map providers: a provider names a tile source and its zoom limit. The
-// stand-in fetches no tiles; the control only writes the address of the centre tile, where the
-// provider gives one.
+// stand-in fetches no tiles; the control only writes the provider's name.
 using System.Net;
 
 namespace GMap.NET.MapProviders
@@ -17,12 +16,6 @@ namespace GMap.NET.MapProviders
 
         /// <summary>The provider's own zoom limit, if it has one.</summary>
         public int? MaxZoom { get; protected set; }
-
-        /// <summary>Address of the tile x, y at the zoom; null where the provider gives none.</summary>
-        public virtual string GetTileUrl(long x, long y, int zoom)
-        {
-            return null;
-        }
 
         public override string ToString()
         {

@@ -430,15 +430,7 @@ namespace GMap.NET.WindowsForms
                 g.DrawLine(CenterPen, x, y - 5, x, y + 5);
             }
             if (mapProvider != null)
-            {
-                double cx, cy;
-                Projection.ToPixel(position, zoom, out cx, out cy);
-                int z = (int)Math.Floor(zoom);
-                double f = Math.Pow(2, z - zoom);
-                string url = mapProvider.GetTileUrl((long)(cx * f / Projection.TileSize), (long)(cy * f / Projection.TileSize), z);
-                string text = mapProvider.Name + (url != null ? "  " + url : "");
-                TextRenderer.DrawText(g, text, Font, new Point(2, Height - Font.Height - 2), Color.DimGray);
-            }
+                TextRenderer.DrawText(g, mapProvider.Name, Font, new Point(2, Height - Font.Height - 2), Color.DimGray);
         }
     }
 }
