@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.Linq;
 using System.Windows.Forms;
 using dorneTix.Properties;
 
@@ -346,29 +347,25 @@ namespace dorneTix
         }
 
         /// <summary>
-        /// Runs a SELECT with the values as parameters @p0, @p1, ...; null (after an error box)
-        /// when it fails or no database is open.
+        /// Runs a SELECT through DbHandler with the values as parameters @p0, @p1, ...; null
+        /// (after DbHandler's error box) when it fails or no database is open. The rows are
+        /// copied as a data adapter fills them: DataTable.Load would take the tables' keys,
+        /// which the rows of a join break.
         /// </summary>
         internal static DataTable Query(string sql, params object[] values)
         {
-            if (DbHandler.ConnString == null) return null;
-            try
-            {
-                using (SqlCeConnection conn = new SqlCeConnection(DbHandler.ConnString))
-                using (SqlCeCommand cmd = new SqlCeCommand(sql, conn))
-                {
-                    for (int i = 0; i < values.Length; i++)
-                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
-                    DataTable t = new DataTable();
-                    new SqlCeDataAdapter(cmd).Fill(t);
-                    return t;
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message, "DB ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                return null;
-            }
+            SqlCeCommand cmd = new SqlCeCommand(sql);
+            for (int i = 0; i < values.Length; i++)
+                cmd.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+            SqlCeDataReader r = DbHandler.Query(cmd);
+            DataTable t = r == null ? null : new DataTable();
+            for (int i = 0; r != null && i < r.FieldCount; i++)
+                t.Columns.Add(r.GetName(i), r.GetFieldType(i));
+            while (r != null && r.Read())
+                t.Rows.Add(Enumerable.Range(0, r.FieldCount).Select(r.GetValue).ToArray());
+            // DbHandler leaves its connection open, also when the command fails once it is open.
+            if (cmd.Connection != null) cmd.Connection.Close();
+            return t;
         }
 
         private void filterGrid_SelectedRowChanged(object sender, EventArgs e)
