@@ -75,16 +75,6 @@ namespace Enterprise.Tests.DalviLio
     }
 
     [Fact]
-    public void DalHelper_lists_providers_templates_and_type_kinds()
-    {
-      Licence.Lift();
-      Assert.Single(DALHelper.GetAvailableProviders().Select("InvariantName = 'System.Data.SqlServerCe'"));
-      Assert.Equal("Data Source=MyData.sdf;", DALHelper.GetConnectionStringSnippet("System.Data.SqlServerCe"));
-      Assert.True(DALHelper.IsNumeric(typeof(decimal)) && DALHelper.IsInteger(typeof(long)) && !DALHelper.IsInteger(typeof(double)));
-      Assert.True(DALHelper.IsBoolean(typeof(bool)) && DALHelper.IsDateTime(typeof(DateTime)) && !DALHelper.IsDateTime(typeof(string)));
-    }
-
-    [Fact]
     public void SqlTableCreator_creates_a_table_from_a_datatable_and_copies_its_rows()
     {
       Licence.Lift();

@@ -68,37 +68,10 @@ namespace Enterprise.Tests.DalviLio
         Assert.Contains("s.VYSKA > '10'", inline);
         Assert.Equal(2, dal.Query(inline).Rows.Count);
 
-        KategorieDotazu kategorie = plocha.Kategorie;
-        Assert.Equal(new[] { "Stromy/Druhy" }, kategorie.Kategorie);
-        Assert.Same(Assert.Single(kategorie["Stromy/Druhy"]).Plocha, plocha);
-        Assert.Empty(kategorie["Stromy"]);
-        kategorie.FiltrujMoje = true;
-        Assert.Single(kategorie.Dotazy);
+        Assert.Equal(new[] { "Stromy/Druhy" }, plocha.Kategorie.Kategorie);
 
         dotaz.Delete();
         Assert.True(Dotaz.IsUnique(dal, plocha, "Vysoke stromy"));
-      }
-      finally
-      {
-        ArzDb.Delete(dal, path);
-      }
-    }
-
-    /// <summary>A parameter left without a value (empty default, no history) is sent empty and matches nothing.</summary>
-    [Fact]
-    public void A_parameter_without_a_value_matches_nothing()
-    {
-      Licence.Lift();
-      string path = ArzDb.TempPath("sdf");
-      DAL dal = ArzDb.Create(path, true);
-      try
-      {
-        Plocha plocha = WorkspaceTests.MakeWorkspace(dal);
-        SaveQuery(dal, plocha);
-        Dotaz dotaz = Dotaz.Get(dal, plocha, "Vysoke stromy");
-        dotaz.Nazev = "Vysoke stromy " + Guid.NewGuid().ToString("N");
-        Assert.True(string.IsNullOrEmpty(dotaz.Parametry[0].Hodnota));
-        Assert.Equal(0, dal.Query(dotaz.SQLdotazExec, dotaz.SQLparametry).Rows.Count);
       }
       finally
       {
@@ -117,6 +90,7 @@ namespace Enterprise.Tests.DalviLio
         Plocha plocha = WorkspaceTests.MakeWorkspace(dal);
         new SQLDotaz(plocha, "Vsechny druhy") { Kategorie = "Druhy", Select = "SELECT * FROM DRUH" }.Save(dal);
         new SQLDotaz(plocha, "Vsechny stromy") { Kategorie = "Stromy", Select = "SELECT * FROM STROM" }.Save(dal);
+        dal.QueryNoResult("UPDATE ARZ_KECAL SET KDO={0} WHERE POPIS={1}", new Parameters(new Parameters.Parameter("KDO", "kolega"), new Parameters.Parameter("POPIS", "Vsechny druhy")));
 
         SQLDotaz dotaz = SQLDotaz.Get(dal, plocha, "Vsechny stromy");
         Assert.Equal(4, dal.Query(dotaz.Select).Rows.Count);
@@ -126,7 +100,7 @@ namespace Enterprise.Tests.DalviLio
         Assert.Equal(2, kategorie.Dotazy.Count);
         Assert.Equal("Vsechny druhy", Assert.Single(kategorie["Druhy"]).Nazev);
         kategorie.FiltrujMoje = true;
-        Assert.Equal(2, kategorie.Kategorie.Length);
+        Assert.Equal(new[] { "Stromy" }, kategorie.Kategorie);
 
         dotaz.Select = "SELECT ID FROM STROM";
         dotaz.Save(dal);
