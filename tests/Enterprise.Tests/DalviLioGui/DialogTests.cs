@@ -53,8 +53,6 @@ namespace Enterprise.Tests.DalviLioGui
         {
             Licence.Lift();
             Ui.Reset(DialogResult.OK);
-            try
-            {
             var choose = new ChooseValueFromTable(new DataTable()) { AllowEmpty = false };
             TestDb.Call(choose, "BTNVybrat_Click");
             var text = new TextBoxWindow { AllowEmpty = false };
@@ -65,11 +63,6 @@ namespace Enterprise.Tests.DalviLioGui
             Assert.NotEqual(DialogResult.OK, text.DialogResult);
             choose.Dispose();
             text.Dispose();
-            }
-            finally
-            {
-                Ui.End();
-            }
         }
     }
 }

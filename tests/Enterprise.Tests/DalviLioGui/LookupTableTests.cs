@@ -6,7 +6,7 @@ using System.Net.Mail;
 using System.Windows.Forms;
 using Dapfor.Net.Ui;
 using dalviLio.Gui;
-using Dialogs = Enterprise.Tests.Common.Dialogs;
+using Enterprise.Tests.Common;
 using Xunit;
 
 namespace Enterprise.Tests.DalviLioGui
@@ -43,7 +43,7 @@ namespace Enterprise.Tests.DalviLioGui
                 Assert.DoesNotContain(data.Headers[0].Columns.Cast<Column>(), c => c.Id == "POZN");
 
                 // Mail: the address dialog, then the rows exported as XLS reach the SendMail event.
-                TestDb.OnModal("MailForm", f => TestDb.Call(f, "BTNok_Click"));
+                Ui.OnModal<MailForm>(f => TestDb.Call(f, "BTNok_Click"));
                 TestDb.Call(form, "BTNodeslat_Click");
                 Assert.True(Ui.PumpUntil(() => sent != null), string.Join(" | ", Ui.Shown));
                 Assert.Equal("lesnik@example.org", sent.To[0].Address);
@@ -180,7 +180,7 @@ namespace Enterprise.Tests.DalviLioGui
                 Grid data = TestDb.Get<Grid>(form, "Gdata");
                 Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
 
-                TestDb.OnModal("FormCiselnikExportImport", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormCiselnikExportImport>(f =>
                 {
                     TestDb.Get<TextBox>(f, "TBadresar").Text = dir;
                     TestDb.Call(f, "BTNexport_Click");

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using dalviLio.Gui;
 using dalviLio.Internal.Model;
+using Enterprise.Tests.Common;
 using Xunit;
 
 namespace Enterprise.Tests.DalviLioGui
@@ -28,7 +29,7 @@ namespace Enterprise.Tests.DalviLioGui
                 TabControl zalozky;
                 RelationTree form = Open(db, out zalozky);
 
-                TestDb.OnModal("FormNovaPlocha", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormNovaPlocha>(f =>
                 {
                     TestDb.Get<TextBox>(f, "TBnazev").Text = "Park";
                     TestDb.Get<TextBox>(f, "TBpopis").Text = "Městský park";
@@ -39,7 +40,7 @@ namespace Enterprise.Tests.DalviLioGui
                 Assert.Equal("Park", zalozky.SelectedTab.Text);
                 Assert.Equal("Městský park", db.Scalar("SELECT POPIS FROM ARZ_PLACE WHERE PLOCHA = @p0", "Park"));
 
-                TestDb.OnModal("FormNovaPlocha", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormNovaPlocha>(f =>
                 {
                     Assert.True(TestDb.Get<TextBox>(f, "TBnazev").ReadOnly);
                     TestDb.Get<TextBox>(f, "TBpopis").Text = "Zámecký park";
@@ -82,7 +83,7 @@ namespace Enterprise.Tests.DalviLioGui
 
                 // A second workspace of the same name is refused.
                 Ui.Reset(DialogResult.OK);
-                TestDb.OnModal("FormNovaPlocha", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormNovaPlocha>(f =>
                 {
                     TestDb.Get<TextBox>(f, "TBnazev").Text = "Stromy";
                     TestDb.Call(f, "BTNok_Click");
@@ -112,7 +113,7 @@ namespace Enterprise.Tests.DalviLioGui
         /// <summary>Attaches a table of the database under the selected node through the dialog.</summary>
         static void Attach(RelationTree form, string table, string alias)
         {
-            TestDb.OnModal("FormPripojTabulku", f =>
+            Ui.OnModal<dalviLio.Gui.Private.FormPripojTabulku>(f =>
             {
                 ListView list = TestDb.Get<ListView>(f, "LVTabulky");
                 list.Items.Cast<ListViewItem>().First(i => i.Text == table).Selected = true;
@@ -143,7 +144,7 @@ namespace Enterprise.Tests.DalviLioGui
 
                 // A link of the child table to a constant on its parent's key.
                 tree.SelectedNode = stav;
-                TestDb.OnModal("FormNapojeniTabulky", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormNapojeniTabulky>(f =>
                 {
                     TestDb.Get<ComboBox>(f, "CBztabK").SelectedIndex = 0;
                     TestDb.Call(f, "CBztabK_SelectionChangeCommitted");
@@ -159,7 +160,7 @@ namespace Enterprise.Tests.DalviLioGui
                 // Its column list refreshed from the database, and its description.
                 TestDb.Call(form, "btnTabulkaObnovSeznamPolozek_Click");
                 Assert.True(Ui.PumpUntil(() => !TestDb.Get<bool>(form, "PreventClosing") && polozky.Rows.Count == 2));
-                TestDb.OnModal("TextBoxWindow", f =>
+                Ui.OnModal<TextBoxWindow>(f =>
                 {
                     ((TextBoxWindow)f).TextInput = "Stav stromu";
                     TestDb.Call(f, "BTNok_Click");

@@ -78,7 +78,6 @@ namespace Enterprise.Tests.DalviLioGui
 
         public void Dispose()
         {
-            Ui.End();
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 f.Dispose();
             Dal.Dispose();
@@ -107,21 +106,6 @@ namespace Enterprise.Tests.DalviLioGui
                 if (m != null) return m.Invoke(o, args.Length > 0 ? args : new object[m.GetParameters().Length]);
             }
             throw new MissingMethodException(o.GetType().Name, method);
-        }
-
-        /// <summary>Runs the action on the first visible open form whose type has this name (once ready), while a modal loop runs.</summary>
-        public static void OnModal(string typeName, Action<Form> action, Func<Form, bool> ready = null)
-        {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == typeName);
-                if (form == null || (ready != null && !ready(form))) return;
-                timer.Stop();
-                timer.Dispose();
-                action(form);
-            };
-            timer.Start();
         }
     }
 }

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Windows.Forms;
 using dorneTix;
 using Enterprise.Tests.Common;
-using Enterprise.Tests.WorkOrders;
 using Xunit;
 
 namespace Enterprise.Tests.Demodata

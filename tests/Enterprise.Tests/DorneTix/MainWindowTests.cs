@@ -7,9 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using dorneTix;
-using HarmonyLib;
 using Enterprise.Tests.Common;
-using Enterprise.Tests.WorkOrders;
 using Xunit;
 
 namespace Enterprise.Tests.DorneTix
@@ -187,29 +185,14 @@ namespace Enterprise.Tests.DorneTix
             Assert.Equal(2, main.getLookupTable("C_NAL_ZAS").Tables[0].Rows.Count);
         }
 
-        static readonly Harmony harmony = new Harmony("Enterprise.Tests.DorneTix");
-
-        static bool StartupPath(ref string __result)
-        {
-            // The glossary lies beside the program, which here is the test assembly's folder.
-            __result = Path.GetDirectoryName(new Uri(typeof(MainWindowTests).Assembly.CodeBase).LocalPath);
-            return false;
-        }
-
         [Fact]
         public void GlossaryEntryHasItsMarkersFilled()
         {
-            MethodInfo getter = typeof(Application).GetProperty("StartupPath").GetGetMethod();
-            harmony.Patch(getter, prefix: new HarmonyMethod(typeof(MainWindowTests).GetMethod("StartupPath", BindingFlags.Static | BindingFlags.NonPublic)));
-            try
+            Ui.BesideTheProgram(() =>
             {
                 Glosary.Show("HODNOCENO", "Inspected");
                 Glosary.Show("NAL_ZAS", "Priority");
-            }
-            finally
-            {
-                harmony.Unpatch(getter, HarmonyPatchType.Prefix, harmony.Id);
-            }
+            });
             Assert.Contains(Ui.Shown, s => s.Contains("Inspected") && s.Contains("Good, Fair, 4, 5"));
             Assert.Contains(Ui.Shown, s => s.Contains("1:   Low") && s.Contains("2:   High"));
         }

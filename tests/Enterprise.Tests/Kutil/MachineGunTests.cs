@@ -7,6 +7,7 @@ using dalviLio.Gui.Controls.KutilAkce;
 using dalviLio.Internal.Model;
 using dalviLio.Internal.Model.Kutil.Akce;
 using Enterprise.Tests.DalviLioGui;
+using Ui = Enterprise.Tests.Common.Ui;
 using Xunit;
 using K = dalviLio.Internal.Model.Kutil.Kutil;
 
@@ -98,7 +99,7 @@ namespace Enterprise.Tests.Kutil
                 Ui.Reset(DialogResult.OK);
                 Save(db, "Starý", "Stromy");
                 MachineGun form = Open(db);
-                TestDb.OnModal("FormNovyKutil", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormNovyKutil>(f =>
                 {
                     Assert.Equal("Stromy", TestDb.Get<TextBox>(f, "TBkategorie").Text);
                     TestDb.Get<TextBox>(f, "TBnazev").Text = "Druhy";
@@ -127,7 +128,7 @@ namespace Enterprise.Tests.Kutil
                 Assert.Equal("DRUHY", ((SQLmainAkce)saved.Akce[0]).NazevTabulky);
                 Assert.Equal(dalviLio.Properties.Resources.bezNazvu + " 1", saved.Akce[1].Nazev);
 
-                TestDb.OnModal("FormNovyKutil", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormNovyKutil>(f =>
                 {
                     Assert.True(TestDb.Get<TextBox>(f, "TBnazev").ReadOnly);
                     TestDb.Get<TextBox>(f, "TBkategorie").Text = "Stromy/Druhy";
@@ -151,7 +152,7 @@ namespace Enterprise.Tests.Kutil
                 Save(db, "Výkaz druhů", "Stromy/Výkazy");
                 Save(db, "Jiný", "Stromy");
                 MachineGun form = Open(db);
-                TestDb.OnModal("FormHledejDotaz", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormHledejDotaz>(f =>
                 {
                     TestDb.Get<TextBox>(f, "TBSearch").Text = "výkaz*";
                     Grid found = TestDb.Get<Grid>(f, "grid");
@@ -163,7 +164,7 @@ namespace Enterprise.Tests.Kutil
                 Assert.Equal("Stromy/Výkazy", TestDb.Get<TreeView>(form, "hierarchie").SelectedNode.FullPath);
                 Assert.Equal("Výkaz druhů", Selected(form).Nazev);
 
-                TestDb.OnModal("FormZmenaKategorie", f =>
+                Ui.OnModal<dalviLio.Gui.Private.FormZmenaKategorie>(f =>
                 {
                     Assert.Equal("Stromy/Výkazy", TestDb.Get<TextBox>(f, "TBKategorie").Text);
                     TestDb.Get<TextBox>(f, "TBKategorie").Text = "Archiv/";

@@ -11,6 +11,7 @@ using dalviLio.Internal.Interfaces;
 using dalviLio.Internal.Model;
 using dalviLio.Internal.Model.Kutil.Akce;
 using Enterprise.Tests.DalviLioGui;
+using Ui = Enterprise.Tests.Common.Ui;
 using Xunit;
 using K = dalviLio.Internal.Model.Kutil.Kutil;
 using R = dalviLio.Properties.Resources;
@@ -99,7 +100,7 @@ namespace Enterprise.Tests.Kutil
             AKutilAkce arzenal = Pridej(editor, 0);
             var ac = (ArzenalCtrl)arzenal.Control;
             ac.TBNazevTabulky.Text = "DRUHY";
-            TestDb.OnModal("FormHledejDotaz", f =>
+            Ui.OnModal<dalviLio.Gui.Private.FormHledejDotaz>(f =>
             {
                 TestDb.Get<Grid>(f, "grid").Rows[0].Selected = true;
                 TestDb.Call(f, "BTNVybrat_Click");
@@ -208,7 +209,7 @@ namespace Enterprise.Tests.Kutil
                 var rc = (ReportCtrl)tisk.Control;
                 rc.TBSelect.Text = "SELECT * FROM ZASAHY";
                 rc.RBuser.Checked = true;
-                TestDb.OnModal("DesignerForm", f =>
+                Ui.OnModal<FastReport.Design.DesignerForm>(f =>
                 {
                     Assert.Contains("Data", f.Controls.OfType<ToolStrip>().Single().Items[2].Text);
                     f.Controls.OfType<TextBox>().Single().Text = "<Report><TextObject Name=\"Nadpis\" Text=\"Zásahy\" /></Report>";

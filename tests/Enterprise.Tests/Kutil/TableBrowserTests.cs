@@ -10,6 +10,7 @@ using dalviLio.Gui;
 using dalviLio.Gui.Controls;
 using Licence = Enterprise.Tests.Common.Licence;
 using Enterprise.Tests.DalviLioGui;
+using Ui = Enterprise.Tests.Common.Ui;
 using Xunit;
 
 namespace Enterprise.Tests.Kutil
@@ -95,7 +96,7 @@ namespace Enterprise.Tests.Kutil
 
                 string to = null, attachment = null;
                 tbc.SendMail += mail => { to = mail.To.ToString(); attachment = mail.Attachments.Single().Name; };
-                TestDb.OnModal("MailForm", f =>
+                Ui.OnModal<MailForm>(f =>
                 {
                     TestDb.Get<TextBox>(f, "TBmail").Text = "zahradnik@example.cz";
                     TestDb.Call(f, "BTNok_Click");
@@ -109,7 +110,6 @@ namespace Enterprise.Tests.Kutil
             finally
             {
                 Enterprise.Tests.Common.Dialogs.End();
-                Ui.End();
                 host.Dispose();
                 Directory.Delete(dir, true);
             }
@@ -153,7 +153,6 @@ namespace Enterprise.Tests.Kutil
             }
             finally
             {
-                Ui.End();
                 host.Dispose();
             }
         }

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using dorneTix;
 using Enterprise.Tests.Common;
-using Enterprise.Tests.WorkOrders;
 using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;

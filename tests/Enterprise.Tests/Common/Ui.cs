@@ -7,15 +7,16 @@ using System.Windows.Forms;
 using Dapfor.Net.Ui;
 using HarmonyLib;
 
-namespace Enterprise.Tests.WorkOrders
+namespace Enterprise.Tests.Common
 {
     /// <summary>
-    /// Drives the windows of the program in tests: answers message boxes (recording their texts),
-    /// acts on a modal window once it is open, pumps messages until a condition holds.
+    /// Drives the windows of the program and the library in tests: from the first Reset on,
+    /// answers message boxes (recording their texts); acts on a modal window once it is open,
+    /// pumps messages until a condition holds.
     /// </summary>
     internal static class Ui
     {
-        static readonly Harmony harmony = new Harmony("Enterprise.Tests.WorkOrders.Ui");
+        static readonly Harmony harmony = new Harmony("Enterprise.Tests.Common.Ui");
         static bool patched;
 
         /// <summary>Answer given to every message box.</summary>
@@ -44,14 +45,14 @@ namespace Enterprise.Tests.WorkOrders
             return false;
         }
 
-        /// <summary>Runs the action on the first open form of type T while a modal loop runs.</summary>
-        public static void OnModal<T>(Action<T> action) where T : Form
+        /// <summary>Runs the action on the first open form of type T (once ready) while a modal loop runs.</summary>
+        public static void OnModal<T>(Action<T> action, Func<T, bool> ready = null) where T : Form
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
+                if (form == null || (ready != null && !ready(form))) return;
                 timer.Stop();
                 timer.Dispose();
                 action(form);
