@@ -97,6 +97,9 @@ namespace dorneTix
 
             if (curLT != null)
                 Load();
+            // Under Mono the click that picked the list loses the keyboard focus when it ends an
+            // edit in the grid; the list takes it back.
+            listBox1.Focus();
         }
 
         private void Load()
@@ -106,8 +109,8 @@ namespace dorneTix
             // to the next list.
             dataGridView1.DataSource = null;
             dataGridView1.Columns.Clear();
-            // Mono's grid cannot size AllCells columns added while its new row exists, so the new
-            // row comes in at the end, where it follows the delete flag of the list.
+            // Mono's grid cannot add rows to a bound table (it adds two and loses the typed values),
+            // so its new row stays off; lists that take new rows get a blank row instead, see the end.
             dataGridView1.AllowUserToAddRows = false;
             dataGridView1.AllowUserToDeleteRows = true;
             
@@ -439,11 +442,26 @@ namespace dorneTix
                     AdapterData.Tables[0].TableName = "C_TAXONY";
                 }
             }
-            dataGridView1.AllowUserToAddRows = dataGridView1.AllowUserToDeleteRows;
+            // The blank row to type a new one into; the next comes when it gets a value (see
+            // dataGridView1_CellValueChanged), and Save drops the one still blank.
+            if (dataGridView1.AllowUserToDeleteRows)
+                AdapterData.Tables[0].Rows.Add();
+        }
+
+        private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (dataGridView1.AllowUserToDeleteRows && e.RowIndex == dataGridView1.Rows.Count - 1)
+                AdapterData.Tables[0].Rows.Add();
         }
 
         private void Save()
         {
+            // The edit in progress is taken into the table, and the blank row left for new rows
+            // is not saved.
+            dataGridView1.EndEdit();
+            foreach (DataRow row in AdapterData.Tables[0].Select("", "", DataViewRowState.Added))
+                if (Array.TrueForAll(row.ItemArray, v => v == DBNull.Value))
+                    AdapterData.Tables[0].Rows.Remove(row);
             // The NUMBER value comes from curLT, so this must run before curLT switches to the
             // next list.
             if (curLT.StartsWith("C_UDF_T_"))
@@ -504,6 +522,7 @@ namespace dorneTix
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             resources.ApplyResources(this.dataGridView1, "dataGridView1");
             this.dataGridView1.Name = "dataGridView1";
+            this.dataGridView1.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellValueChanged);
             // 
             // LookuptablesSettings
             // 
