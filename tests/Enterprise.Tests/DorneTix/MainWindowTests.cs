@@ -165,26 +165,44 @@ namespace Enterprise.Tests.DorneTix
             Assert.Null(Program.photoBrowser);
         }
 
+        /// <summary>
+        /// Picks the list with this caption, then types the texts into the cells of the row; the
+        /// last edit stays open, as when the user clicks elsewhere next.
+        /// </summary>
+        static void Type(ListBox list, DataGridView grid, string caption, int row, params string[] texts)
+        {
+            if (caption != null) list.SelectedIndex = list.FindStringExact(caption);
+            for (int i = 0; i < texts.Length; i++)
+            {
+                grid.CurrentCell = grid[i, row];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = texts[i];
+            }
+        }
+
         [Fact]
-        public void EditedCodeListReachesTheDatabase()
+        public void EditedCodeListsReachTheDatabase()
         {
             var w = new LookuptablesSettings(main);
             w.Show();
             var list = Field<ListBox>(w, "listBox1");
-            list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == dorneTix.Properties.Resources.priority);
-            var table = (DataTable)Field<DataGridView>(w, "dataGridView1").DataSource;
-            DataRow added = table.NewRow();
-            added["CODE"] = "3";
-            added["CAPTION"] = "Urgent";
-            table.Rows.Add(added);
-            table.Select("CODE='1'")[0]["CAPTION"] = "Lowest";
-            table.Select("CODE='2'")[0].Delete();
+            var grid = Field<DataGridView>(w, "dataGridView1");
+            // a new row in the empty list, then in Priority a new row, a changed one and a deleted one
+            Type(list, grid, dorneTix.Properties.Resources.surface_sealing, 0, "S1", "Sealed");
+            Type(list, grid, dorneTix.Properties.Resources.priority, 2, "3", "Urgent");
+            Type(list, grid, null, 3, "4", "Later");
+            grid.CurrentCell = grid[1, 1];
+            grid.Rows[1].Selected = true;
+            // the Delete key, as the grid gets it from the keyboard
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+            Type(list, grid, null, 0, "1", "Lowest");
+            Type(list, grid, dorneTix.Properties.Resources.tree_species, 0);
             w.Close();
 
-            Assert.Equal("Urgent", Scalar("SELECT CAPTION FROM C_NAL_ZAS WHERE ID=3"));
-            Assert.Equal("Lowest", Scalar("SELECT CAPTION FROM C_NAL_ZAS WHERE CODE='1'"));
-            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM C_NAL_ZAS")));
-            Assert.Equal(2, main.getLookupTable("C_NAL_ZAS").Tables[0].Rows.Count);
+            Assert.Equal("1: S1 Sealed", Scalar("SELECT COUNT(*) || ': ' || GROUP_CONCAT(CODE || ' ' || CAPTION) FROM C_ASFALT"));
+            Assert.Equal("3: 1 Lowest,3 Urgent,4 Later", Scalar("SELECT COUNT(*) || ': ' || GROUP_CONCAT(CODE || ' ' || CAPTION) FROM (SELECT * FROM C_NAL_ZAS ORDER BY CODE)"));
+            Assert.Equal(3, main.getLookupTable("C_NAL_ZAS").Tables[0].Rows.Count);
+            Assert.True(Ui.MenuItem(main, "lookupTablesMenu").Enabled);
         }
 
         static readonly Harmony harmony = new Harmony("Enterprise.Tests.DorneTix");
