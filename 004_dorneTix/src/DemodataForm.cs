@@ -104,7 +104,7 @@ namespace dorneTix
 			{
 				MessageBox.Show(e.Error.Message, Properties.Resources.error, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
-			Dispose();
+			Close();
 		}
 
 		void client_DownloadProgressChanged(object sender, System.Net.DownloadProgressChangedEventArgs e)
@@ -152,7 +152,7 @@ namespace dorneTix
 						if (args.Result != null)
 						{
 							MessageBox.Show(((Exception)args.Result).Message, Properties.Resources.error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-							Dispose();
+							Close();
 							return;
 						}
 

@@ -95,7 +95,7 @@ namespace Enterprise.Tests.Demodata
         }
 
         [Fact]
-        public void AFailedDownloadIsReportedAndNothingIsOpened()
+        public void AFailedDownloadIsReportedAndTheMainWindowComesBack()
         {
             files["DATASDF.SDF"] = new byte[] { 0 };   // the photo archive is missing on the server
             DbHandler.ConnString = null;
@@ -105,6 +105,20 @@ namespace Enterprise.Tests.Demodata
             Assert.Contains("404", Ui.Shown.Single());
             Assert.Null(DbHandler.ConnString);
             Assert.Null(Program.MainForm.GridData);
+            Assert.True(Program.MainForm.Enabled);
+
+            files["isiphotos.zip"] = new byte[] { 0 };   // an archive that cannot be unpacked
+            Ui.MenuItem(Program.MainForm, "demoDataMenu").PerformClick();
+
+            Assert.Contains("Zip", Ui.Shown.Last());
+            Assert.Null(Program.MainForm.GridData);
+            Assert.True(Program.MainForm.Enabled);
+
+            server.Close();   // nothing listens at demodataUrl now
+            Ui.MenuItem(Program.MainForm, "demoDataMenu").PerformClick();
+
+            Assert.Contains("refused", Ui.Shown.Last());
+            Assert.True(Program.MainForm.Enabled);
         }
     }
 }
