@@ -110,7 +110,21 @@ namespace dalviLio.Gui.Shared
                     if (value)
                     {
                         _PrevStates = new Dictionary<Control, Internal.Tuple<bool, bool>>();
+                        // Under Mono an open modal dialog disables its owner (and an MDI parent),
+                        // and every child of a disabled control reads Enabled == false. The form
+                        // and its parents are enabled from the top while the states are read.
+                        List<Control> chain = new List<Control>();
+                        for (Control c = this; c != null; c = c.Parent)
+                            chain.Insert(0, c);
+                        List<bool> enabled = new List<bool>();
+                        foreach (Control c in chain)
+                        {
+                            enabled.Add(c.Enabled);
+                            c.Enabled = true;
+                        }
                         _FindControls(Controls);
+                        for (int i = 0; i < chain.Count; i++)
+                            chain[i].Enabled = enabled[i];
                         _DisableControls();
                     }
                     else
