@@ -184,6 +184,12 @@ namespace dalviLio.Internal.Model {
             get { return hasChange; }
         }
 
+        /// <summary>
+        /// Mono binds a property of a single object through its HasChangeChanged event only (not
+        /// PropertyChanged); the manager's save button follows HasChange through it.
+        /// </summary>
+        public event EventHandler HasChangeChanged;
+
         #endregion
 
         public void SaveData() {
@@ -280,16 +286,21 @@ namespace dalviLio.Internal.Model {
         public void CheckChanges() {
             // GetChanges returns null when nothing has changed. HasChange is raised only when its
             // value flips.
-            DataTable dt = this.Data.GetChanges();
+            // The data set's copy, not the table's: under Mono the table's copy enforces the key's
+            // NOT NULL, so a new row with an empty key threw here and HasChange stayed false.
+            DataSet dt = this.Data.DataSet.GetChanges();
             bool saveChange = false;
 
-            if (dt != null && dt.Rows.Count > 0) {
+            if (dt != null && dt.Tables[0].Rows.Count > 0) {
                 saveChange = true;
             }
 
             if (saveChange != hasChange) {
                 hasChange = saveChange;
                 NotifyPropertyChanged("HasChange");
+                if (HasChangeChanged != null) {
+                    HasChangeChanged(this, EventArgs.Empty);
+                }
             }
         }
 
@@ -330,7 +341,8 @@ namespace dalviLio.Internal.Model {
 
                     // Existing rows are marked deleted and the file rows are added, so the save
                     // replaces the whole table.
-                    foreach (DataRow row in data.Rows) {
+                    // Over a copy: deleting an Added row takes it out of Rows.
+                    foreach (DataRow row in data.Select()) {
                         row.Delete();
                     }
 
