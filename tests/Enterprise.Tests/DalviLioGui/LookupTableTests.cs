@@ -150,9 +150,14 @@ namespace Enterprise.Tests.DalviLioGui
                 Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
                 var table = (DataTable)data.DataSource;
 
+                // The Save button follows the unsaved changes.
+                ToolStripItem save = TestDb.Get<ToolStripItem>(form, "BTNuloz");
+                Assert.False(save.Enabled);
                 table.Select("KOD = 'AC'")[0]["NAZEV"] = "Javor mléč";
-                TestDb.Call(form, "BTNuloz_Click");
+                Assert.True(save.Enabled);
+                save.PerformClick();
                 Assert.True(Ui.PumpUntil(() => !TestDb.Get<bool>(form, "PreventClosing") && "Javor mléč".Equals(db.Scalar("SELECT NAZEV FROM C_DRUH WHERE KOD = @p0", "AC"))), string.Join(" | ", Ui.Shown));
+                Assert.False(save.Enabled);
 
                 // A selected row is deleted (confirmed) and the deletion saved at once.
                 data.Rows.Cast<Row>().First(r => "AC".Equals(((DataRowView)r.DataObject)["KOD"])).Selected = true;
@@ -169,6 +174,52 @@ namespace Enterprise.Tests.DalviLioGui
         }
 
         [Fact]
+        public void Manager_refuses_to_save_a_new_row_with_an_empty_key_and_marks_it()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableManager(db.Dal, TestDb.Config());
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gdata");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
+
+                // The new row's empty key cell opens for editing (a message loop of its own), where
+                // Save is pressed as Ctrl+S would be.
+                ToolStripItem save = TestDb.Get<ToolStripItem>(form, "BTNuloz");
+                bool enabled = false;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    if (!data.Controls.OfType<TextBox>().Any()) return;
+                    timer.Dispose();
+                    enabled = save.Enabled;
+                    save.PerformClick();
+                };
+                timer.Start();
+                TestDb.Get<Row>(data, "inserterRow")["NAZEV"].Value = "Buk";
+                Assert.True(Ui.PumpUntil(() => Ui.Shown.Count > 0 && !TestDb.Get<bool>(form, "PreventClosing")));
+                Assert.True(enabled);
+                Assert.Equal(new[] { dalviLio.Properties.Resources.message42 }, Ui.Shown);
+                Assert.True(((DataTable)data.DataSource).Select("NAZEV = 'Buk'")[0].HasErrors);
+                Assert.Equal(2, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM C_DRUH")));
+                form.Close();
+            }
+        }
+
+        /// <summary>Clicks the export or import button of the manager's export/import dialog for the directory.</summary>
+        static void Exchange(Form form, string dir, string button)
+        {
+            TestDb.OnModal("FormCiselnikExportImport", f =>
+            {
+                TestDb.Get<TextBox>(f, "TBadresar").Text = dir;
+                TestDb.Get<Button>(f, button).PerformClick();
+                f.Close();
+            });
+            TestDb.Get<ToolStripItem>(form, "BTNexportImport").PerformClick();
+        }
+
+        [Fact]
         public void Manager_exports_the_tables_to_files_and_imports_them_back()
         {
             using (var db = new TestDb())
@@ -180,19 +231,16 @@ namespace Enterprise.Tests.DalviLioGui
                 Grid data = TestDb.Get<Grid>(form, "Gdata");
                 Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
 
-                TestDb.OnModal("FormCiselnikExportImport", f =>
-                {
-                    TestDb.Get<TextBox>(f, "TBadresar").Text = dir;
-                    TestDb.Call(f, "BTNexport_Click");
-                    TestDb.Call(f, "BTNimport_Click");
-                    f.Close();
-                });
-                TestDb.Call(form, "BTNexportImport_Click");
+                Exchange(form, dir, "BTNexport");
+                // A new row left unsaved before the import is replaced by the file's rows too.
+                TestDb.Get<Row>(data, "inserterRow")["KOD"].Value = "FA";
+                Exchange(form, dir, "BTNimport");
 
                 Assert.True(File.Exists(Path.Combine(dir, "C_DRUH.ltb")));
                 Assert.Equal(2, Ui.Shown.Count);
                 Assert.All(Ui.Shown, s => Assert.Contains("v pořádku", s));
                 Assert.Equal(2, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM C_DRUH")));
+                Assert.Equal(new[] { "AC", "QU" }, data.Rows.Select(r => (string)((DataRowView)r.DataObject)["KOD"]).OrderBy(k => k));
                 Assert.Equal("Javor", db.Scalar("SELECT NAZEV FROM C_DRUH WHERE KOD = @p0", "AC"));
                 form.Close();
                 Directory.Delete(dir, true);

@@ -15,6 +15,8 @@ namespace Enterprise.Tests.DalviLioGui
             form.Show();
             TabControl tabs = TestDb.Get<TabControl>(form, "zalozky");
             Assert.True(Ui.PumpUntil(() => tabs.TabPages.Count > 0 && !TestDb.Get<bool>(form, "PreventClosing")), tabs.TabPages.Count + " " + TestDb.Get<bool>(form, "PreventClosing") + " " + string.Join(" | ", Ui.Shown));
+            // Loaded under the modal wait dialog, the window is usable: its menus and tabs are enabled.
+            Assert.True(TestDb.Get<ToolStrip>(form, "toolStrip1").Enabled && tabs.Enabled);
             zalozky = tabs;
             return form;
         }

@@ -29,6 +29,8 @@ namespace Enterprise.Tests.Kutil
             var form = new MachineGun(db.Dal);
             form.Show();
             Assert.True(Ui.PumpUntil(() => TestDb.Get<TabControl>(form, "zalozky").TabPages.Count > 0 && !TestDb.Get<bool>(form, "PreventClosing")));
+            // Loaded under the modal wait dialog, the window is usable: tool strip, tabs and panels are enabled.
+            Assert.True(TestDb.Get<ToolStrip>(form, "toolStrip1").Enabled && TestDb.Get<TabControl>(form, "zalozky").Enabled && TestDb.Get<SplitContainer>(form, "splitContainer").Enabled);
             return form;
         }
 
