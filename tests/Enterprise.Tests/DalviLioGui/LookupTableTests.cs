@@ -241,6 +241,7 @@ namespace Enterprise.Tests.DalviLioGui
                 Assert.All(Ui.Shown, s => Assert.Contains("v pořádku", s));
                 Assert.Equal(2, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM C_DRUH")));
                 Assert.Equal(new[] { "AC", "QU" }, data.Rows.Select(r => (string)((DataRowView)r.DataObject)["KOD"]).OrderBy(k => k));
+                Assert.False(TestDb.Get<ToolStripItem>(form, "BTNuloz").Enabled);
                 Assert.Equal("Javor", db.Scalar("SELECT NAZEV FROM C_DRUH WHERE KOD = @p0", "AC"));
                 form.Close();
                 Directory.Delete(dir, true);

@@ -367,6 +367,8 @@ namespace dalviLio.Internal.Model {
             }
 
             importing = false;
+            // The import saved the table, so HasChange (and the save button) is cleared.
+            CheckChanges();
             return true;
         }
 
