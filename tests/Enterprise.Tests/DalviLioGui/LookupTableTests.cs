@@ -147,7 +147,7 @@ namespace Enterprise.Tests.DalviLioGui
                 var form = new LookupTableManager(db.Dal, TestDb.Config());
                 form.Show();
                 Grid data = TestDb.Get<Grid>(form, "Gdata");
-                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable && !TestDb.Get<bool>(form, "PreventClosing")), string.Join(" | ", Ui.Shown));
                 var table = (DataTable)data.DataSource;
 
                 // The Save button follows the unsaved changes.
@@ -182,7 +182,7 @@ namespace Enterprise.Tests.DalviLioGui
                 var form = new LookupTableManager(db.Dal, TestDb.Config());
                 form.Show();
                 Grid data = TestDb.Get<Grid>(form, "Gdata");
-                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable), string.Join(" | ", Ui.Shown));
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable && !TestDb.Get<bool>(form, "PreventClosing")), string.Join(" | ", Ui.Shown));
 
                 // The new row's empty key cell opens for editing (a message loop of its own), where
                 // Save is pressed as Ctrl+S would be.
