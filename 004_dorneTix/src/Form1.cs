@@ -358,11 +358,15 @@ namespace dorneTix
             for (int i = 0; i < values.Length; i++)
                 cmd.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
             SqlCeDataReader r = DbHandler.Query(cmd);
-            DataTable t = r == null ? null : new DataTable();
-            for (int i = 0; r != null && i < r.FieldCount; i++)
-                t.Columns.Add(r.GetName(i), r.GetFieldType(i));
-            while (r != null && r.Read())
-                t.Rows.Add(Enumerable.Range(0, r.FieldCount).Select(r.GetValue).ToArray());
+            DataTable t = null;
+            if (r != null)
+            {
+                t = new DataTable();
+                for (int i = 0; i < r.FieldCount; i++)
+                    t.Columns.Add(r.GetName(i), r.GetFieldType(i));
+                while (r.Read())
+                    t.Rows.Add(Enumerable.Range(0, r.FieldCount).Select(r.GetValue).ToArray());
+            }
             // DbHandler leaves its connection open, also when the command fails once it is open.
             if (cmd.Connection != null) cmd.Connection.Close();
             return t;
