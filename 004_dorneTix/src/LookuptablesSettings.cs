@@ -456,9 +456,10 @@ namespace dorneTix
 
         private void Save()
         {
-            // The edit in progress is taken into the table, and the blank row left for new rows
-            // is not saved.
+            // The edit in progress is taken into the table, the row's own edit on the binding
+            // ended too, and the blank row left for new rows is not saved.
             dataGridView1.EndEdit();
+            dataGridView1.BindingContext[AdapterData.Tables[0]].EndCurrentEdit();
             foreach (DataRow row in AdapterData.Tables[0].Select("", "", DataViewRowState.Added))
                 if (Array.TrueForAll(row.ItemArray, v => v == DBNull.Value))
                     AdapterData.Tables[0].Rows.Remove(row);

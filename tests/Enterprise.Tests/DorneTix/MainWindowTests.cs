@@ -185,7 +185,9 @@ namespace Enterprise.Tests.DorneTix
             w.Show();
             var list = Field<ListBox>(w, "listBox1");
             var grid = Field<DataGridView>(w, "dataGridView1");
-            // a new row in the empty list, then in Priority a new row, a changed one and a deleted one
+            // a change in the first row, the current cell never moved off it; then a new row in
+            // the empty list, and in Priority a new row, a changed one and a deleted one
+            Type(list, grid, dorneTix.Properties.Resources.tree_species, 0, "Tilia", "Linden");
             Type(list, grid, dorneTix.Properties.Resources.surface_sealing, 0, "S1", "Sealed");
             Type(list, grid, dorneTix.Properties.Resources.priority, 2, "3", "Urgent");
             Type(list, grid, null, 3, "4", "Later");
@@ -197,6 +199,7 @@ namespace Enterprise.Tests.DorneTix
             Type(list, grid, dorneTix.Properties.Resources.tree_species, 0);
             w.Close();
 
+            Assert.Equal("Linden", Scalar("SELECT TAXON_LOCAL FROM C_TAXONY"));
             Assert.Equal("1: S1 Sealed", Scalar("SELECT COUNT(*) || ': ' || GROUP_CONCAT(CODE || ' ' || CAPTION) FROM C_ASFALT"));
             Assert.Equal("3: 1 Lowest,3 Urgent,4 Later", Scalar("SELECT COUNT(*) || ': ' || GROUP_CONCAT(CODE || ' ' || CAPTION) FROM (SELECT * FROM C_NAL_ZAS ORDER BY CODE)"));
             Assert.Equal(3, main.getLookupTable("C_NAL_ZAS").Tables[0].Rows.Count);
