@@ -483,6 +483,7 @@ namespace dalviLio.Gui {
                 if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                     PopulateTreeView(f.Kutil.Plocha, true, f.Kutil.Kategorie, f.Kutil.Nazev);
                 }
+                f.Dispose();
             }
         }
 
@@ -496,6 +497,7 @@ namespace dalviLio.Gui {
                 if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                     PopulateTreeView(f.Kutil.Plocha, true, f.Kutil.Kategorie, f.Kutil.Nazev);
                 }
+                f.Dispose();
             }
         }
 
