@@ -37,8 +37,12 @@ namespace dalviLio.Example
             try
             {
                 DAL dal = new DAL(connectionString, "System.Data.SqlServerCe");
-                new RelationTree(dal).Show();
-                Application.Run(new LookupTableManager(dal, config));
+                // The relation tree is closed with the manager, before the example returns.
+                using (RelationTree tree = new RelationTree(dal))
+                {
+                    tree.Show();
+                    Application.Run(new LookupTableManager(dal, config));
+                }
             }
             catch (InvalidOperationException ex)
             {
