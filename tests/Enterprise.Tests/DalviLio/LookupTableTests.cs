@@ -113,5 +113,38 @@ namespace Enterprise.Tests.DalviLio
         Directory.Delete(dir, true);
       }
     }
+
+    /// <summary>A file whose rows share a key fails on saving: its rows are left as unsaved changes and later saves still stamp.</summary>
+    [Fact]
+    public void A_failed_import_leaves_its_rows_as_changes_and_stamping_on()
+    {
+      Licence.Lift();
+      string path = ArzDb.TempPath("sdf"), dir = ArzDb.TempPath("dir");
+      DAL dal = Create(path);
+      Directory.CreateDirectory(dir);
+      try
+      {
+        Ciselnik druhy = Load(dal);
+        DataTable file = druhy.Data.Clone();
+        file.PrimaryKey = null;
+        file.Rows.Add("AC", "Javor", "L");
+        file.Rows.Add("AC", "Jasan", "L");
+        file.WriteXml(Path.Combine(dir, "C_DRUH.ltb"), XmlWriteMode.WriteSchema);
+
+        Assert.False(druhy.Import(dir));
+        Assert.True(druhy.HasChange);
+        Assert.Equal(2, dal.Count("C_DRUH"));
+
+        druhy.Data.RejectChanges();
+        druhy.Data.Rows.Find("TI")["NAZEV"] = "Lípa srdčitá";
+        druhy.SaveData();
+        Assert.Equal(Environment.UserName, dal.QueryScalar("SELECT EDI_LOGIN FROM C_DRUH WHERE KOD = 'TI'"));
+      }
+      finally
+      {
+        ArzDb.Delete(dal, path);
+        Directory.Delete(dir, true);
+      }
+    }
   }
 }

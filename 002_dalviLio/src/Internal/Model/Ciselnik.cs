@@ -240,9 +240,11 @@ namespace dalviLio.Internal.Model {
             bool oldEnabled = this.WriteInsEdiEnabled;
             this.WriteInsEdiEnabled = writeInsEdi;
 
-            this.SaveData();
-
-            this.WriteInsEdiEnabled = oldEnabled;
+            try {
+                this.SaveData();
+            } finally {
+                this.WriteInsEdiEnabled = oldEnabled;
+            }
         }
 
         public bool IsPrimary(string columnName) {
@@ -362,6 +364,8 @@ namespace dalviLio.Internal.Model {
             } catch (Exception e) {
                 Common.Log.Write("Ciselnik import >> " + this.Name, e);
                 importing = false;
+                // Rows already replaced stay as unsaved changes, so HasChange shows them.
+                if (data != null) CheckChanges();
 
                 return false;
             }
@@ -389,9 +393,8 @@ namespace dalviLio.Internal.Model {
                     DateTime? edi = row[this.EdiDateColName] as DateTime?;
 
                     DateTime? rowLastChange =
-                        edi != null &&
                         ins != null &&
-                        edi > ins ? edi : ins;
+                        !(edi > ins) ? ins : edi;
 
                     lastChanger = rowLastChange != null &&
                         lastChanger != null &&
