@@ -70,6 +70,13 @@ namespace Enterprise.Tests.DalviLio
 
         Assert.Equal(new[] { "Stromy/Druhy" }, plocha.Kategorie.Kategorie);
 
+        // Conditions left without markers leave the query without parameters, saved so too.
+        dotaz.Podminky = "s.VYSKA > 5";
+        dotaz.CheckParams();
+        Assert.Empty(dotaz.Parametry);
+        dotaz.Save(dal);
+        Assert.Empty(Dotaz.Get(dal, plocha, "Vysoke stromy").Parametry);
+
         dotaz.Delete();
         Assert.True(Dotaz.IsUnique(dal, plocha, "Vysoke stromy"));
       }

@@ -28,7 +28,7 @@ namespace dalviLio.Internal.Model
     private string SQL;
     private List<PolozkaDotazu> SQLpolozky;
     private List<Tabulka> SQLtabulky;
-    private List<ParametrDotazu> parametryDotazu = new List<ParametrDotazu>();
+    private List<ParametrDotazu> parametryDotazu;
     private string sqlWhereNapojeni = "";
 
     public Dotaz(Plocha plocha)
@@ -131,8 +131,9 @@ namespace dalviLio.Internal.Model
         {
           FormParametryDotazu f = new FormParametryDotazu();
           f.Dotaz = this;
-          if (f.ShowDialog() != DialogResult.OK)
-            return null;
+          using (f)
+            if (f.ShowDialog() != DialogResult.OK)
+              return null;
         }
         return SQLdotazExec;
       }
@@ -155,6 +156,7 @@ namespace dalviLio.Internal.Model
             FormParametryDotazu f = new FormParametryDotazu();
             f.Dotaz = this;
             dg = f.ShowDialog((IWin32Window)WinFormsHelper.GetActiveForm());
+            f.Dispose();
           });
           
           if (dg != DialogResult.OK)
@@ -170,16 +172,17 @@ namespace dalviLio.Internal.Model
     }
 
     /// <summary>
-    /// The list is parsed from the saved text only while it is empty. After CheckParams replaces
+    /// The list is parsed from the saved text once, on first read. After CheckParams replaces
     /// the list, this getter never reparses.
     /// </summary>
     public List<ParametrDotazu> Parametry
     {
       get
       {
-        if (parametryDotazu.Count == 0 && parametry != null && parametry.Length > 0)
+        if (parametryDotazu == null)
         {
-          string[] ps = parametry.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+          parametryDotazu = new List<ParametrDotazu>();
+          string[] ps = ("" + parametry).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
           foreach (string s in ps)
           {
             parametryDotazu.Add(new ParametrDotazu(this, s));
