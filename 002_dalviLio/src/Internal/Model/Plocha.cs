@@ -216,6 +216,8 @@ namespace dalviLio.Internal.Model
             {
                 var param = new Parameters("nazev", Nazev);
                 DAL.QueryNoResult("DELETE FROM ARZ_PLACE WHERE PLOCHA = {0}", param);
+                // The row is gone, so a later Save inserts it again.
+                this.DAL = null;
             }
         }
 

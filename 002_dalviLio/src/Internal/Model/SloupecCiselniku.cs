@@ -165,6 +165,7 @@ namespace dalviLio.Internal.Model
                 catch (Exception ex)
                 {
                     loadingFailed = true;
+                    relations = null;
                     Common.Log.Write("LoadSuggestions@SloupecCiselniku", ex);
                     return false;
                 }

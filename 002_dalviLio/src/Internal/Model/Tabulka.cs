@@ -225,10 +225,10 @@ namespace dalviLio.Internal.Model
                 if (IsAliasUnique(DAL, Plocha.Nazev, Alias))
                 {
                     // Insert
-                    poradi = Math.Max(DAL.Max("ARZ_TREE", "PORADI", "TYP='T'"), 0) + 1;
+                    long novePoradi = Math.Max(DAL.Max("ARZ_TREE", "PORADI", "TYP='T'"), 0) + 1;
                     Parameters par = new Parameters("PLOCHA", Plocha.Nazev);
                     par.Add("TYP", "T");
-                    par.Add("PORADI", ID);
+                    par.Add("PORADI", novePoradi);
                     if (Otec != null)
                         par.Add("OTEC", Otec.ID);
                     else
@@ -240,6 +240,9 @@ namespace dalviLio.Internal.Model
 
                     DAL.QueryNoResult("INSERT INTO ARZ_TREE (PLOCHA, TYP, PORADI, OTEC, ALIAS, TABULKA, NAPOJENI, POPIS)" +
                                         "VALUES ({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7})", par);
+                    // The number is kept only after the insert succeeds, so a failed insert is
+                    // tried again by the next Save.
+                    poradi = novePoradi;
                 }
                 else
                     throw new FormatException("Alias není unikátní");
@@ -394,7 +397,7 @@ namespace dalviLio.Internal.Model
             {
                 Tabulka tab = obj as Tabulka;
                 if (tab != null)
-                    return this.Popis.CompareTo(tab.Popis);
+                    return String.Compare(this.Popis, tab.Popis);
                 throw new ArgumentException("Object is not a Tabulka");
             }
             // Any table sorts after null.
