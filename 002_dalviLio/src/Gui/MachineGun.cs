@@ -127,9 +127,10 @@ namespace dalviLio.Gui {
                          MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.Close();
                 } else {
-                    // Setting SelectedTab raises Selected, which fills the tree. Without a match,
-                    // the handler is called directly so the current tab's tree is still filled.
-                    if (toSelect != null) {
+                    // Setting SelectedTab raises Selected, which fills the tree. Without a match, or
+                    // when the matching tab is already selected, the handler is called directly so
+                    // the current tab's tree is still filled.
+                    if (toSelect != null && toSelect != zalozky.SelectedTab) {
                         zalozky.SelectedTab = toSelect;
                     } else {
                         zalozky_Selected(this, null);
