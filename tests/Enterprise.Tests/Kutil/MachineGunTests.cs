@@ -146,6 +146,23 @@ namespace Enterprise.Tests.Kutil
         }
 
         [Fact]
+        public void The_copy_that_Edit_works_on_and_its_original_each_keep_the_local_tables_when_the_other_is_disposed()
+        {
+            using (var db = new TestDb())
+            {
+                K k = Save(db, "Výkaz", "Stromy");
+                k.DALlocal.QueryNoResult("CREATE TABLE DRUHY (KOD NVARCHAR(10))");
+                var copy = (K)k.Clone();
+                k.Dispose();
+                Assert.Equal("DRUHY", copy.DALlocal.GetAllTables().Rows[0][0]);
+                var second = (K)copy.Clone();
+                second.Dispose();
+                Assert.Equal("DRUHY", copy.DALlocal.GetAllTables().Rows[0][0]);
+                copy.Dispose();
+            }
+        }
+
+        [Fact]
         public void A_workflow_is_found_moved_to_another_category_and_deleted()
         {
             using (var db = new TestDb())

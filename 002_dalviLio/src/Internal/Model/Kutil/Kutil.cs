@@ -127,8 +127,8 @@ namespace dalviLio.Internal.Model.Kutil {
     /// </summary>
     public DAL DALlocal {
       get {
-        // The local database is created on first access. After Clone the copy reopens the same
-        // file instead of creating a new one.
+        // The local database is created on first access. After Clone the copy opens its copy of
+        // the file instead of creating a new one.
         if (dalLocal == null) {
           CreateLocalDatabase();
         }
@@ -390,9 +390,12 @@ namespace dalviLio.Internal.Model.Kutil {
       k.majitel = majitel;
       // The main connection is shared with the copy, not duplicated.
       k.dal = dal;
-      // The copy shares the local database file, so disposing either one deletes the file the
-      // other still points to.
-      k.localDBpath = localDBpath;
+      // The copy gets its own copy of the local database file, so disposing either one leaves
+      // the other's file in place.
+      if (localDBpath != null) {
+        k.localDBpath = WinFormsHelper.GetTempFilePath("sdf");
+        File.Copy(localDBpath, k.localDBpath);
+      }
 
       foreach (AKutilAkce akce in akce) {
         k.akce.Add((AKutilAkce)akce.Clone(k));
