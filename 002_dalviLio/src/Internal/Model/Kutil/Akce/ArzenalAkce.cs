@@ -121,6 +121,10 @@ namespace dalviLio.Internal.Model.Kutil.Akce {
     private bool Validate() {
       bool valid = true;
       control = (ArzenalCtrl)Control;
+      // Run calls this from the worker of a later step's RunPreviousActions too. The editor is
+      // then validated on the thread that owns it.
+      if (control.InvokeRequired)
+        return (bool)control.Invoke(new Func<bool>(Validate));
       control.errorProvider.Clear();
       if (String.IsNullOrEmpty(Nazev)) {
         valid = false;

@@ -394,6 +394,10 @@ namespace dalviLio.Internal.Model.Kutil.Akce
             // Going through Control means that even the Valid check in Run builds the form and
             // reloads the table list.
             control = (KontTabCtrl)Control;
+            // Run calls this from the worker of RunPreviousActions too. The editor is then
+            // validated on the thread that owns it.
+            if (control.InvokeRequired)
+                return (bool)control.Invoke(new Func<bool>(Validate));
             control.errorProvider.Clear();
 
             if (string.IsNullOrEmpty(Nazev))

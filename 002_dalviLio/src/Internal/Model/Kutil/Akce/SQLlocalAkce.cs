@@ -166,6 +166,10 @@ namespace dalviLio.Internal.Model.Kutil.Akce
             // Goes through Control, so validation creates the control on its first call. The
             // errors are cleared first so only current problems stay marked.
             control = (SQLlocalCtrl)this.Control;
+            // Run calls this from the worker of a later step's RunPreviousActions too. The editor
+            // is then validated on the thread that owns it.
+            if (control.InvokeRequired)
+                return (bool)control.Invoke(new Func<bool>(Validate));
             control.errorProvider.Clear();
 
             if (string.IsNullOrEmpty(this.Nazev))
