@@ -245,10 +245,11 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                 }
 
                 // Distinct categories, sorted, define the output columns and their order.
+                string zdroj = quote + EscapeColumn(zdrojTab, quoteEsc) + quoteEsc;
                 DataTable local = kutil.DALlocal.Query("SELECT DISTINCT " + div +
-                    " FROM " + zdrojTab + " ORDER BY " + div);
+                    " FROM " + zdroj + " ORDER BY " + div);
                 DataTable values = kutil.DALlocal.Query("SELECT " + lradek + ", " + operation +
-                    " FROM " + zdrojTab + " GROUP BY " + lradek + " ORDER BY " + lradek);
+                    " FROM " + zdroj + " GROUP BY " + lradek + " ORDER BY " + lradek);
 
                 // Clone copies the schema only. The row columns stay, and the category and value
                 // columns are replaced by one column per category, all of the value column's type.
