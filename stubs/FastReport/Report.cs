@@ -56,7 +56,7 @@ namespace FastReport
         }
     }
 
-    public class Report : Base
+    public class Report : Base, IDisposable
     {
         private readonly List<DataSourceBase> dataSources = new List<DataSourceBase>();
         private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -131,6 +131,11 @@ namespace FastReport
         public string SaveToString()
         {
             return Element.ToString();
+        }
+
+        /// <summary>The stand-in holds no resources to release.</summary>
+        public void Dispose()
+        {
         }
 
         /// <summary>Opens the plain preview of the registered data.</summary>

@@ -558,6 +558,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
 
                 // The modal wait dialog blocks the form until the completed handler closes it.
                 wait.ShowDialog(control.FindForm());
+                wait.Dispose();
             }
         }
 

@@ -413,6 +413,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
             // thread and closes the dialog.
             bw.RunWorkerAsync();
             pw.ShowDialog(control.FindForm());
+            pw.Dispose();
         }
 
         /// <summary>
@@ -521,12 +522,14 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                                     catch (Exception) { }
                                 }
                                 report.Design(true);
+                                report.Dispose();
                             }
 
                         }
                     };
                     bw.RunWorkerAsync();
                     pw.ShowDialog(control.FindForm());
+                    pw.Dispose();
                 }
             }
         }

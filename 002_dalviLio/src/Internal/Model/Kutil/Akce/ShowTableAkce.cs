@@ -267,6 +267,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce {
       bw.RunWorkerAsync();
       // The dialog blocks until RunWorkerCompleted closes it.
       pw.ShowDialog(control.FindForm());
+      pw.Dispose();
     }
 
     #endregion
