@@ -245,10 +245,11 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                 }
 
                 // Distinct categories, sorted, define the output columns and their order.
+                string zdroj = quote + EscapeColumn(zdrojTab, quoteEsc) + quoteEsc;
                 DataTable local = kutil.DALlocal.Query("SELECT DISTINCT " + div +
-                    " FROM " + zdrojTab + " ORDER BY " + div);
+                    " FROM " + zdroj + " ORDER BY " + div);
                 DataTable values = kutil.DALlocal.Query("SELECT " + lradek + ", " + operation +
-                    " FROM " + zdrojTab + " GROUP BY " + lradek + " ORDER BY " + lradek);
+                    " FROM " + zdroj + " GROUP BY " + lradek + " ORDER BY " + lradek);
 
                 // Clone copies the schema only. The row columns stay, and the category and value
                 // columns are replaced by one column per category, all of the value column's type.
@@ -394,6 +395,10 @@ namespace dalviLio.Internal.Model.Kutil.Akce
             // Going through Control means that even the Valid check in Run builds the form and
             // reloads the table list.
             control = (KontTabCtrl)Control;
+            // Run calls this from the worker of RunPreviousActions too. The editor is then
+            // validated on the thread that owns it.
+            if (control.InvokeRequired)
+                return (bool)control.Invoke(new Func<bool>(Validate));
             control.errorProvider.Clear();
 
             if (string.IsNullOrEmpty(Nazev))
@@ -553,6 +558,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
 
                 // The modal wait dialog blocks the form until the completed handler closes it.
                 wait.ShowDialog(control.FindForm());
+                wait.Dispose();
             }
         }
 
