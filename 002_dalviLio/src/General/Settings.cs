@@ -91,9 +91,11 @@ namespace dalviLio.General
         /// </summary>
         public void Save()
         {
-            // Overwrites the file (no append) with the entire dictionary on every call.
+            // Overwrites the file (no append) with the entire dictionary on every call; the file is
+            // opened only once the dictionary is serialized, so a failure leaves it as it was.
+            string data = Internal.Serialization.DCSerialize<Dictionary<string, object>>(this.values);
             StreamWriter sw = new StreamWriter(filePath);
-            sw.Write(Internal.Serialization.DCSerialize<Dictionary<string, object>>(this.values));
+            sw.Write(data);
             sw.Close();
         }
 

@@ -47,7 +47,7 @@ namespace dalviLio.Internal
         internal static T DCDeserialize<T>(string serialized)
         {
             System.Runtime.Serialization.DataContractSerializer serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T),
-                new List<Type>() { typeof(List<string>) });
+                new List<Type>() { typeof(List<string>), typeof(Dictionary<string, string>) });
 
             using (StringReader sr = new StringReader(serialized))
             {

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using dalviLio.General;
 using Enterprise.Tests.Common;
 using Xunit;
@@ -66,6 +68,38 @@ namespace Enterprise.Tests.DalviLio
       {
         Directory.Delete(dir, true);
       }
+    }
+
+    [Fact]
+    public void A_value_that_cannot_be_stored_leaves_the_file_and_a_text_map_is_read_back()
+    {
+      Licence.Lift();
+      string dir = ArzDb.TempPath("dir");
+      Directory.CreateDirectory(dir);
+      try
+      {
+        Settings settings = new Settings("nastaveni.xml", dir);
+        settings.SetValue("pocet", 5);
+        settings.SetValue("popisky", new Dictionary<string, string> { { "KOD", "Kód" } });
+        Assert.Throws<SerializationException>(() => settings.SetValue("pismo", System.Drawing.SystemFonts.DefaultFont));
+
+        Settings reloaded = new Settings("nastaveni.xml", dir);
+        Assert.Equal(5, reloaded.GetValue("pocet"));
+        Assert.Equal("Kód", ((Dictionary<string, string>)reloaded.GetValue("popisky"))["KOD"]);
+      }
+      finally
+      {
+        Directory.Delete(dir, true);
+      }
+    }
+
+    [Fact]
+    public void Text_wraps_under_a_prefix_longer_than_the_line_and_nullable_types_are_told()
+    {
+      Assert.Equal("a" + Environment.NewLine + "--b", "ab".Wrap(1, "--"));
+      Assert.True(typeof(int?).IsNullableType());
+      Assert.True(typeof(string).IsNullableType());
+      Assert.False(typeof(int).IsNullableType());
     }
   }
 }
