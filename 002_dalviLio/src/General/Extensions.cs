@@ -100,9 +100,9 @@ namespace dalviLio.General
                 // remove excessive spaces, add lines to output
                 do {
                     // The width is reduced by the prefix length on every line, including the
-                    // first, which has no prefix. Example: "aaa bbb ccc" with width 7 gives "aaa
-                    // bbb" and "ccc".
-                    line = GetLine(current, maxLength - prefix.Length);
+                    // first, which has no prefix, but stays at least 1. Example: "aaa bbb ccc" with
+                    // width 7 gives "aaa bbb" and "ccc".
+                    line = GetLine(current, Math.Max(1, maxLength - prefix.Length));
                     output.Add(line);
                     current = current.Substring(line.Length).Trim();
                 } while (current.Length > 0);
@@ -291,7 +291,8 @@ namespace dalviLio.General
 
         public static bool IsNullableType(this Type type)
         {
-            type = Nullable.GetUnderlyingType(type) ?? type;
+            if (Nullable.GetUnderlyingType(type) != null)
+                return true;
             if (type.IsValueType)
             {
                 return false;
@@ -364,10 +365,14 @@ namespace dalviLio.General
         {
             var props = grid.GetGridProps();
             
-            // The handlers below read summaryFunc when they run, so a later call also changes the
-            // function they invoke.
+            // The handlers below read summaryFunc when they run, so a later call only changes the
+            // function they invoke; the handlers are hooked by the first call alone.
             if (props.ContainsKey("summaryFunc"))
+            {
                 props["summaryFunc"] = function;
+                if (grid.IsSummaryOn()) grid.UpdateSummary();
+                return;
+            }
             else
                 props.Add("summaryFunc", function);
 
