@@ -303,5 +303,58 @@ namespace Enterprise.Tests.DalviLioGui
                 form.Close();
             }
         }
+    
+
+        [Fact]
+        public void Cell_editors_move_on_Tab_keep_a_required_value_and_the_column_width()
+        {
+            var table = new DataTable();
+            table.Columns.Add("KOD", typeof(string));
+            table.Columns.Add("STAV", typeof(int));
+            table.Columns.Add("PLATNOST", typeof(DateTime));
+            table.Rows.Add("PY", 1, new DateTime(2020, 1, 2));
+            var items = new System.Collections.Generic.List<dalviLio.General.ListBoxItem> { new dalviLio.General.ListBoxItem("(žádný)", null), new dalviLio.General.ListBoxItem("dobrý", 1) };
+            var header = new Header { StretchMode = ColumnStretchMode.Last };
+            header.Columns.Add(new Column("KOD"));
+            header.Columns.Add(new Column("STAV") { Editor = new dalviLio.General.DapforExtras.ComboBoxEditor(items, false) });
+            header.Columns.Add(new Column("PLATNOST") { Width = 160, Editor = dalviLio.General.DapforHelper.EditorByType(typeof(DateTime), false) });
+            var grid = new Grid { Dock = DockStyle.Fill };
+            grid.Headers.Add(header);
+            PaintCellEventArgs painted = null;
+            grid.PaintCell += (s, e) => { if (e.Cell.Column.Id == "STAV") painted = e; };
+            using (var form = new Form { Width = 700 })
+            {
+                form.Controls.Add(grid);
+                form.Show();
+                grid.DataSource = table;
+                Func<Control> list = () => Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<ListBox>()).FirstOrDefault();
+                Action<string, Func<Control>, Action<Control>> edit = (id, find, act) =>
+                {
+                    bool acted = false;
+                    var timer = new Timer { Interval = 100 };
+                    timer.Tick += (s, e) => { Control c = find(); if (c == null) return; timer.Dispose(); act(c); acted = true; };
+                    timer.Start();
+                    grid.Rows[0][id].Edit();
+                    Assert.True(Ui.PumpUntil(() => acted && TestDb.Get<object>(grid, "editService") == null));
+                };
+
+                // An empty item among the choices does not stop the cell showing its item.
+                grid.Refresh();
+                Assert.True(Ui.PumpUntil(() => painted != null));
+                Assert.Equal("dobrý", painted.Text);
+
+                // Tab in the open list moves on to the next column.
+                edit("STAV", list, c => { ((ListBox)c).SelectedIndex = 1; TestDb.Call(c, "OnPreviewKeyDown", new PreviewKeyDownEventArgs(Keys.Tab)); });
+                Assert.Equal("PLATNOST", TestDb.Get<Column>(grid, "focusColumn").Id);
+
+                // Closing the list without a choice keeps the value of a column that must not be empty.
+                edit("STAV", list, c => TestDb.Call(c.FindForm(), "OnDeactivate", EventArgs.Empty));
+                Assert.Equal(1, table.Rows[0]["STAV"]);
+
+                // The date editor gives the stretched last column back its own width.
+                edit("PLATNOST", () => grid.Controls.OfType<DateTimePicker>().FirstOrDefault(), c => TestDb.Call(c, "OnPreviewKeyDown", new PreviewKeyDownEventArgs(Keys.Escape)));
+                Assert.Equal(160, header["PLATNOST"].Width);
+            }
+        }
     }
 }

@@ -128,9 +128,9 @@ namespace dalviLio.General.DapforExtras
                                 {
                                     result = EndEdit(listBox, value);
                                     service.CloseDropDown();
-                                    // Shift+Tab maps to MovingRight and plain Tab to MovingLeft,
-                                    // as written; navigation only happens when the grid allows it.
-                                    gridService.StopEditReason = e.Shift ? StopEditReason.MovingRight : StopEditReason.MovingLeft;
+                                    // Shift+Tab maps to MovingLeft and plain Tab to MovingRight;
+                                    // navigation only happens when the grid allows it.
+                                    gridService.StopEditReason = e.Shift ? StopEditReason.MovingLeft : StopEditReason.MovingRight;
                                 }
                                 break;
                         }
@@ -190,9 +190,9 @@ namespace dalviLio.General.DapforExtras
 		
 		public override object EndEdit(ListBox listBox, object value)
 		{
-			// With empty not allowed, closing without a selection clears the cell to null;
+			// With empty allowed, closing without a selection clears the cell to null;
 			// otherwise the old value is kept.
-			if (listBox.SelectedItem == null && !allowEmpty)
+			if (listBox.SelectedItem == null && allowEmpty)
 				return null;
 			if (listBox.SelectedItem == null)
 				return value;
@@ -203,7 +203,7 @@ namespace dalviLio.General.DapforExtras
 		{
 			if (reason == StopEditReason.Cancel)
 				return value;
-			if (listBox.SelectedItem == null && !allowEmpty)
+			if (listBox.SelectedItem == null && allowEmpty)
 				return null;
 			if (listBox.SelectedItem == null)
 				return value;
@@ -219,11 +219,11 @@ namespace dalviLio.General.DapforExtras
 		{
 			// The cell value is matched against item values; an unmatched value is shown by its
 			// own text.
-			ListBoxItem lbi = items.Find(delegate(ListBoxItem lbia) { return lbia.Value.Equals(e.Cell.Value); });
+			ListBoxItem lbi = items.Find(delegate(ListBoxItem lbia) { return Equals(lbia.Value, e.Cell.Value); });
 			try
 			{
-			    // A null cell value throws here and the exception is swallowed, leaving the text
-			    // as the grid set it.
+			    // A null cell value with no null item throws here and the exception is swallowed,
+			    // leaving the text as the grid set it.
 			    e.Text = lbi == null ? e.Cell.Value.ToString() : lbi.Display;
 			}
 			catch (Exception)

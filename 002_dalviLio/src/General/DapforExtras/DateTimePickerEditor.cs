@@ -45,6 +45,7 @@ namespace dalviLio.General.DapforExtras
             tempDate.CustomFormat = this.Format;
             tempDate.ShowCheckBox = true;
             Rectangle oldRect = cell.VisibleBounds;
+            Size oldSize = new Size(cell.Column.Width, cell.Row.Height);
             Rectangle rect = new Rectangle(oldRect.Location, oldRect.Size);
             // Widens the column to at least 150 px and the row to the picker's height while
             // editing, so the picker fits.
@@ -63,8 +64,8 @@ namespace dalviLio.General.DapforExtras
             result = service.CellEditControl(tempDate, rect, reason);
             try{
             // Restores the original column width and row height whatever the outcome.
-            cell.Column.Width = oldRect.Width;
-            cell.Row.Height = oldRect.Height;
+            cell.Column.Width = oldSize.Width;
+            cell.Row.Height = oldSize.Height;
                 switch (result)
                 {
                     case StopEditReason.EscapePressed:
@@ -102,6 +103,8 @@ namespace dalviLio.General.DapforExtras
             }
             catch (Exception)
             {
+                // A value the cell refuses reaches the grid as an error, not as a commit.
+                throw;
             }
             return result;
         }
