@@ -190,10 +190,9 @@ namespace dalviLio.General.DapforExtras
 		
 		public override object EndEdit(ListBox listBox, object value)
 		{
-			// With empty allowed, closing without a selection clears the cell to null;
-			// otherwise the old value is kept.
-			if (listBox.SelectedItem == null && allowEmpty)
-				return null;
+			// Closing without a selection keeps the old value, also where empty is not allowed.
+			if (listBox.SelectedItem == null && !allowEmpty)
+				return value;
 			if (listBox.SelectedItem == null)
 				return value;
 			return ((ListBoxItem) listBox.SelectedItem).Value;
@@ -203,8 +202,8 @@ namespace dalviLio.General.DapforExtras
 		{
 			if (reason == StopEditReason.Cancel)
 				return value;
-			if (listBox.SelectedItem == null && allowEmpty)
-				return null;
+			if (listBox.SelectedItem == null && !allowEmpty)
+				return value;
 			if (listBox.SelectedItem == null)
 				return value;
 			return ((ListBoxItem) listBox.SelectedItem).Value;
