@@ -67,6 +67,8 @@ namespace dorneTix
             }
             catch (Exception ex)
             {
+                if (conn.State == System.Data.ConnectionState.Open)
+                    conn.Close();
                 ShowError(ex.Message);
             }
 
@@ -89,7 +91,7 @@ namespace dorneTix
             }
             catch (Exception ex)
             {
-                if (conn.State == System.Data.ConnectionState.Open)
+                if (conn != null && conn.State == System.Data.ConnectionState.Open)
                     conn.Close();
                 ShowError(ex.Message);
             }
@@ -122,7 +124,7 @@ namespace dorneTix
             }
             catch (Exception ex)
             {
-                if (conn.State == System.Data.ConnectionState.Open)
+                if (conn != null && conn.State == System.Data.ConnectionState.Open)
                     conn.Close();
                 ShowError(ex.Message);
             }
@@ -144,7 +146,7 @@ namespace dorneTix
             }
             catch (Exception ex)
             {
-                if (conn.State == System.Data.ConnectionState.Open)
+                if (conn != null && conn.State == System.Data.ConnectionState.Open)
                     conn.Close();
                 ShowError(ex.Message);
             }
@@ -168,7 +170,7 @@ namespace dorneTix
             }
             catch (Exception)
             {
-                if (conn.State == System.Data.ConnectionState.Open)
+                if (conn != null && conn.State == System.Data.ConnectionState.Open)
                     conn.Close();
                 return false;
             }
@@ -193,7 +195,7 @@ namespace dorneTix
             finally
             {
                 // Runs even when creation fails; in that case null is returned.
-                if (conn.State == System.Data.ConnectionState.Open)
+                if (conn != null && conn.State == System.Data.ConnectionState.Open)
                     conn.Close();
             }
             return da;

@@ -125,10 +125,11 @@ namespace dorneTix
         private void grid_DoubleClick(object sender, EventArgs e)
         {
             // DoubleClick carries no position, so the row is found from the cursor. A double-click
-            // outside a row gives null and is ignored.
+            // outside a row gives null and is ignored, as is one on a group row, which has no
+            // table row behind it.
             Point p = grid.PointToClient(Cursor.Position);
             Row r = grid.HitTests.RowTest(p);
-            if (r != null)
+            if (r != null && !r.IsGroup)
             {
                 // DataSourceIndex points to the row in the DataTable, not the row's on-screen
                 // position. The two differ once the grid is sorted or grouped, and grouping is

@@ -367,7 +367,7 @@ namespace dorneTix
                 while (r.Read())
                     t.Rows.Add(Enumerable.Range(0, r.FieldCount).Select(r.GetValue).ToArray());
             }
-            // DbHandler leaves its connection open, also when the command fails once it is open.
+            // DbHandler leaves its connection open for the reader.
             if (cmd.Connection != null) cmd.Connection.Close();
             return t;
         }

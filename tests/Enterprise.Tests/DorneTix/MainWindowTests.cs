@@ -122,6 +122,22 @@ namespace Enterprise.Tests.DorneTix
         }
 
         [Fact]
+        public void DoubleClickOnAGroupRowOpensNoDetail()
+        {
+            main.Show();
+            var grid = Ui.Find<Dapfor.Net.Ui.Grid>(main, "grid");
+            grid.Headers[0]["MESTO"].Grouped = true;
+            Dapfor.Net.Ui.Row town = grid.Rows[0];
+            Assert.True(town.IsGroup);
+            // The handler finds the row under the mouse pointer.
+            int y = Enumerable.Range(0, grid.Height).First(i => grid.HitTests.RowTest(new Point(10, i)) == town);
+            Cursor.Position = grid.PointToScreen(new Point(10, y));
+            var filterGrid = Field<FilterGrid>(main, "filterGrid");
+            filterGrid.GetType().GetMethod("grid_DoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(filterGrid, new object[] { grid, EventArgs.Empty });
+            Assert.Empty(Application.OpenForms.OfType<TreeDetail>());
+        }
+
+        [Fact]
         public void DetailShowsATreeOrAGroup()
         {
             using (var t = new TreeDetail("11", ""))
@@ -185,10 +201,12 @@ namespace Enterprise.Tests.DorneTix
             w.Show();
             var list = Field<ListBox>(w, "listBox1");
             var grid = Field<DataGridView>(w, "dataGridView1");
-            // a change in the first row, the current cell never moved off it; then a new row in
-            // the empty list, and in Priority a new row, a changed one and a deleted one
+            // a change in the first row, the current cell never moved off it, saved by picking
+            // another list (and at the end by closing the window); then a new row in the empty
+            // list, and in Priority a new row, a changed one and a deleted one
             Type(list, grid, dorneTix.Properties.Resources.tree_species, 0, "Tilia", "Linden");
             Type(list, grid, dorneTix.Properties.Resources.surface_sealing, 0, "S1", "Sealed");
+            Assert.Equal("Linden", Scalar("SELECT TAXON_LOCAL FROM C_TAXONY"));
             Type(list, grid, dorneTix.Properties.Resources.priority, 2, "3", "Urgent");
             Type(list, grid, null, 3, "4", "Later");
             grid.CurrentCell = grid[1, 1];
@@ -196,14 +214,24 @@ namespace Enterprise.Tests.DorneTix
             // the Delete key, as the grid gets it from the keyboard
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
             Type(list, grid, null, 0, "1", "Lowest");
-            Type(list, grid, dorneTix.Properties.Resources.tree_species, 0);
+            Type(list, grid, dorneTix.Properties.Resources.tree_species, 0, "Tilia", "Small-leaved lime");
             w.Close();
 
-            Assert.Equal("Linden", Scalar("SELECT TAXON_LOCAL FROM C_TAXONY"));
+            Assert.Equal("Small-leaved lime", Scalar("SELECT TAXON_LOCAL FROM C_TAXONY"));
             Assert.Equal("1: S1 Sealed", Scalar("SELECT COUNT(*) || ': ' || GROUP_CONCAT(CODE || ' ' || CAPTION) FROM C_ASFALT"));
             Assert.Equal("3: 1 Lowest,3 Urgent,4 Later", Scalar("SELECT COUNT(*) || ': ' || GROUP_CONCAT(CODE || ' ' || CAPTION) FROM (SELECT * FROM C_NAL_ZAS ORDER BY CODE)"));
             Assert.Equal(3, main.getLookupTable("C_NAL_ZAS").Tables[0].Rows.Count);
             Assert.True(Ui.MenuItem(main, "lookupTablesMenu").Enabled);
+        }
+
+        [Fact]
+        public void WithoutAConnectionDbHandlerReportsAndAnswersEmpty()
+        {
+            Assert.False(main.OpenDatabase(sdf + ".missing"));
+            Assert.Empty(DbHandler.RunQuery("SELECT * FROM T_STROM").Tables);
+            Assert.Equal(0, DbHandler.RunNonQuery("DELETE FROM T_STROM"));
+            Assert.Null(DbHandler.RunScalarQuery("SELECT COUNT(*) FROM T_STROM"));
+            Assert.Equal(4, Ui.Shown.Count);
         }
 
         [Fact]
