@@ -234,7 +234,9 @@ namespace dorneTix.map
             // on the success path of the completed handler.
             objects.IsVisibile = false;
 
-            BW.DoWork += (s, args) =>
+            // The work runs on the UI thread, which owns the display options, the overlay and the
+            // list: a second load started meanwhile waits until this one is done.
+            BW.DoWork += (s, args) => Invoke((MethodInvoker)delegate
             {
                 try
                 {
@@ -306,12 +308,11 @@ namespace dorneTix.map
                     {
                         if (x.Point != PointLatLng.Empty)
                         {
-                            // Filtered is set only inside CreateMarker, so this test sees the
-                            // value left by an earlier pass over treeList.
+                            // Filtered is set inside CreateMarker, so the marker is made before
+                            // this test.
+                            newMarker = CreateMarker(x);
                             if (CBshowOnlyFilteredTrees.Checked==false || x.Filtered==true) 
                             {
-                                newMarker = CreateMarker(x);
-
                                 if (StromID != null) // single tree map
                                 {
                                     if (StromID.Equals(x.STROM_ID.ToString()))
@@ -338,7 +339,7 @@ namespace dorneTix.map
                     // completed handler can tell success from failure by a null Result.
                     args.Result = e;
                 }                
-            };
+            });
 
             // RunWorkerCompleted is raised on the thread that started the worker, which is the UI
             // thread here, so the grid can be rebound in this handler.
@@ -677,11 +678,12 @@ namespace dorneTix.map
 
         private void button8_Click(object sender, EventArgs e)
         {
-            // Expects a point as the decimal separator, matching the invariant formatting used to
-            // fill these boxes.
-            double lat = double.Parse(textBoxLat.Text, CultureInfo.InvariantCulture);
-            double lng = double.Parse(textBoxLng.Text, CultureInfo.InvariantCulture);
-            MainMap.Position = new PointLatLng(lat, lng);
+            // Commas become points, as for the stored positions, so both decimal styles parse under
+            // the invariant culture; a value that still does not parse leaves the map where it is.
+            double lat, lng;
+            if (double.TryParse(textBoxLat.Text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out lat)
+                && double.TryParse(textBoxLng.Text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out lng))
+                MainMap.Position = new PointLatLng(lat, lng);
         }
 
         private void textBoxGeo_KeyPress(object sender, KeyPressEventArgs e)
@@ -827,7 +829,8 @@ namespace dorneTix.map
                 Font printFont = new Font("Arial", 14, FontStyle.Bold);
                 e.Graphics.DrawString(TBmapTitle.Text, printFont, new SolidBrush(Color.Black), e.MarginBounds.Location);
             }
-            e.Graphics.DrawImage(Program.ScaleImage(printImage, r.Size), r.Location);                        
+            using (Image scaled = Program.ScaleImage(printImage, r.Size))
+                e.Graphics.DrawImage(scaled, r.Location);
             printImage.Dispose();
         }
 
@@ -946,6 +949,8 @@ namespace dorneTix.map
         private void treeGrid_PaintRow(object sender, Dapfor.Net.Ui.PaintRowEventArgs e)
         {
             TreeInMap tim = (TreeInMap)(e.Row.DataObject);
+            // Group rows have no tree behind them and keep their own colour.
+            if (tim == null) return;
             if (tim.Marker!=null)
             {
                 // Rows of trees on the map are tinted green and rows of unplaced trees salmon;

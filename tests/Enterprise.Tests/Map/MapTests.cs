@@ -101,6 +101,19 @@ namespace Enterprise.Tests.Map
         }
 
         [Fact]
+        public void OnlyTheFilteredTreesAreShownWhenAsked()
+        {
+            Field<CheckBox>(map, "CBshowOnlyFilteredTrees").Checked = true;
+            Assert.True(Ui.PumpUntil(() => objects.IsVisibile));
+            var all = Field<System.Data.DataSet>(map, "trees");
+            var filtered = all.Clone();
+            filtered.Tables[0].ImportRow(all.Tables[0].Select("STROM_ID=12")[0]);
+            map.LoadTrees(filtered, all);
+            Assert.True(Ui.PumpUntil(() => objects.IsVisibile));
+            Assert.Equal(new[] { 12 }, objects.Markers.Select(m => (int)Prop(m.Tag, "STROM_ID")));
+        }
+
+        [Fact]
         public void DisplayOptionsChangeTheTooltips()
         {
             Field<CheckBox>(map, "CBShowArboTags").Checked = true;
@@ -162,6 +175,16 @@ namespace Enterprise.Tests.Map
             geo.Text = "Mnichov";
             map.GetType().GetMethod("textBoxGeo_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, new object[] { geo, new KeyPressEventArgs('\r') });
             Assert.Contains(Ui.Shown, s => s != null && s.EndsWith("Mnichov"));
+        }
+
+        [Fact]
+        public void TheLastMapTypeCanBeChosen()
+        {
+            var types = Field<ComboBox>(map, "comboBoxMapType");
+            types.SelectedIndex = types.Items.Count - 1;
+            map.GetType().GetMethod("comboBoxMapType_DropDownClosed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, new object[] { types, EventArgs.Empty });
+            Assert.NotNull(gmap.MapProvider);
+            Assert.Same(types.SelectedItem, gmap.MapProvider);
         }
 
         [Fact]
