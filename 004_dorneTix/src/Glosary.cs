@@ -74,9 +74,8 @@ namespace dorneTix
         {
             var strCont = text;
 
-            // Greedy match: with two {-...-} markers on one line, the group spans from the first
-            // to the last.
-            var regCodebook = new Regex("{-(.+)-}");
+            // Lazy match: with two {-...-} markers on one line, each is matched on its own.
+            var regCodebook = new Regex("{-(.+?)-}");
             // Placeholders 1 to 4 map to rating codes 2 to 5.
             strCont = strCont.Replace("{-1-}", Program.MainForm.tree.MapHodnoceni("2"));
             strCont = strCont.Replace("{-2-}", Program.MainForm.tree.MapHodnoceni("3"));
@@ -85,10 +84,8 @@ namespace dorneTix
             var codebookExists = regCodebook.Match(strCont);
             if (codebookExists.Success)
             {
-                var codes = codebookExists.Groups;
-                // Every remaining {-...-} marker is replaced with the list for the first marker's
-                // name.
-                strCont = regCodebook.Replace(strCont, LookToString(codes[1].Value));
+                // Every remaining {-...-} marker is replaced with the list for its own name.
+                strCont = regCodebook.Replace(strCont, m => LookToString(m.Groups[1].Value));
             }
 
             return strCont;

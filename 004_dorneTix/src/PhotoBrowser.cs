@@ -254,8 +254,9 @@ namespace dorneTix
         private void pqr(object o, PrintPageEventArgs e)
         {
             // The image is drawn at the top-left corner of the page margins, scaled to the margin
-            // size.
-            e.Graphics.DrawImage(Program.ScaleImage(pictureBox1.Image, e.MarginBounds.Size), e.MarginBounds.Location);
+            // size; the scaled copy is released once drawn.
+            using (Image scaled = Program.ScaleImage(pictureBox1.Image, e.MarginBounds.Size))
+                e.Graphics.DrawImage(scaled, e.MarginBounds.Location);
         }
 
         private void LLOpenExternal_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

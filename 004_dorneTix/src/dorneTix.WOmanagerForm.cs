@@ -514,20 +514,20 @@ namespace dorneTix
                 {
                     // A value of 100 fills the bar and starts the timer that hides it again.
                     this.Status = 100;
+                    // Rows inserted before a failure count too, so costs and jobs are refreshed first.
+                    if (reload)
+                    {
+                        UpdateCosts(wo_id);
+                        LoadJobs(wo_id);
+                        // aktualizace mainForm, aby se archivované WO vykreslovali černě a brali se v úvahu při dalších vkládání
+                        Program.MainForm.Reload();
+                    }
                     if (args.Result != null)
                     {
                         MessageBox.Show("Nastala chyba!" + Environment.NewLine + ((Exception)args.Result).Message, "Chyba", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
                     {
-                        if (reload)
-                        {
-                            UpdateCosts(wo_id);
-                            LoadJobs(wo_id);
-                            // aktualizace mainForm, aby se archivované WO vykreslovali černě a brali se v úvahu při dalších vkládání
-                            Program.MainForm.Reload();
-                        }
-
                         if (err > 0)
                          {
                             //pokud se nepodarilo ulozit nekterou p
@@ -755,13 +755,16 @@ namespace dorneTix
                         rpt.RegisterData(lks, "C_TECHNOL");
 
                         // TopMost is cleared so the report preview can come in front of this form.
-                        // Errors from the preview are ignored, so TopMost is always restored.
+                        // Errors from the preview are shown, and TopMost is always restored.
                         this.TopMost = false;
                         try
                         {
                             rpt.Show(true);
                         }
-                        catch (Exception) { }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, Resources.error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                         this.TopMost = true;
                     }
 
