@@ -245,24 +245,28 @@ namespace dalviLio.Gui
                             }));
                         }
 
-                        // Orders visible columns as the fields are listed in the configuration;
-                        // fields without a grid column (hidden ones) throw and are skipped without
-                        // using an index.
-                        int index = 0;
-                        foreach (string n in ciselnik.Fields.Keys)
+                        // Column order, data source and tag are set on the UI thread too.
+                        this.Invoke(new MethodInvoker(() =>
                         {
-                            try
+                            // Orders visible columns as the fields are listed in the configuration;
+                            // fields without a grid column (hidden ones) throw and are skipped without
+                            // using an index.
+                            int index = 0;
+                            foreach (string n in ciselnik.Fields.Keys)
                             {
-                                Gdata.Headers[0][n].VisibleIndex = index;
-                                index++;
+                                try
+                                {
+                                    Gdata.Headers[0][n].VisibleIndex = index;
+                                    index++;
+                                }
+                                catch (Exception)
+                                {
+                                }
                             }
-                            catch (Exception)
-                            {
-                            }
-                        }
 
-                        Gdata.DataSource = dt;
-                        Gdata.Tag = ciselnik;
+                            Gdata.DataSource = dt;
+                            Gdata.Tag = ciselnik;
+                        }));
                     }
                 }
                 catch (Exception ex)
@@ -470,7 +474,7 @@ namespace dalviLio.Gui
                             if (Path.GetExtension(ciselnik.ReportFile).ToLower().Equals(".frx"))
                             {
                                 string dir = Path.GetDirectoryName(ciselnik.ReportFile);
-                                if (!Directory.Exists(dir))
+                                if (dir.Length > 0 && !Directory.Exists(dir))
                                 {
                                     Directory.CreateDirectory(dir);
                                 }
@@ -652,13 +656,13 @@ namespace dalviLio.Gui
                 {
                     // Non-editable cells are tinted by lowering green and blue by 20, and editable
                     // ones by lowering red and blue by 20; e.g. a white 255,255,255 background
-                    // becomes 255,235,235 or 235,255,235. Rows with errors are drawn in
-                    // half-transparent red instead.
-                    e.Appearance.BackColor = Color.FromArgb(e.Appearance.BackColor.R, e.Appearance.BackColor.G - 20, e.Appearance.BackColor.B - 20);
+                    // becomes 255,235,235 or 235,255,235; a component below 20 stops at 0. Rows
+                    // with errors are drawn in half-transparent red instead.
+                    e.Appearance.BackColor = Color.FromArgb(e.Appearance.BackColor.R, Math.Max(0, e.Appearance.BackColor.G - 20), Math.Max(0, e.Appearance.BackColor.B - 20));
                 }
                 else
                 {
-                    e.Appearance.BackColor = Color.FromArgb(e.Appearance.BackColor.R - 20, e.Appearance.BackColor.G, e.Appearance.BackColor.B - 20);
+                    e.Appearance.BackColor = Color.FromArgb(Math.Max(0, e.Appearance.BackColor.R - 20), e.Appearance.BackColor.G, Math.Max(0, e.Appearance.BackColor.B - 20));
                 }
             }
         }
@@ -861,6 +865,7 @@ namespace dalviLio.Gui
                     pw.ReportProgress = bw;
                     bw.DoWork += delegate(object s, DoWorkEventArgs args)
                     {
+                        System.Net.Mail.MailMessage mail = null;
                         try
                         {
                             dalviLio.Data.Export.ToXLS(path, data, null, delegate(int status, object o)
@@ -869,7 +874,7 @@ namespace dalviLio.Gui
                             });
                             // The mail is sent from and to the same address entered in the dialog;
                             // the exported temporary file is deleted after sending.
-                            System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage(mf.Mail, mf.Mail);
+                            mail = new System.Net.Mail.MailMessage(mf.Mail, mf.Mail);
                             mail.Subject = "Export číselníku";
                             mail.Body =
                                 "Dobrý den,<br/>vámi požadovaný export naleznete v příloze.<br/><br/>Tým NORVATEC";
@@ -879,12 +884,16 @@ namespace dalviLio.Gui
                             att.Name = "ciselnik.xls";
                             mail.Attachments.Add(att);
                             OnSendMail(mail);
-                            mail.Dispose();
-                            File.Delete(path);
                         }
                         catch (Exception ex)
                         {
                             args.Result = ex;
+                        }
+                        finally
+                        {
+                            if (mail != null)
+                                mail.Dispose();
+                            File.Delete(path);
                         }
                     };
                     bw.RunWorkerCompleted += (s, args) =>
@@ -898,6 +907,7 @@ namespace dalviLio.Gui
                     bw.RunWorkerAsync();
                     pw.ShowDialog(this);
                 }
+                mf.Dispose();
             }
             catch (Exception ex)
             {

@@ -238,26 +238,31 @@ namespace dalviLio.Gui
                                 this.Gtable.Headers[0].Columns.Add(col);
                             }));
                         }
-                        //Srovnáme sloupce podle definice
-                        int i = 0;
-                        foreach (string name in ciselnik.Fields.Keys)
+                        // Column order and data source belong to the header and grid of the
+                        // UI thread too, so they are set there as well.
+                        this.Invoke((MethodInvoker)(() =>
                         {
-                            try
+                            //Srovnáme sloupce podle definice
+                            int i = 0;
+                            foreach (string name in ciselnik.Fields.Keys)
                             {
-                                // Column order follows the order of the keys in Fields. A field
-                                // the database did not return has no column, so the indexer throws
-                                // and the field is skipped. The index i only advances after a
-                                // successful assignment, so visible indexes stay contiguous. For
-                                // fields A, B, C with B missing, A gets 0 and C gets 1.
-                                this.Gtable.Headers[0][name].VisibleIndex = i;
-                                i++;
+                                try
+                                {
+                                    // Column order follows the order of the keys in Fields. A field
+                                    // the database did not return has no column, so the indexer throws
+                                    // and the field is skipped. The index i only advances after a
+                                    // successful assignment, so visible indexes stay contiguous. For
+                                    // fields A, B, C with B missing, A gets 0 and C gets 1.
+                                    this.Gtable.Headers[0][name].VisibleIndex = i;
+                                    i++;
+                                }
+                                catch (Exception)
+                                {
+                                    //Pokud se solopec nebude ve výpisu z db vůbec vyskyytovat skočíme přes výjimku
+                                }
                             }
-                            catch (Exception)
-                            {
-                                //Pokud se solopec nebude ve výpisu z db vůbec vyskyytovat skočíme přes výjimku
-                            }
-                        }
-                        this.Gtable.DataSource = tabData;
+                            this.Gtable.DataSource = tabData;
+                        }));
                     }
                 }
                 catch (Exception ex)
@@ -377,7 +382,7 @@ namespace dalviLio.Gui
                                 if (System.IO.Path.GetExtension(c.ReportFile).ToLower().Equals(".frx"))
                                 {
                                     string dir = System.IO.Path.GetDirectoryName(c.ReportFile);
-                                    if (!Directory.Exists(dir))
+                                    if (dir.Length > 0 && !Directory.Exists(dir))
                                     {
                                         Directory.CreateDirectory(dir);
                                     }
@@ -536,6 +541,7 @@ namespace dalviLio.Gui
                     pw.ReportProgress = bw;
                     bw.DoWork += delegate (object s, DoWorkEventArgs args)
                     {
+                        System.Net.Mail.MailMessage mail = null;
                         try
                         {
                             Export.ToXLS(path, data, null, (int status, object o) =>
@@ -543,7 +549,7 @@ namespace dalviLio.Gui
                                 bw.ReportProgress(status);
                             });
                             // The same address is used as both sender and recipient.
-                            System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage(mf.Mail, mf.Mail);
+                            mail = new System.Net.Mail.MailMessage(mf.Mail, mf.Mail);
                             mail.Subject = "Export číselníku";
                             mail.Body = "Dobrý den,<br/>vámi požadovaný export naleznete v příloze.<br/><br/>Tým NORVATEC";
                             mail.IsBodyHtml = true;
@@ -554,12 +560,16 @@ namespace dalviLio.Gui
                             // handler must finish using it, attachment included, before returning.
                             // The temp file is deleted afterwards.
                             OnSendMail(mail);
-                            mail.Dispose();
-                            File.Delete(path);
                         }
                         catch (Exception ex)
                         {
                             args.Result = ex;
+                        }
+                        finally
+                        {
+                            if (mail != null)
+                                mail.Dispose();
+                            File.Delete(path);
                         }
                     };
                     bw.RunWorkerCompleted += (s, args) =>
@@ -573,6 +583,7 @@ namespace dalviLio.Gui
                     bw.RunWorkerAsync();
                     pw.ShowDialog(this);
                 }
+                mf.Dispose();
             }
             catch (Exception ex)
             {

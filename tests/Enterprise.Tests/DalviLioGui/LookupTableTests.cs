@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net.Mail;
@@ -203,6 +205,31 @@ namespace Enterprise.Tests.DalviLioGui
                 Assert.Equal(new[] { dalviLio.Properties.Resources.message42 }, Ui.Shown);
                 Assert.True(((DataTable)data.DataSource).Select("NAZEV = 'Buk'")[0].HasErrors);
                 Assert.Equal(2, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM C_DRUH")));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void Manager_tints_the_cells_of_a_row_under_a_dark_selection()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                var form = new LookupTableManager(db.Dal, TestDb.Config());
+                form.Show();
+                Grid data = TestDb.Get<Grid>(form, "Gdata");
+                Assert.True(Ui.PumpUntil(() => data.Rows.Count == 2 && data.DataSource is DataTable && !TestDb.Get<bool>(form, "PreventClosing")), string.Join(" | ", Ui.Shown));
+
+                // A selection highlight without red, as Windows' (0, 120, 215), on the focused row
+                // (2, 121, 216): the key column is tinted in green and blue, the editable one in
+                // red and blue, each stopping at 0.
+                data.Selection.Color = Color.FromArgb(0, 120, 215);
+                data.Rows[0].Selected = true;
+                var painted = new List<Color>();
+                data.PaintCell += (s, e) => { if (e.Cell.Row.Selected) painted.Add(e.Appearance.BackColor); };
+                using (var bitmap = new Bitmap(data.Width, data.Height))
+                    data.DrawToBitmap(bitmap, new Rectangle(Point.Empty, data.Size));
+                Assert.Equal(new[] { Color.FromArgb(2, 101, 196), Color.FromArgb(0, 121, 196) }, painted.Distinct());
                 form.Close();
             }
         }
