@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using dalviLio.Gui;
@@ -109,6 +111,51 @@ namespace Enterprise.Tests.DalviLioGui
                 Assert.Equal(new[] { dalviLio.Properties.Resources.message12 }, Ui.Shown);
                 Assert.Equal("druh.KOD=1;", TestDb.Get<string>(links, "Napojeni"));
                 links.Dispose();
+            }
+        }
+
+        [Fact]
+        public void The_attach_dialog_lists_each_table_once_and_closes_its_wait_dialog_when_the_list_fails()
+        {
+            using (var db = new TestDb())
+            {
+                Ui.Reset(DialogResult.OK);
+                Plocha stromy = Plocha.Find(db.Dal, "Stromy");
+                var form = new dalviLio.Gui.Private.FormPripojTabulku(db.Dal, stromy, null);
+                ListView list = TestDb.Get<ListView>(form, "LVTabulky");
+                form.Show();
+                Assert.True(Ui.PumpUntil(() => list.Items.Count == 2 && !Application.OpenForms.OfType<PleaseWait>().Any(w => w.Visible)), string.Join(" | ", Ui.Shown));
+
+                // Both name filters ticked before the list is filled again: each table is listed once.
+                TestDb.Get<CheckBox>(form, "CBc").Checked = true;
+                TestDb.Get<CheckBox>(form, "CBt").Checked = true;
+                Stopwatch sw = Stopwatch.StartNew();
+                Ui.PumpUntil(() => sw.ElapsedMilliseconds > 1000);
+                Assert.Equal(new[] { "C_DRUH", "C_STAV" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                form.Dispose();
+
+                // The database is gone: the list's query fails, its message is shown and the wait
+                // dialog closes (one still open after 5 s is closed here and counted).
+                db.Dal.Dispose();
+                File.Delete(db.File);
+                bool stuck = false;
+                var rescue = new Timer { Interval = 5000 };
+                rescue.Tick += (s, e) =>
+                {
+                    rescue.Stop();
+                    foreach (PleaseWait w in Application.OpenForms.OfType<PleaseWait>().Where(w => w.Visible).ToList())
+                    {
+                        stuck = true;
+                        w.Close();
+                    }
+                };
+                rescue.Start();
+                form = new dalviLio.Gui.Private.FormPripojTabulku(db.Dal, stromy, null);
+                form.Show();
+                Assert.True(Ui.PumpUntil(() => Ui.Shown.Count == 1 && !Application.OpenForms.OfType<PleaseWait>().Any(w => w.Visible)));
+                rescue.Dispose();
+                Assert.False(stuck);
+                form.Dispose();
             }
         }
 

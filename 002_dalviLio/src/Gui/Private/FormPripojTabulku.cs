@@ -26,6 +26,11 @@ namespace dalviLio.Gui.Private
 
         private DataTable data;
 
+        /// <summary>
+        /// The latest load; a load started before it no longer fills the list.
+        /// </summary>
+        private BackgroundWorker posledni;
+
         private IContainer components;
         private ListView LVTabulky;
         private TextBox TBAlias;
@@ -80,7 +85,9 @@ namespace dalviLio.Gui.Private
             // The alias belongs to the previous selection, which the reload discards.
             TBAlias.Text = null;
             worker = new BackgroundWorker();
-            PleaseWait pw = new PleaseWait(message);
+            posledni = worker;
+            // Only a refreshing load shows the wait dialog.
+            PleaseWait pw = refresh ? new PleaseWait(message) : null;
             worker.DoWork += delegate (object s, DoWorkEventArgs args) 
             {
                 try
@@ -132,11 +139,13 @@ namespace dalviLio.Gui.Private
                             row = item;
                             // One delegate serves every row. Invoke waits until the UI thread has
                             // run it, so it always reads the current row before the loop moves on.
+                            // Rows of a load that a later one replaced are dropped.
                             if (action == null)
                             {
                                 action = delegate
                                 {
-                                    LVTabulky.Items.Add(row["NAME"].ToString());
+                                    if (worker == posledni)
+                                        LVTabulky.Items.Add(row["NAME"].ToString());
                                 };
                             }
                             Invoke(action);
@@ -155,13 +164,11 @@ namespace dalviLio.Gui.Private
                 {
                     MessageBox.Show(Resources.nastala_chyba + Environment.NewLine + (args.Result as Exception).Message, Resources.chyba, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
-                else
+                // The list repaints and the wait dialog closes after a failed load too.
+                LVTabulky.EndUpdate();
+                if (refresh)
                 {
-                    LVTabulky.EndUpdate();
-                    if (refresh)
-                    {
-                        pw.Close();
-                    }
+                    pw.Close();
                 }
             };
             // Paired with EndUpdate in the completion handler, so the list repaints once after all
@@ -173,6 +180,7 @@ namespace dalviLio.Gui.Private
                 // Blocks until the completion handler closes the wait dialog. Filter-only passes
                 // show no dialog.
                 pw.ShowDialog(this);
+                pw.Dispose();
             }
         }
 
