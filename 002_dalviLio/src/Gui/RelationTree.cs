@@ -186,10 +186,10 @@ namespace dalviLio.Gui
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Hand
                     );
+                    // The tree repaints again after a failed fill too.
+                    treeView.EndUpdate();
                     return;
                 }
-                // EndUpdate is reached only on success; when the worker fails, the tree stays in
-                // the update state that BeginUpdate set.
                 treeView.ExpandAll();
                 treeView.EndUpdate();
                 if (treeView.Nodes.Count > 0) treeView.SelectedNode = treeView.Nodes[0];
@@ -477,7 +477,8 @@ namespace dalviLio.Gui
                 Plocha plocha = (Plocha)zalozky.SelectedTab.Tag;
                 Tabulka tabulkaRodic = null;
                 // Pokud je vybrána nějaká tabulka (abychom věděli, jestli máme přidat rodiče)
-                if (treeView.SelectedNode != null) tabulkaRodic = (Tabulka)treeView.SelectedNode.Tag;
+                TreeNode uzelRodic = treeView.SelectedNode;
+                if (uzelRodic != null) tabulkaRodic = (Tabulka)uzelRodic.Tag;
                 FormPripojTabulku fpt = new FormPripojTabulku(DAL, plocha, tabulkaRodic);
                 if (fpt.ShowDialog() == DialogResult.OK) {
                     // Do databáze je tabulka uložena na pozadí
@@ -506,16 +507,16 @@ namespace dalviLio.Gui
                         }
                         // Nová tabulka je přidána do stromu
                         TreeNode nnode = newTabulka.GetTablesHierarchy();
-                        // The selection is read again at completion, so a change made while the
-                        // worker ran decides where the node goes.
-                        if (treeView.SelectedNode == null) {
+                        // The node goes under the parent that was selected when the table was
+                        // attached, as it is stored, whatever is selected now.
+                        if (uzelRodic == null) {
                             // Pro aktuální plochu (celou) na první uzel
                             plocha.Tabulky.Add(nnode);
                             treeView.Nodes.Add(nnode);
                         }
                         else {
                             // Nebo k rodiči
-                            treeView.SelectedNode.Nodes.Add(nnode);
+                            uzelRodic.Nodes.Add(nnode);
                         }
                         // Nová tabulka je vybraná
                         treeView.SelectedNode = nnode;

@@ -168,6 +168,7 @@ namespace dalviLio.Gui.Controls
           // zakážu auto zobrazení sloupců
           this.grid.Headers[0].AdjustColumns(true, this.data.Rows.Count > 100);
 
+          this.grid.Headers[0].FilterRemoved -= this.recomputeRows;
           this.grid.Headers[0].FilterRemoved += this.recomputeRows;
         }
 
@@ -561,12 +562,13 @@ namespace dalviLio.Gui.Controls
 
           bw.DoWork += (s, args) =>
           {
+            MailMessage mail = null;
             try
             {
               // Null is passed instead of Sloupce, unlike the save path.
               Export.ToXLS(path, data, null, (status, o) => bw.ReportProgress(status));
               // The entered address is both sender and recipient.
-              MailMessage mail = new MailMessage(mf.Mail, mf.Mail);
+              mail = new MailMessage(mf.Mail, mf.Mail);
               mail.Subject = "Export dat";
               mail.Body = @"Dobrý den,<br/>vámi požadovaný export naleznete v příloze.<br/><br/>Tým NORVATEC";
               mail.IsBodyHtml = true;
@@ -577,14 +579,18 @@ namespace dalviLio.Gui.Controls
               // Subscribers run on the worker thread, not the UI thread. With no subscriber
               // nothing is sent, but the temp file is still deleted and no error is shown.
               OnSendMail(mail);
-              // Disposing the message also releases the attachment's open file handle, so this
-              // must come before File.Delete.
-              mail.Dispose();
-              File.Delete(path);
             }
             catch (Exception ex)
             {
               args.Result = ex;
+            }
+            finally
+            {
+              // Disposing the message also releases the attachment's open file handle, so this
+              // must come before File.Delete.
+              if (mail != null)
+                mail.Dispose();
+              File.Delete(path);
             }
           };
 
@@ -600,6 +606,7 @@ namespace dalviLio.Gui.Controls
           bw.RunWorkerAsync();
           pw.ShowDialog(this.ParentForm);
         }
+        mf.Dispose();
       }
       catch (Exception ex)
       {

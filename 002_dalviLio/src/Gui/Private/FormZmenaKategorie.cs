@@ -211,7 +211,7 @@ namespace dalviLio.Gui.Private
 
         private void BTNUlozit_Click(object sender, EventArgs e)
         {
-            if (TBKategorie.Text.Length > 0)
+            if (TBKategorie.Text.TrimEnd(new char[] { '/' }).Length > 0)
             {
                 // Trailing separators are dropped, so "A/B/" is saved as "A/B".
                 dotaz.Kategorie = TBKategorie.Text.TrimEnd(new char[] { '/' });
@@ -287,6 +287,8 @@ namespace dalviLio.Gui.Private
                         }
 
                         this.tempNodes.Add(newNode);
+                        // The following segments go under the new placeholder.
+                        nodeCollection = newNode.Nodes;
                     }
                 }
 
@@ -324,12 +326,14 @@ namespace dalviLio.Gui.Private
             // the border inside the node bounds.
             rect.Width -= 1;
             rect.Height -= 1;
-            e.Graphics.DrawRectangle(new Pen(borderColor), rect);
+            Pen pen = new Pen(borderColor);
+            e.Graphics.DrawRectangle(pen, rect);
 
             TextRenderer.DrawText(e.Graphics, e.Node.Text, nodeFont,
                                       rect, textColor, TextFormatFlags.Default);
 
             brush.Dispose();
+            pen.Dispose();
         }
     }
 }

@@ -234,9 +234,9 @@ namespace dalviLio.Gui.Shared
                                                 }
                                                 else
                                                 {
-                                                    // The Marquee style is left as is. The Status setter
-                                                    // sets Continuous again the next time the bar
-                                                    // starts.
+                                                    // The bar is back to Continuous, so StatusMarquee
+                                                    // reads false until the marquee starts again.
+                                                    progressBar.Style = ProgressBarStyle.Continuous;
                                                     _Timer.Start();
                                                     Cursor = Cursors.Default;
                                                     PreventClosing = false;
