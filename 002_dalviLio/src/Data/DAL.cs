@@ -14,7 +14,7 @@ namespace dalviLio.Data
     /// <summary>
     /// Wraps one ADO.NET provider that is chosen by its invariant name. Every query method locks
     /// lockConn, opens the stored connection if it is not open, runs the command, and closes the
-    /// connection afterwards only when CloseConnection is true.
+    /// connection afterwards only when CloseConnection is true and no transaction is given.
     /// </summary>
     public class DAL : IDisposable, ICloneable
     {
@@ -192,6 +192,9 @@ namespace dalviLio.Data
 
         public DbTransaction BeginTransaction()
         {
+            // With CloseConnection the connection is closed between queries, so it is opened here.
+            if (_connection.State != ConnectionState.Open)
+                _connection.Open();
             return _connection.BeginTransaction();
         }
 
@@ -212,7 +215,8 @@ namespace dalviLio.Data
 
         /// <summary>
         /// The transaction must belong to _connection. When CloseConnection is true, the connection
-        /// is closed after each call, so a transaction cannot span several calls.
+        /// is closed after each call that is given no transaction, so a call without it ends the
+        /// transaction.
         /// </summary>
         public DataTable Query(string commandText, Parameters parameters, DbTransaction transaction)
         {
@@ -234,17 +238,22 @@ namespace dalviLio.Data
                 if (_connection.State != ConnectionState.Open)
                     _connection.Open();
 
-                // KeyInfo adds primary-key information, so the loaded DataTable gets key
-                // constraints, and Load can fail when the result set breaks them.
-                reader = command.ExecuteReader(CommandBehavior.KeyInfo);
+                try
+                {
+                    // KeyInfo adds primary-key information, so the loaded DataTable gets key
+                    // constraints, and Load can fail when the result set breaks them.
+                    reader = command.ExecuteReader(CommandBehavior.KeyInfo);
 
-                res = new DataTable();
-                res.Load(reader);
-
-                // When the command throws, this line is skipped and the connection stays open. It
-                // is reopened on the next call only if its state is not Open.
-                if (CloseConnection && _connection.State == ConnectionState.Open)
-                    _connection.Close();
+                    res = new DataTable();
+                    res.Load(reader);
+                }
+                finally
+                {
+                    // Also when the command throws, so a failed query does not leave the connection
+                    // open. A transaction keeps it open until a call without one.
+                    if (CloseConnection && transaction == null && _connection.State == ConnectionState.Open)
+                        _connection.Close();
+                }
             }
 
             return res;
@@ -282,13 +291,18 @@ namespace dalviLio.Data
                 if (_connection.State != ConnectionState.Open)
                     _connection.Open();
 
-                // Returns null when there are no rows and DBNull when the first value is NULL.
-                // Callers that pass the result to Convert get 0 or an exception depending on which
-                // of the two it is.
-                res = command.ExecuteScalar();
-
-                if (CloseConnection && _connection.State == ConnectionState.Open)
-                    _connection.Close();
+                try
+                {
+                    // Returns null when there are no rows and DBNull when the first value is NULL.
+                    // Callers that pass the result to Convert get 0 or an exception depending on which
+                    // of the two it is.
+                    res = command.ExecuteScalar();
+                }
+                finally
+                {
+                    if (CloseConnection && transaction == null && _connection.State == ConnectionState.Open)
+                        _connection.Close();
+                }
             }
             return res;
         }
@@ -325,12 +339,17 @@ namespace dalviLio.Data
                 if (_connection.State != ConnectionState.Open)
                     _connection.Open();
 
-                // Returns the number of affected rows as the provider reports it. For statements
-                // that are not DML this is commonly -1.
-                res = command.ExecuteNonQuery();
-
-                if (CloseConnection && _connection.State == ConnectionState.Open)
-                    _connection.Close();
+                try
+                {
+                    // Returns the number of affected rows as the provider reports it. For statements
+                    // that are not DML this is commonly -1.
+                    res = command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    if (CloseConnection && transaction == null && _connection.State == ConnectionState.Open)
+                        _connection.Close();
+                }
             }
             return res;
         }
@@ -361,13 +380,18 @@ namespace dalviLio.Data
                 if (_connection.State != ConnectionState.Open)
                     _connection.Open();
 
-                reader = command.ExecuteReader();
+                try
+                {
+                    reader = command.ExecuteReader();
 
-                res = new DataTable();
-                res.Load(reader);
-
-                if (CloseConnection && _connection.State == ConnectionState.Open)
-                    _connection.Close();
+                    res = new DataTable();
+                    res.Load(reader);
+                }
+                finally
+                {
+                    if (CloseConnection && _connection.State == ConnectionState.Open)
+                        _connection.Close();
+                }
             }
 
             return res;
@@ -390,13 +414,19 @@ namespace dalviLio.Data
                 if (_connection.State != ConnectionState.Open)
                     _connection.Open();
 
-                reader = command.ExecuteReader(CommandBehavior.KeyInfo);
-                // The schema table has one row per column, not the columns of the table itself.
-                // The reader is not closed here.
-                res = reader.GetSchemaTable();
-
-                if (CloseConnection && _connection.State == ConnectionState.Open)
-                    _connection.Close();
+                try
+                {
+                    reader = command.ExecuteReader(CommandBehavior.KeyInfo);
+                    // The schema table has one row per column, not the columns of the table itself.
+                    res = reader.GetSchemaTable();
+                    // Closed here, as the connection may stay open for the next query.
+                    reader.Close();
+                }
+                finally
+                {
+                    if (CloseConnection && _connection.State == ConnectionState.Open)
+                        _connection.Close();
+                }
             }
 
             return res;
@@ -428,10 +458,15 @@ namespace dalviLio.Data
                     if (_connection.State != ConnectionState.Open)
                         _connection.Open();
 
-                    res = _connection.GetSchema("Tables", restrictions);
-
-                    if (CloseConnection && _connection.State == ConnectionState.Open)
-                        _connection.Close();
+                    try
+                    {
+                        res = _connection.GetSchema("Tables", restrictions);
+                    }
+                    finally
+                    {
+                        if (CloseConnection && _connection.State == ConnectionState.Open)
+                            _connection.Close();
+                    }
                 }
 
                 // Renamed so callers can read NAME on every provider, the same as the SQL
@@ -563,7 +598,7 @@ namespace dalviLio.Data
             DbDataReader reader = null;
             var command = GetCommand(selectCommand, parameters);
             // Uses a new connection that is opened on the next line and not tied to _connection.
-            // The reader owns it and the caller must dispose of it.
+            // The reader owns it: the caller disposes of the reader, and that closes the connection.
             command.Connection = Connection;
 
             if (DebugLog != null)
@@ -572,15 +607,16 @@ namespace dalviLio.Data
             try
             {
                 command.Connection.Open();
-                reader = command.ExecuteReader(CommandBehavior.KeyInfo);
+                reader = command.ExecuteReader(CommandBehavior.KeyInfo | CommandBehavior.CloseConnection);
 
                 // This check looks at _connection, not at the reader's connection, so the
-                // connection the reader uses stays open.
+                // connection the reader uses stays open until the reader is closed.
                 if (CloseConnection && _connection.State == ConnectionState.Open)
                     _connection.Close();
             }
             catch (Exception)
             {
+                command.Connection.Close();
                 throw;
             }
 

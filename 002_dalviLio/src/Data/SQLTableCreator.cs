@@ -42,8 +42,11 @@ namespace dalviLio.Data
                 foreach (DataRow row in table.Rows)
                 {
                     // Rows must be in the Added state for the adapter to emit INSERTs; this
-                    // changes the state of the caller's rows.
-                    row.SetAdded();
+                    // changes the state of the caller's rows. A modified row keeps its current values.
+                    if (row.RowState == DataRowState.Modified)
+                        row.AcceptChanges();
+                    if (row.RowState != DataRowState.Added)
+                        row.SetAdded();
                     copyTable.ImportRow(row);
                 }
                 adapter.Update(copyTable);

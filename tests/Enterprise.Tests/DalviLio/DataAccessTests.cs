@@ -65,6 +65,12 @@ namespace Enterprise.Tests.DalviLio
         dest.QueryNoResult("CREATE TABLE T2 (ID BIGINT NOT NULL, NAZEV NVARCHAR(50), JINY NVARCHAR(10), CONSTRAINT PK_T2 PRIMARY KEY (ID))");
         Assert.Equal(2, DAL.CopyData(dal, "SELECT * FROM T", dest, "SELECT * FROM T2"));
         Assert.Equal("dva", dest.QueryScalar("SELECT NAZEV FROM T2 WHERE ID=2"));
+
+        // The instance that closes its connection after each query keeps it open for a transaction.
+        DbTransaction own = dal.BeginTransaction();
+        dal.QueryNoResult("DELETE FROM T WHERE ID=1", own);
+        own.Commit();
+        Assert.Equal(1, dal.Count("T"));
       }
       finally
       {
@@ -101,6 +107,15 @@ namespace Enterprise.Tests.DalviLio
         Assert.Equal("KOD", copy.PrimaryKey[0].ColumnName);
         Assert.Equal(4, copy.Rows[1]["POCET"]);
         Assert.Equal(new DateTime(2020, 5, 1), copy.Rows[0]["KDY"]);
+
+        // Rows still added or modified in the source table are copied as they are now.
+        source.AcceptChanges();
+        source.Rows[1]["POCET"] = 5;
+        source.Rows.Add("C", 6, new DateTime(2022, 7, 3));
+        creator.Copy("VYSLEDEK", source);
+        copy = dal.Query("SELECT * FROM VYSLEDEK ORDER BY KOD");
+        Assert.Equal(3, copy.Rows.Count);
+        Assert.Equal(5, copy.Rows[1]["POCET"]);
       }
       finally
       {
