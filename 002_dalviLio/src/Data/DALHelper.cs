@@ -161,18 +161,20 @@ namespace dalviLio.Data
             // Matching is by exact type, so int? and enum types return false, as does null.
             if (numericTypes == null)
             {
-                numericTypes = new Dictionary<Type, Object>();
-                numericTypes.Add(typeof(byte), null);
-                numericTypes.Add(typeof(decimal), null);
-                numericTypes.Add(typeof(double), null);
-                numericTypes.Add(typeof(short), null);
-                numericTypes.Add(typeof(int), null);
-                numericTypes.Add(typeof(long), null);
-                numericTypes.Add(typeof(sbyte), null);
-                numericTypes.Add(typeof(float), null);
-                numericTypes.Add(typeof(ushort), null);
-                numericTypes.Add(typeof(uint), null);
-                numericTypes.Add(typeof(ulong), null);
+                // Filled before it is shared, so another thread never sees it half filled.
+                Dictionary<Type, Object> types = new Dictionary<Type, Object>();
+                types.Add(typeof(byte), null);
+                types.Add(typeof(decimal), null);
+                types.Add(typeof(double), null);
+                types.Add(typeof(short), null);
+                types.Add(typeof(int), null);
+                types.Add(typeof(long), null);
+                types.Add(typeof(sbyte), null);
+                types.Add(typeof(float), null);
+                types.Add(typeof(ushort), null);
+                types.Add(typeof(uint), null);
+                types.Add(typeof(ulong), null);
+                numericTypes = types;
             }
             return type == null ? false : numericTypes.ContainsKey(type);
         }
@@ -184,15 +186,17 @@ namespace dalviLio.Data
             // neither.
             if (integerTypes == null)
             {
-                integerTypes = new Dictionary<Type, Object>();
-                integerTypes.Add(typeof(byte), null);
-                integerTypes.Add(typeof(short), null);
-                integerTypes.Add(typeof(int), null);
-                integerTypes.Add(typeof(long), null);
-                integerTypes.Add(typeof(sbyte), null);
-                integerTypes.Add(typeof(ushort), null);
-                integerTypes.Add(typeof(uint), null);
-                integerTypes.Add(typeof(ulong), null);
+                // Filled before it is shared, so another thread never sees it half filled.
+                Dictionary<Type, Object> types = new Dictionary<Type, Object>();
+                types.Add(typeof(byte), null);
+                types.Add(typeof(short), null);
+                types.Add(typeof(int), null);
+                types.Add(typeof(long), null);
+                types.Add(typeof(sbyte), null);
+                types.Add(typeof(ushort), null);
+                types.Add(typeof(uint), null);
+                types.Add(typeof(ulong), null);
+                integerTypes = types;
             }
             return type == null ? false : integerTypes.ContainsKey(type);
         }

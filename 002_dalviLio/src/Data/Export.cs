@@ -21,10 +21,9 @@ namespace dalviLio.Data
             dalviLio.Internal.Security.Test(Assembly.GetCallingAssembly().GetName().Name);
 
 	        int progress = 0;
-	        // Each table gets an equal share of 90 percent; with no tables this divides by zero,
-	        // and with more than 90 tables the share is 0 so progress only moves at the fixed 5,
-	        // 98 and 100 marks.
-	        int part = 90 / data.Keys.Count;
+	        // Each table gets an equal share of 90 percent; with no tables, or with more than 90
+	        // tables, the share is 0 so progress only moves at the fixed 5, 98 and 100 marks.
+	        int part = data.Keys.Count == 0 ? 0 : 90 / data.Keys.Count;
 
 	        HSSFWorkbook xlsDocument = new HSSFWorkbook();
 	
@@ -186,34 +185,36 @@ namespace dalviLio.Data
         /// <param name="printHeaders">Flag to write column names to first row.</param>
         public static void ToXLSX(string fileName, Dictionary<string, DataTable> data, bool printHeaders)
         {
-            ExcelPackage package = new ExcelPackage();
-            package.Workbook.Properties.Company = "Example Company";
-            package.Workbook.Properties.Subject = "Export data";
-
-            foreach (string title in data.Keys)
+            using (ExcelPackage package = new ExcelPackage())
             {
-                //add the title:
-                ExcelWorksheet workSheet = package.Workbook.Worksheets.Add(title);
-                DataTable dataTable = data[title];
-                // Loads the table starting at A1; with printHeaders the column names fill row 1
-                // and the data starts in row 2.
-                workSheet.Cells["A1"].LoadFromDataTable(dataTable, printHeaders);
-                int col = 1;
+                package.Workbook.Properties.Company = "Example Company";
+                package.Workbook.Properties.Subject = "Export data";
 
-                foreach (DataColumn theColumn in dataTable.Columns)
+                foreach (string title in data.Keys)
                 {
-                    // Date columns get an explicit format, otherwise they would appear as raw
-                    // serial numbers.
-                    if (DALHelper.IsDateTime(theColumn.DataType))
-                        workSheet.Column(col).Style.Numberformat.Format = "d.m.yyyy h:mm:ss";
+                    //add the title:
+                    ExcelWorksheet workSheet = package.Workbook.Worksheets.Add(title);
+                    DataTable dataTable = data[title];
+                    // Loads the table starting at A1; with printHeaders the column names fill row 1
+                    // and the data starts in row 2.
+                    workSheet.Cells["A1"].LoadFromDataTable(dataTable, printHeaders);
+                    int col = 1;
 
-                    col++;
+                    foreach (DataColumn theColumn in dataTable.Columns)
+                    {
+                        // Date columns get an explicit format, otherwise they would appear as raw
+                        // serial numbers.
+                        if (DALHelper.IsDateTime(theColumn.DataType))
+                            workSheet.Column(col).Style.Numberformat.Format = "d.m.yyyy h:mm:ss";
+
+                        col++;
+                    }
+
+                    workSheet.Cells.AutoFitColumns();
                 }
 
-                workSheet.Cells.AutoFitColumns();
+                package.SaveAs(new FileInfo(fileName));
             }
-
-            package.SaveAs(new FileInfo(fileName));
         }
 
         /// <summary>
