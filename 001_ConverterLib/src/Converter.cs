@@ -54,10 +54,16 @@ namespace ConverterLib
             
             //repairing
             SqlCeEngine engine = new SqlCeEngine(conString);
-            // The file is repaired in place first, keeping every row that can be recovered, so a
-            // damaged file can still be exported.
-            engine.Repair(null, RepairOption.RecoverAllPossibleRows);
-            engine.Dispose();
+            try
+            {
+                // The file is repaired in place first, keeping every row that can be recovered, so a
+                // damaged file can still be exported.
+                engine.Repair(null, RepairOption.RecoverAllPossibleRows);
+            }
+            finally
+            {
+                engine.Dispose();
+            }
             
             //deletes log file
             string logFile = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(inputFile)), Path.GetFileNameWithoutExtension(inputFile) + ".log");

@@ -137,14 +137,23 @@ namespace ConverterLib
             DbCommand cmd = GetCommand(commandText, parameters);
             cmd.Connection = connection;
             connection.Open();
-            // CloseConnection makes closing the reader also close the connection. This method
-            // therefore has no Close of its own, unlike QueryScalar.
-            DbDataReader reader = cmd.ExecuteReader(CommandBehavior.KeyInfo | System.Data.CommandBehavior.CloseConnection);
-            DataTable data = new DataTable();
-            // Load reads every row before the reader is closed, so the returned table no longer
-            // depends on the connection.
-            data.Load(reader);
-            reader.Close();
+            DbDataReader reader;
+            DataTable data;
+            try
+            {
+                // CloseConnection makes closing the reader also close the connection.
+                reader = cmd.ExecuteReader(CommandBehavior.KeyInfo | System.Data.CommandBehavior.CloseConnection);
+                data = new DataTable();
+                // Load reads every row before the reader is closed, so the returned table no longer
+                // depends on the connection.
+                data.Load(reader);
+                reader.Close();
+            }
+            finally
+            {
+                // Also when the query or Load fails, so the next call can Open the connection again.
+                connection.Close();
+            }
             reader.Dispose();
             cmd.Dispose();
             return data;
@@ -155,8 +164,15 @@ namespace ConverterLib
             DbCommand cmd = GetCommand(commandText, parameters);
             cmd.Connection = connection;
             connection.Open();
-            object ret = cmd.ExecuteScalar();
-            connection.Close();
+            object ret;
+            try
+            {
+                ret = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                connection.Close();
+            }
             cmd.Dispose();
             return ret;
         }
@@ -167,8 +183,15 @@ namespace ConverterLib
             DbCommand cmd = GetCommand(commandText, parameters);
             cmd.Connection = connection;
             connection.Open();
-            int count = cmd.ExecuteNonQuery();
-            connection.Close();
+            int count;
+            try
+            {
+                count = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
             cmd.Dispose();
             return count;
         }
@@ -178,10 +201,19 @@ namespace ConverterLib
             DbCommand cmd = GetCommand(commandText, parameters);
             cmd.Connection = connection;
             connection.Open();
-            // Only the column metadata is read, including key information; no rows are loaded.
-            DbDataReader reader = cmd.ExecuteReader(CommandBehavior.KeyInfo | CommandBehavior.CloseConnection);
-            DataTable schemaTable = reader.GetSchemaTable();
-            reader.Close();
+            DbDataReader reader;
+            DataTable schemaTable;
+            try
+            {
+                // Only the column metadata is read, including key information; no rows are loaded.
+                reader = cmd.ExecuteReader(CommandBehavior.KeyInfo | CommandBehavior.CloseConnection);
+                schemaTable = reader.GetSchemaTable();
+                reader.Close();
+            }
+            finally
+            {
+                connection.Close();
+            }
             reader.Dispose();
             cmd.Dispose();
             return schemaTable;
@@ -216,8 +248,7 @@ namespace ConverterLib
             }
             catch (Exception)
             {
-                // A failed command can leave the connection open. It is closed here so that the
-                // next call can Open it again.
+                // Closed here too if still open, so that the next call can Open it again.
                 if (connection.State == ConnectionState.Open)
                 {
                     connection.Close();
