@@ -13,6 +13,7 @@ namespace InstallCustomAction
 	{
 		const string filePref = "file:\\";
 		private string appPath;
+		private Exception startError;
 		private System.ComponentModel.IContainer components;
 
 		public CustomInstaller()
@@ -35,6 +36,7 @@ namespace InstallCustomAction
 			{
 				object value = key.GetValue(null);
 				appPath = value != null ? value.ToString() : null;
+				key.Close();
 				// If the key has no default value, nothing is installed and no error is raised.
 				if (appPath != null)
 				{
@@ -46,6 +48,11 @@ namespace InstallCustomAction
 					// Blocks Commit until the worker signals that the app manager has exited, so
 					// setup does not finish while the packages are still being installed.
 					ev.WaitOne();
+					// A failed start of the app manager ends the commit with that error.
+					if (startError != null)
+					{
+						throw new InstallException("The installation cannot be continued because the application manager could not be started.", startError);
+					}
 				}
 			}
 			else
@@ -91,12 +98,20 @@ namespace InstallCustomAction
 			Process installerProc = new Process();
 			installerProc.StartInfo.FileName = appPath;
 			installerProc.StartInfo.Arguments = strPath.ToString();
-			installerProc.Start();
-			while (!installerProc.HasExited)
+			try
 			{
-				TIMEOUT = 1000;
-				Thread.Sleep(TIMEOUT);
-			}                   
+				installerProc.Start();
+				while (!installerProc.HasExited)
+				{
+					TIMEOUT = 1000;
+					Thread.Sleep(TIMEOUT);
+				}
+			}
+			catch (Exception e)
+			{
+				// Handed to Commit, so the event is still set and Commit does not wait for ever.
+				startError = e;
+			}
 			ev.Set();
 		}
 	

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Configuration.Install;
 using System.IO;
+using System.Threading.Tasks;
 using InstallCustomAction;
 using Microsoft.Win32;
 using Xunit;
@@ -63,6 +64,18 @@ namespace Enterprise.Tests.Installer
       // Windows opens the download page and throws InstallException; Mono fails to open the address first.
       Assert.ThrowsAny<Exception>(() => Commit(Path.GetTempPath()));
       Assert.False(File.Exists(Log));
+    }
+
+    [Fact]
+    public void Commit_WithAStaleAppManagerPath_Throws()
+    {
+      SetKey(false);
+      using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(AppPaths))
+        key.SetValue("", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "missing", "ceappmgr.exe"));
+
+      // Commit runs beside the test, so a Commit that never returns fails the test instead of hanging the run.
+      Task commit = Task.Run(() => Commit(Path.GetTempPath()));
+      Assert.IsType<InstallException>(Assert.Throws<AggregateException>(() => commit.Wait(TimeSpan.FromSeconds(30))).InnerException);
     }
 
     [Fact]
