@@ -292,7 +292,7 @@ namespace ConverterLib
                                     {
                                         // IDs missing from the XML are filled in before the
                                         // insert.
-                                        adapter.Update(CheckPrivateKey(data));
+                                        adapter.Update(CheckPrimaryKey(data));
                                     }
                                 }
                             }
@@ -467,7 +467,7 @@ namespace ConverterLib
                             }
                             // Each table in this list is written as soon as its element has been
                             // read. The two shared tables are written after the loop.
-                            tempAdapter.Update(CheckPrivateKey(tempDataTable));
+                            tempAdapter.Update(CheckPrimaryKey(tempDataTable));
                             tempDataTable.Dispose();
                             tempAdapter.Dispose();
                         }
@@ -529,8 +529,8 @@ namespace ConverterLib
                             }
                         }
                     }
-                    C_UDF_T_Adapter.Update(CheckPrivateKey(C_UDF_T_DataTable));
-                    LABELS_Adapter.Update(CheckPrivateKey(LABELS_DataTable));
+                    C_UDF_T_Adapter.Update(CheckPrimaryKey(C_UDF_T_DataTable));
+                    LABELS_Adapter.Update(CheckPrimaryKey(LABELS_DataTable));
                     C_UDF_T_Adapter.Dispose();
                     C_UDF_T_DataTable.Dispose();
                     LABELS_Adapter.Dispose();
@@ -585,7 +585,7 @@ namespace ConverterLib
                             }
                         }
                     }
-                    C_TECHNOL_Adapter.Update(CheckPrivateKey(C_TECHNOL_DataTable));
+                    C_TECHNOL_Adapter.Update(CheckPrimaryKey(C_TECHNOL_DataTable));
                 }
                 if (File.Exists(path + "\\projects.xml"))
                 {
@@ -625,7 +625,7 @@ namespace ConverterLib
                         }
                         S_PROJECTS_DataTable.Rows.Add(row);
                     }
-                    S_PROJECTS_Adapter.Update(CheckPrivateKey(S_PROJECTS_DataTable));
+                    S_PROJECTS_Adapter.Update(CheckPrimaryKey(S_PROJECTS_DataTable));
                 }
 
             }
@@ -675,7 +675,7 @@ namespace ConverterLib
         /// <summary>
         /// Manually sets incremental value on ID column
         /// </summary>
-        static DataTable CheckPrivateKey(DataTable table)
+        static DataTable CheckPrimaryKey(DataTable table)
         {
             if (table.Columns.Contains("ID"))
             {
