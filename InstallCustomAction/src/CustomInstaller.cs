@@ -27,11 +27,9 @@ namespace InstallCustomAction
 		public override void  Commit(System.Collections.IDictionary savedState)
 		{
 			base.Commit(savedState);
-            RegistryKey key = null;
-            
             // The App Paths default value holds the full path of ceappmgr.exe; a missing key means
             // no sync software is installed.
-            key = Registry.LocalMachine.OpenSubKey(@"Software\microsoft\windows\currentversion\app paths\ceappmgr.exe");
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\microsoft\windows\currentversion\app paths\ceappmgr.exe");
 			if (key != null)
 			{
 				object value = key.GetValue(null);
@@ -74,7 +72,7 @@ namespace InstallCustomAction
 
 		private void RunInstallerTask(object iparam)
 		{
-			int TIMEOUT = 0;
+			const int TIMEOUT = 1000;
 			InstallParams p = iparam as InstallParams;
 			AutoResetEvent ev = p.Reset;
 			string strPath = "";
@@ -87,8 +85,7 @@ namespace InstallCustomAction
 				// Drops a leading "file:\" so the app manager gets a plain path.
 				if (fp.StartsWith(filePref))
 				{
-					int length = filePref.Length;
-					fp = fp.Substring(length);
+					fp = fp.Substring(filePref.Length);
 				}
 				// Quotes each path so folders with spaces stay one argument; the paths are
 				// separated by spaces.
@@ -97,13 +94,12 @@ namespace InstallCustomAction
 
 			Process installerProc = new Process();
 			installerProc.StartInfo.FileName = appPath;
-			installerProc.StartInfo.Arguments = strPath.ToString();
+			installerProc.StartInfo.Arguments = strPath;
 			try
 			{
 				installerProc.Start();
 				while (!installerProc.HasExited)
 				{
-					TIMEOUT = 1000;
 					Thread.Sleep(TIMEOUT);
 				}
 			}
