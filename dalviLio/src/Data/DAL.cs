@@ -309,7 +309,7 @@ namespace dalviLio.Data
 
         public int QueryNoResult(string commandText)
         {
-            return QueryNoResult(commandText, null, (DbTransaction)null);
+            return QueryNoResult(commandText, null, null);
         }
 
         public int QueryNoResult(string commandText, DbTransaction transaction)

@@ -41,14 +41,14 @@ namespace dalviLio.Data
 	        foreach (string title in data.Keys)
 	        {
 		        DataTable dataTable = data[title];
-		        int num = 1;
+		        int sheetNumber = 1;
 		        HSSFSheet xlsSheet = (HSSFSheet)xlsDocument.CreateSheet(title);
 		        HSSFRow headerRow = (HSSFRow)xlsSheet.CreateRow(0);
 
-		        int num2 = 0;
+		        int columnIndex = 0;
 		        foreach (DataColumn column in dataTable.Columns)
 		        {
-			        HSSFCell cell = (HSSFCell)headerRow.CreateCell(num2);
+			        HSSFCell cell = (HSSFCell)headerRow.CreateCell(columnIndex);
 			        cell.SetCellType(CellType.String);
 
 			        if (columnNames != null && columnNames.ContainsKey(column.ColumnName))
@@ -56,7 +56,7 @@ namespace dalviLio.Data
 			        else
 				        cell.SetCellValue(column.ColumnName);
 
-			        num2++;
+			        columnIndex++;
 		        }
 
 		        // Each table's share goes out in tenths: one after the header, up to eight while
@@ -65,50 +65,50 @@ namespace dalviLio.Data
 		        progress += part / 10;
 		        ReportProgress(progressReporter, progress);
 
-		        int num3 = 1;
-		        int num4 = 1;
+		        int rowCounter = 1;
+		        int sheetRowIndex = 1;
 		        // Progress ticks about eight times per table; for a table under 8 rows the step is
 		        // forced to 1 so the modulo below never divides by zero.
-		        int num5 = dataTable.Rows.Count / 8;
-		        if (num5 == 0)
-			        num5 = 1;
+		        int progressStep = dataTable.Rows.Count / 8;
+		        if (progressStep == 0)
+			        progressStep = 1;
 
 		        foreach (DataRow dataRow in dataTable.Rows)
 		        {
 			        // Starts a continuation sheet named title plus 2, 3 and so on once the running
 			        // count reaches a multiple of 65536, the row limit of the old format. The
 			        // count also takes an extra step here, so the next split comes one row sooner.
-			        if (num3 % 65536 == 0)
+			        if (rowCounter % 65536 == 0)
 			        {
 				        for (int i = 0; i < dataTable.Columns.Count; i++)
 					        xlsSheet.AutoSizeColumn(i);
 
-				        num++;
-				        xlsSheet = (HSSFSheet)xlsDocument.CreateSheet(title + num);
-				        HSSFRow headerRow2 = (HSSFRow)xlsSheet.CreateRow(0);
+				        sheetNumber++;
+				        xlsSheet = (HSSFSheet)xlsDocument.CreateSheet(title + sheetNumber);
+				        HSSFRow continuationHeaderRow = (HSSFRow)xlsSheet.CreateRow(0);
 
 				        // Copies the header cells from the first sheet so every continuation sheet
 				        // repeats the same column captions.
 				        for (int j = 0; j < headerRow.LastCellNum; j++)
 				        {
-					        HSSFCell cell2 = (HSSFCell)headerRow2.CreateCell(j);
-					        cell2.CellStyle = headerRow.GetCell(j).CellStyle;
-					        cell2.SetCellValue(headerRow.GetCell(j).RichStringCellValue);
+					        HSSFCell headerCell = (HSSFCell)continuationHeaderRow.CreateCell(j);
+					        headerCell.CellStyle = headerRow.GetCell(j).CellStyle;
+					        headerCell.SetCellValue(headerRow.GetCell(j).RichStringCellValue);
 				        }
 
-				        num4 = 1;
-				        num3++;
+				        sheetRowIndex = 1;
+				        rowCounter++;
 			        }
 
-			        HSSFRow row = (HSSFRow)xlsSheet.CreateRow(num4);
+			        HSSFRow row = (HSSFRow)xlsSheet.CreateRow(sheetRowIndex);
 
 			        for (int k = 0; k < dataTable.Columns.Count; k++)
 			        {
-				        HSSFCell cell3 = (HSSFCell)row.CreateCell(k);
+				        HSSFCell dataCell = (HSSFCell)row.CreateCell(k);
 				        // Null database values become empty text cells rather than being left out.
 				        if (dataRow[k] == DBNull.Value)
 				        {
-					        cell3.SetCellValue("");
+					        dataCell.SetCellValue("");
 					        continue;
 				        }
 
@@ -117,26 +117,26 @@ namespace dalviLio.Data
 				        try
 				        {
 					        if (DALHelper.IsNumeric(dataTable.Columns[k].DataType))
-						        cell3.SetCellValue(Convert.ToDouble(dataRow[k]));
+						        dataCell.SetCellValue(Convert.ToDouble(dataRow[k]));
                             else if (DALHelper.IsBoolean(dataTable.Columns[k].DataType))
-                                cell3.SetCellValue(Convert.ToBoolean(dataRow[k]));
+                                dataCell.SetCellValue(Convert.ToBoolean(dataRow[k]));
 					        else
-                                cell3.SetCellValue(dataRow[k].ToString());
+                                dataCell.SetCellValue(dataRow[k].ToString());
 				        }
 				        catch (Exception)
 				        {
-					        cell3.SetCellValue(dataRow[k].ToString());
+					        dataCell.SetCellValue(dataRow[k].ToString());
 				        }
 			        }
 
-			        if (num3 % num5 == 0)
+			        if (rowCounter % progressStep == 0)
 			        {
 				        progress += part / 10;
 				        ReportProgress(progressReporter, progress);
 			        }
 
-			        num3++;
-			        num4++;
+			        rowCounter++;
+			        sheetRowIndex++;
 		        }
 
 		        progress += part / 10;

@@ -17,7 +17,7 @@ namespace dalviLio.General
         /// </summary>
         public static UITypeEditor FilterByType(this Type type)
         {
-            if (DALHelperIsDate(type))
+            if (IsDate(type))
                 return new DateFilter();
             return new ValueEqualityCheckBoxFilter();
         }
@@ -33,7 +33,7 @@ namespace dalviLio.General
         /// </summary>
         public static UITypeEditor EditorByType(Type type, bool isPrimary, string format)
         {
-            if (DALHelperIsDate(type))
+            if (IsDate(type))
             {
                 DateTimePickerEditor editor = new DateTimePickerEditor();
                 if (!String.IsNullOrEmpty(format))
@@ -75,7 +75,7 @@ namespace dalviLio.General
             return result;
         }
 
-        private static bool DALHelperIsDate(Type type)
+        private static bool IsDate(Type type)
         {
             return type == typeof(DateTime) || type == typeof(DateTime?);
         }

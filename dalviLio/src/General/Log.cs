@@ -23,7 +23,7 @@ namespace dalviLio.General
         /// Serializes writes made through this instance only; other Log instances or processes
         /// writing the same file are not covered by this lock.
         /// </summary>
-        private object l = new object();
+        private object lockFile = new object();
         /// <summary>
         /// Vytvoří třídu pro logování
         /// </summary>
@@ -64,7 +64,7 @@ namespace dalviLio.General
             // the message silently.
             try
             {
-                lock (l)
+                lock (lockFile)
                 {
                     using (StreamWriter w = new StreamWriter(path, true))
                     {
@@ -85,7 +85,7 @@ namespace dalviLio.General
         {
             try
             {
-                lock(l){
+                lock(lockFile){
                     using(StreamWriter w = new StreamWriter(path, true)){
                         w.WriteLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToLongTimeString() + ": " + id + ">>" + exception.Message + "-" + exception.StackTrace);
                     }
@@ -106,16 +106,16 @@ namespace dalviLio.General
                     if (File.Exists(path))
                     {
 
-                        string[] a = File.ReadAllLines(path);
-                        if (a.Length > limit)
+                        string[] lines = File.ReadAllLines(path);
+                        if (lines.Length > limit)
                         {
                             // Keeps the newest ceil(limit * 0.75) lines. For example, limit 100
                             // with 150 lines removes 75 and keeps 75; limit 3 keeps ceil(2.25) =
                             // 3.
-                            Int32 remove = a.Length - (Int32)Math.Ceiling(((double)limit) * 0.75);
-                            string[] b = new string[a.Length - remove];
-                            Array.Copy(a, remove, b, 0, a.Length - remove);
-                            File.WriteAllLines(path, b);
+                            Int32 remove = lines.Length - (Int32)Math.Ceiling(((double)limit) * 0.75);
+                            string[] keptLines = new string[lines.Length - remove];
+                            Array.Copy(lines, remove, keptLines, 0, lines.Length - remove);
+                            File.WriteAllLines(path, keptLines);
                         }
                     }
                 }

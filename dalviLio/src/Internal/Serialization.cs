@@ -94,14 +94,14 @@ namespace dalviLio.Internal
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
 
-            using (StringReader sw = new StringReader(serialized))
+            using (StringReader sr = new StringReader(serialized))
             {
-                using (System.Xml.XmlTextReader writer = new System.Xml.XmlTextReader(sw))
+                using (System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(sr))
                 {
                     // A DOCTYPE in the input makes reading fail instead of being processed.
-                    writer.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
-                    writer.XmlResolver = null;
-                    return (T)serializer.Deserialize(writer);
+                    reader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
+                    reader.XmlResolver = null;
+                    return (T)serializer.Deserialize(reader);
                 }
             }
         }
