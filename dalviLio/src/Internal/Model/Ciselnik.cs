@@ -290,10 +290,10 @@ namespace dalviLio.Internal.Model {
             // value flips.
             // The data set's copy, not the table's: under Mono the table's copy enforces the key's
             // NOT NULL, so a new row with an empty key threw here and HasChange stayed false.
-            DataSet dt = this.Data.DataSet.GetChanges();
+            DataSet changes = this.Data.DataSet.GetChanges();
             bool saveChange = false;
 
-            if (dt != null && dt.Tables[0].Rows.Count > 0) {
+            if (changes != null && changes.Tables[0].Rows.Count > 0) {
                 saveChange = true;
             }
 
@@ -382,7 +382,7 @@ namespace dalviLio.Internal.Model {
                 // MinValue marks "no date seen" and becomes null on return. For example, a row
                 // with ins 1 May and edi 3 May counts as 3 May, and the latest of these across all
                 // rows wins.
-                DateTime? lastChanger = new DateTime?(DateTime.MinValue);
+                DateTime? latestChange = DateTime.MinValue;
 
                 if (!data.Columns.Contains(InsDateColName) || !data.Columns.Contains(EdiDateColName)) {
                     return null;
@@ -396,12 +396,12 @@ namespace dalviLio.Internal.Model {
                         ins != null &&
                         !(edi > ins) ? ins : edi;
 
-                    lastChanger = rowLastChange != null &&
-                        lastChanger != null &&
-                        rowLastChange > lastChanger ? rowLastChange : lastChanger;
+                    latestChange = rowLastChange != null &&
+                        latestChange != null &&
+                        rowLastChange > latestChange ? rowLastChange : latestChange;
                 }
 
-                return lastChanger == DateTime.MinValue ? null : lastChanger;
+                return latestChange == DateTime.MinValue ? null : latestChange;
             } else {
                 DataTable dt;
                 DateTime? ins;

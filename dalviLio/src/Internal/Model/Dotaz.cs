@@ -155,7 +155,7 @@ namespace dalviLio.Internal.Model
           {
             FormParametryDotazu f = new FormParametryDotazu();
             f.Dotaz = this;
-            dg = f.ShowDialog((IWin32Window)WinFormsHelper.GetActiveForm());
+            dg = f.ShowDialog(WinFormsHelper.GetActiveForm());
             f.Dispose();
           });
           
@@ -237,11 +237,9 @@ namespace dalviLio.Internal.Model
           SQLpolozky = new List<PolozkaDotazu>();
           if (polozky != null)
           {
-            PolozkaDotazu pd;
             foreach (string s in polozky.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
             {
-              pd = new PolozkaDotazu(s);
-              SQLpolozky.Add(pd);
+              SQLpolozky.Add(new PolozkaDotazu(s));
             }
           }
         }

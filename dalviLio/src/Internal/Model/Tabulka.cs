@@ -128,12 +128,9 @@ namespace dalviLio.Internal.Model
             // parent.
             System.Data.DataTable tbl = DAL.Query("SELECT PORADI FROM ARZ_TREE WHERE TYP='T' AND OTEC=0 AND PLOCHA={0}", prms);
 
-            Tabulka parent;
-
             foreach (System.Data.DataRow row in tbl.Rows)
             {
-                parent = Tabulka.GetTabulka(DAL, plocha, Convert.ToInt64(row["PORADI"]));
-                tables.Add(parent);
+                tables.Add(Tabulka.GetTabulka(DAL, plocha, Convert.ToInt64(row["PORADI"])));
             }
 
             return tables;

@@ -397,7 +397,7 @@ namespace dalviLio.Internal.Model.Kutil {
         File.Copy(localDBpath, k.localDBpath);
       }
 
-      foreach (AKutilAkce akce in akce) {
+      foreach (AKutilAkce akce in this.akce) {
         k.akce.Add((AKutilAkce)akce.Clone(k));
       }
 

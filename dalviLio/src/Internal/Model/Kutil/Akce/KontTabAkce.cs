@@ -451,7 +451,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
         {
             // Returns true only when the database has no tables. Callers then offer to run the
             // preceding actions.
-            bool valid = false;
+            bool noTables = false;
             if (control != null)
             {
                 refreshing = true; // toto pomuze proti nedorozumeni mezi combobox.text a combobox.selectedvalue
@@ -459,7 +459,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                 DataTable source = kutil.DALlocal.GetAllTables();
                 if (source.Rows.Count == 0)
                 {
-                    valid = true;
+                    noTables = true;
                 }
 
                 control.CBsource.DisplayMember = "NAME";
@@ -481,7 +481,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                 refreshing = false;
             }
 
-            return valid;
+            return noTables;
         }
 
         /// <summary>
@@ -516,20 +516,20 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                         // Runs actions in order from the first and stops after posledni. Print,
                         // table display and table insertion actions count for progress but are not
                         // run.
-                        foreach (AKutilAkce aka in kutil.Akce)
+                        foreach (AKutilAkce akce in kutil.Akce)
                         {
-                            w.ReportProgress((int)Math.Ceiling(val), Properties.Resources.zpracovavam + ": " + aka.Nazev + " (" + (aka.Poradi + 1) + "/" + pocet + ")");
+                            w.ReportProgress((int)Math.Ceiling(val), Properties.Resources.zpracovavam + ": " + akce.Nazev + " (" + (akce.Poradi + 1) + "/" + pocet + ")");
 
                             // pokud je to korektni akce s tabulkoutil rozhrani a je validni, tak se spusti, jinak si akce poradi zahazuje
-                            if (aka.Typ != Kutil.TypAkce.Tisk &&
-                                aka.Typ != Kutil.TypAkce.ZobrazeniTabulky &&
-                                aka.Typ != Kutil.TypAkce.VlozeniTabulkyDoDruhe)
-                                aka.Run();
+                            if (akce.Typ != Kutil.TypAkce.Tisk &&
+                                akce.Typ != Kutil.TypAkce.ZobrazeniTabulky &&
+                                akce.Typ != Kutil.TypAkce.VlozeniTabulkyDoDruhe)
+                                akce.Run();
 
                             val += step;
                             w.ReportProgress((int)Math.Ceiling(val));
 
-                            if (aka == posledni)
+                            if (akce == posledni)
                                 break;
                         }
                     }
@@ -720,9 +720,9 @@ namespace dalviLio.Internal.Model.Kutil.Akce
         #region eventy formu + property changed
         private void BTNrefresh_Click(object sender, EventArgs e)
         {
-            bool valid = RefreshTables();
+            bool noTables = RefreshTables();
 
-            if (valid && Poradi > 0 && MessageBox.Show(Properties.Resources.message53, Properties.Resources.otazka, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (noTables && Poradi > 0 && MessageBox.Show(Properties.Resources.message53, Properties.Resources.otazka, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 RunPreviousActions();
 
             if (control != null && !string.IsNullOrEmpty(zdrojTab))
@@ -775,9 +775,9 @@ namespace dalviLio.Internal.Model.Kutil.Akce
                 ShowRadky();
 
                 // refresh ukolu - znovuzobrazeni dat v sekcich, ktere se nastavuji dle zdrojove tabulky
-                bool valid = RefreshTables();
+                bool noTables = RefreshTables();
 
-                if (valid && Poradi > 0 && MessageBox.Show(Properties.Resources.message53, Properties.Resources.otazka, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                if (noTables && Poradi > 0 && MessageBox.Show(Properties.Resources.message53, Properties.Resources.otazka, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     RunPreviousActions();
 
                 if (!string.IsNullOrEmpty(zdrojTab))

@@ -219,7 +219,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
 
                     try
                     {
-                        TextObject textObject = ((TextObject)(object)((Base)report).FindObject("Text1"));
+                        TextObject textObject = (TextObject)report.FindObject("Text1");
                         textObject.Text = Nazev;
                     }
                     catch (Exception)
@@ -466,7 +466,7 @@ namespace dalviLio.Internal.Model.Kutil.Akce
         /// The designer opens only for a valid Manual step. The query runs in the background so the
         /// designer receives the current data.
         /// </summary>
-        private void BTNuprav_Click(object sender, EventArgs ex)
+        private void BTNuprav_Click(object sender, EventArgs e)
         {
             if (Valid)
             {

@@ -228,17 +228,17 @@ namespace dalviLio.Internal.Model.Kutil.Akce
         /// <summary>
         /// Backing delegate for the public PropertyChanged event. NotifyPropertyChanged raises it.
         /// </summary>
-        event System.ComponentModel.PropertyChangedEventHandler eq;
+        event System.ComponentModel.PropertyChangedEventHandler propertyChangedHandler;
         public override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
         {
-            add { eq += value; }
-            remove { eq -= value; }
+            add { propertyChangedHandler += value; }
+            remove { propertyChangedHandler -= value; }
         }
         private void NotifyPropertyChanged(String propertyName)
         {
-            if (eq != null)
+            if (propertyChangedHandler != null)
             {
-                eq(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                propertyChangedHandler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
         #endregion

@@ -199,8 +199,8 @@ namespace dalviLio.Internal.Model.Kutil.Akce {
       AKutilAkce posledniAkce = kutil.Akce[Poradi - 1];
 
       // If any earlier step is invalid, nothing runs and no message is shown.
-      AKutilAkce validAction = kutil.ValidateAkce(posledniAkce.Poradi);
-      if (validAction != null) {
+      AKutilAkce invalidAction = kutil.ValidateAkce(posledniAkce.Poradi);
+      if (invalidAction != null) {
         return;
       }
 
