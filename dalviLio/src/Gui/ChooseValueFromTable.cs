@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Drawing.Design;
 using System.Windows.Forms;
 using Dapfor.Net.Ui;
 using dalviLio.General;
@@ -41,7 +40,7 @@ namespace dalviLio.Gui
                 // Column ids equal the DataColumn names, so ValueColumnId and row[...] lookups use
                 // the table's column names.
                 c.Name = dc.ColumnName;
-                c.Filter = (UITypeEditor)dc.DataType.FilterByType();
+                c.Filter = dc.DataType.FilterByType();
                 grid.Headers[0].Add(c);
             }
             grid.DataSource = this.table;

@@ -212,7 +212,7 @@ namespace dalviLio.Gui
             {
                 try
                 {
-                    DAL tempDAL = new DAL(ConnectionString, Provider);
+                    new DAL(ConnectionString, Provider);
                 }
                 catch (Exception ex)
                 {

@@ -229,7 +229,7 @@ namespace dalviLio.Gui
             this.Name = "LookupTableManager";
             this.Text = "Správce číselníků";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LookupTableManager_FormClosing);
-            this.Shown += new System.EventHandler(this.LookupTableViewer_Shown);
+            this.Shown += new System.EventHandler(this.LookupTableManager_Shown);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LookupTableManager_KeyDown);
             this.Controls.SetChildIndex(this.toolStrip1, 0);
             this.Controls.SetChildIndex(this.splitContainer, 0);

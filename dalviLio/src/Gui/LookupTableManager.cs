@@ -10,7 +10,6 @@ using System.Xml;
 using System.Xml.Schema;
 using Dapfor.Net.Ui;
 using FastReport;
-using FastReport.Data;
 using dalviLio.General;
 using dalviLio.Gui.Controls;
 using dalviLio.Gui.Private;
@@ -394,7 +393,7 @@ namespace dalviLio.Gui
         #endregion
 
         #region Class Events
-        private void LookupTableViewer_Shown(object sender, EventArgs e)
+        private void LookupTableManager_Shown(object sender, EventArgs e)
         {
             this.initFormData();
 
@@ -443,7 +442,7 @@ namespace dalviLio.Gui
                 {
                     Report frx = new Report();
                     frx.RegisterData(DapforHelper.GetGridData(Gdata, false), "Data");
-                    ((DataComponentBase)frx.GetDataSource("Data")).Enabled = true;
+                    frx.GetDataSource("Data").Enabled = true;
                     frx.FileName = ciselnik.ReportFile;
                     try
                     {
@@ -501,7 +500,7 @@ namespace dalviLio.Gui
                     frx.Load(new MemoryStream(Resources.ciselnikReport));
                     DataTable dt = DapforHelper.GetGridData(Gdata, true);
                     frx.RegisterData(dt, "Data");
-                    ((DataComponentBase)frx.GetDataSource("Data")).Enabled = true;
+                    frx.GetDataSource("Data").Enabled = true;
                     try
                     {
                         TextObject to = (TextObject)frx.FindObject("Text1");
@@ -667,16 +666,16 @@ namespace dalviLio.Gui
             }
         }
 
-        private bool _hack;
+        private bool _markingModified;
         private void data_ColumnChanging(object sender, DataColumnChangeEventArgs e)
         {
             // The first column edit of an Unchanged row marks it Modified at once, so HasChange
             // and the save button react before the edit is committed. The flag stops SetModified
             // from re-entering this handler while the change is in progress; data_RowChanged
             // clears it when the row change completes.
-            if(e.Row.RowState == DataRowState.Unchanged && !_hack)
+            if(e.Row.RowState == DataRowState.Unchanged && !_markingModified)
             {
-                this._hack = true;
+                this._markingModified = true;
                 e.Row.SetModified();
             }
         }
@@ -685,7 +684,7 @@ namespace dalviLio.Gui
         {
             // Resets the flag set in data_ColumnChanging, so the next edit of another unchanged
             // row is marked modified again.
-            this._hack = false;
+            this._markingModified = false;
             if (e.Action == DataRowAction.Add)
             {
                 // Rows added by the export/import dialog are left as they are; only rows typed
@@ -716,7 +715,6 @@ namespace dalviLio.Gui
 
         private void Gdata_CellEditor(object sender, GridCellEditableEventArgs e)
         {
-            Internal.Model.Ciselnik ciselnik = (Internal.Model.Ciselnik)Gdata.Tag;
             // Cells of the new-row inserter and of rows carrying errors are always editable, even
             // in columns marked non-editable, so a rejected row can be corrected.
             if (e.Cell.Row.IsDataInserter || (e.Cell.Row.DataObject != null && ((DataRowView)e.Cell.Row.DataObject).Row.HasErrors))

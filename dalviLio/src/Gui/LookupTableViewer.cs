@@ -394,9 +394,9 @@ namespace dalviLio.Gui
                                     MessageBox.Show(Properties.Resources.message26 + "Chybná přípona tiskové sestavy.", Properties.Resources.chyba, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
                             }
-                            catch (Exception ex2)
+                            catch (Exception ex)
                             {
-                                MessageBox.Show(Properties.Resources.nastala_chyba + Environment.NewLine + ex2.Message, Properties.Resources.chyba, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                MessageBox.Show(Properties.Resources.nastala_chyba + Environment.NewLine + ex.Message, Properties.Resources.chyba, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
                     }

@@ -277,14 +277,14 @@ namespace dalviLio.Gui {
                     // 100 / count is integer division, so each action adds a whole step. With 3
                     // actions each adds 33, and the bar reads 33, 66, 99 until the final report of
                     // 100.
-                    double odelkaOdcitani = 100 / count;
+                    double krok = 100 / count;
                     double pw_predchozi = 0;
                     foreach (AKutilAkce akce in kutil.Akce) {
                         // Poradi is shown plus one, so the label reads as a 1-based position such
                         // as "(2/3)" next to the total count.
                         bw.ReportProgress((int)Math.Ceiling(pw_predchozi), Resources.zpracovavam + ": " + akce.Nazev + " (" + (akce.Poradi + 1) + "/" + count + ")");
                         results.Add(akce.Run());
-                        pw_predchozi += odelkaOdcitani;
+                        pw_predchozi += krok;
                         bw.ReportProgress((int)Math.Ceiling(pw_predchozi));
                     }
                     // This final report sets the bar to full, because the summed integer steps may

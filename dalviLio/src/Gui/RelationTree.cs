@@ -93,7 +93,7 @@ namespace dalviLio.Gui
                     // The tab rebuild runs through Invoke because this lambda runs on the worker
                     // thread, and tab pages may only be touched from the thread that owns the
                     // form.
-                    if (m == null) m = () => {
+                    m = () => {
                         // Odstranit existující záložky
                         zalozky.TabPages.Clear();
                         // Přidat nové záložky podle plochy
@@ -152,7 +152,7 @@ namespace dalviLio.Gui
                         if (refreshTree) plocha.RefreshTableTree();
 
                         // Vyčisti výstupní grid a strom
-                        if (m == null) m = () => {
+                        m = () => {
                             treeView.BeginUpdate();
                             treeView.Nodes.Clear();
                             Gpolozky.Rows.Clear();
@@ -210,10 +210,9 @@ namespace dalviLio.Gui
         void zalozky_Selected(object sender, TabControlEventArgs e)
         {
             if (zalozky.TabPages.Count > 0) {
-                Plocha plocha = null;
                 // SelectedIndex is assumed valid whenever tabs exist; the handler is also called
                 // directly with null sender and arguments.
-                plocha = (Plocha)zalozky.TabPages[zalozky.SelectedIndex].Tag;
+                Plocha plocha = (Plocha)zalozky.TabPages[zalozky.SelectedIndex].Tag;
                 PopulateTreeView(plocha, false);
             }
         }
@@ -389,18 +388,18 @@ namespace dalviLio.Gui
         void btnTabulkaVlastnostiTabulky_Click(object sender, EventArgs e)
         {
             if (treeView.SelectedNode != null) {
-                Tabulka Tabulka = (Tabulka)treeView.SelectedNode.Tag;
+                Tabulka tabulka = (Tabulka)treeView.SelectedNode.Tag;
                 TextBoxWindow tbw = new TextBoxWindow();
                 tbw.WindowText = "Vlastnosti tabulky";
-                tbw.Instructions = "Zadejte popis tabulky " + Tabulka.Alias;
-                tbw.TextInput = Tabulka.Popis;
+                tbw.Instructions = "Zadejte popis tabulky " + tabulka.Alias;
+                tbw.TextInput = tabulka.Popis;
                 tbw.AllowEmpty = false;
                 if (tbw.ShowDialog() == DialogResult.OK) {
-                    Tabulka.Popis = tbw.TextInput;
+                    tabulka.Popis = tbw.TextInput;
                     // The node text is set to the new description, and the whole tree is then
                     // reloaded for the current tab.
                     treeView.SelectedNode.Text = tbw.TextInput;
-                    Tabulka.Save(DAL);
+                    tabulka.Save(DAL);
                     zalozky_Selected(null, null);
                 }
                 tbw.Close();
@@ -439,21 +438,21 @@ namespace dalviLio.Gui
         {
             if (treeView.SelectedNode != null)
             {
-                Tabulka Tabulka = (Tabulka)treeView.SelectedNode.Tag;
+                Tabulka tabulka = (Tabulka)treeView.SelectedNode.Tag;
                 // Only a table with no child tables can be detached; the tree is then rebuilt with
                 // a fresh read of its workspace.
-                if (Tabulka.Deti.Count == 0)
+                if (tabulka.Deti.Count == 0)
                 {
                     if (MessageBox.Show(
-                        Resources.message7 + Tabulka.Popis, 
+                        Resources.message7 + tabulka.Popis, 
                         Resources.potvrzeni, 
                         MessageBoxButtons.YesNo, 
                         MessageBoxIcon.Question, 
                         MessageBoxDefaultButton.Button1
                     ) != DialogResult.No) 
                     {
-                        Tabulka.Delete();
-                        PopulateTreeView(Tabulka.Plocha, true);
+                        tabulka.Delete();
+                        PopulateTreeView(tabulka.Plocha, true);
                     }
                 }
                 else

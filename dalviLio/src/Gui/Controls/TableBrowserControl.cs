@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Dapfor.Net.Ui;
 using FastReport;
-using FastReport.Data;
 using FastReport.Design;
 using FastReport.Export.OoXML;
 using FastReport.Utils;
@@ -144,7 +143,7 @@ namespace dalviLio.Gui.Controls
               col.Name = this.Sloupce[c.ColumnName];
             }
 
-            col.Filter = (System.Drawing.Design.UITypeEditor)DapforHelper.FilterByType(c.DataType);
+            col.Filter = DapforHelper.FilterByType(c.DataType);
             ((IFilter)col.Filter).FilterUpdated += this.recomputeRows;
 
             if (c.DataType == typeof(float) || c.DataType == typeof(double))
@@ -321,7 +320,7 @@ namespace dalviLio.Gui.Controls
     {
       // The layout stays in memory; keeping it is left to SestavaChanged subscribers, which
       // receive null args.
-      this.Sestava = (String)e.Report.SaveToString();
+      this.Sestava = e.Report.SaveToString();
       if (this.SestavaChangedEvent != null)
       {
         this.SestavaChangedEvent(this, null);
@@ -441,7 +440,7 @@ namespace dalviLio.Gui.Controls
         // Layouts refer to the grid data by the name "Data". The source is enabled explicitly so a
         // layout can use it.
         rep.RegisterData(DapforHelper.GetGridData(this.grid, false), "Data");
-        ((DataSourceBase)rep.GetDataSource("Data")).Enabled = true;
+        rep.GetDataSource("Data").Enabled = true;
         rep.FileName = this.TSLPopis.Text;
         if (!String.IsNullOrEmpty(this.Sestava))
         {
@@ -477,7 +476,7 @@ namespace dalviLio.Gui.Controls
         rep.Load(new MemoryStream(Resources.ciselnikReport));
         DataTable dt = DapforHelper.GetGridData(this.grid, false);
         rep.RegisterData(dt, "Data");
-        ((DataSourceBase)rep.GetDataSource("Data")).Enabled = true;
+        rep.GetDataSource("Data").Enabled = true;
         try
         {
           // If the built-in layout has no Text1, or it is not a TextObject, the exception is
@@ -502,7 +501,7 @@ namespace dalviLio.Gui.Controls
       this.ConfigureFR();
       Report rep = new Report();
       rep.RegisterData(DapforHelper.GetGridData(this.grid, false), "Data");
-      ((DataSourceBase)rep.GetDataSource("Data")).Enabled = true;
+      rep.GetDataSource("Data").Enabled = true;
       rep.FileName = this.TSLPopis.Text;
       if (!String.IsNullOrEmpty(this.Sestava))
       {

@@ -264,15 +264,15 @@ namespace dalviLio.Gui.Private
 		{
 		    // Return true if the row should be filtered.
 			// Returning false keeps the row visible.
-			var person = (row.DataObject as IDotaz);
+			var dotaz = row.DataObject as IDotaz;
 			bool filtrovat = false;
-		    if (person != null)
+		    if (dotaz != null)
 		    {
 		    	if (!string.IsNullOrEmpty(filter))
 		    	{
 		    		// The "^.*" prefix lets the pattern match anywhere in the name, ignoring case.
 		    		// An empty filter, or a row that is not IDotaz, stays visible.
-		    		filtrovat = (!Regex.IsMatch(person.Nazev, "^.*" + filter, RegexOptions.IgnoreCase | RegexOptions.Singleline));
+		    		filtrovat = (!Regex.IsMatch(dotaz.Nazev, "^.*" + filter, RegexOptions.IgnoreCase | RegexOptions.Singleline));
 		    	} 
 		    }
 			return filtrovat;

@@ -71,11 +71,8 @@ namespace dalviLio.Gui.Private
         /// </summary>
         private void ShowData(bool refresh)
         {
-            bool views;
-            string message;
-            BackgroundWorker worker;
-            views = false;
-            message = "Hledám dostupné tabulky";
+            bool views = false;
+            string message = "Hledám dostupné tabulky";
             if (RBPohledy.Checked)
             {
                 views = true;
@@ -84,7 +81,7 @@ namespace dalviLio.Gui.Private
             LVTabulky.Items.Clear();
             // The alias belongs to the previous selection, which the reload discards.
             TBAlias.Text = null;
-            worker = new BackgroundWorker();
+            BackgroundWorker worker = new BackgroundWorker();
             posledni = worker;
             // Only a refreshing load shows the wait dialog.
             PleaseWait pw = refresh ? new PleaseWait(message) : null;

@@ -303,11 +303,7 @@ namespace dalviLio.Gui.Private
         private void hierarchie_DrawNode(object sender, DrawTreeNodeEventArgs e)
         {
             Font nodeFont = e.Node.NodeFont != null ? e.Node.NodeFont : e.Node.TreeView.Font;
-            Size sizeText = TextRenderer.MeasureText(e.Node.Text, nodeFont);
-            Rectangle rect;
-            Rectangle bnd = e.Bounds;
-
-            rect = new Rectangle(bnd.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
+            Rectangle rect = e.Bounds;
 
             Color textColor = Color.Black;
             Color backColor = e.Node.TreeView.BackColor;
