@@ -201,7 +201,7 @@ namespace dorneTix
             return da;
         }
 
-        public static DataTable CheckPrivateKey(DataTable table, string columnName)
+        public static DataTable CheckPrimaryKey(DataTable table, string columnName)
         {
             if (table.Columns.Contains(columnName))
             {

@@ -8,7 +8,6 @@ using dorneTix.Properties;
 using dorneTix.classes;
 using System.Collections;
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 
 namespace dorneTix

@@ -25,21 +25,20 @@ namespace dorneTix
         /// </summary>
         private static void Init()
         {
-            var gzFile = Application.StartupPath + "\\glossary\\glossary_" + Program.Ln2 + ".xml";
-            if (System.IO.File.Exists(gzFile))
+            var glossaryFile = Application.StartupPath + "\\glossary\\glossary_" + Program.Ln2 + ".xml";
+            if (System.IO.File.Exists(glossaryFile))
             {
                 found = true;
             }
             else if (System.IO.File.Exists(Application.StartupPath + "\\glossary\\glossary_en.xml"))
             {
                 found = true;
-                gzFile = Application.StartupPath + "\\glossary\\glossary_en.xml";
+                glossaryFile = Application.StartupPath + "\\glossary\\glossary_en.xml";
             }
 
             if (found)
             {
-                data = new XDocument();
-                data = XDocument.Load(gzFile);
+                data = XDocument.Load(glossaryFile);
             }
 
             // Set even when no file was found, so a missing glossary is not searched for again.
@@ -59,12 +58,12 @@ namespace dorneTix
             if (data == null) return;
 
             // A GLOSARY element without a NAME attribute makes this query throw.
-            var done = from c in data.Element("GLOSARIES").Elements("GLOSARY") where c.Attribute("NAME").Value.Equals(name) select c;
+            var matches = from c in data.Element("GLOSARIES").Elements("GLOSARY") where c.Attribute("NAME").Value.Equals(name) select c;
 
             // No match, or more than one match for the same name, shows nothing.
-            if (done.Count() == 1)
+            if (matches.Count() == 1)
             {
-                var txt = PrepareText(done.First().Value);
+                var txt = PrepareText(matches.First().Value);
                 MessageBox.Show(Program.MainForm, Resources.glosary_text + " " + text + "\n" + txt, Resources.glosary,
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
             }

@@ -476,7 +476,7 @@ namespace dorneTix
             }
             // Update writes the added, changed and deleted rows of the table back. The adapter and
             // data set are then disposed, and the next Load replaces them.
-            DataAdapter.Update(DbHandler.CheckPrivateKey(AdapterData.Tables[0], "ID"));
+            DataAdapter.Update(DbHandler.CheckPrimaryKey(AdapterData.Tables[0], "ID"));
             DataAdapter.Dispose();
             AdapterData.Dispose();
         }

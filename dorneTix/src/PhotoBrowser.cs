@@ -146,7 +146,6 @@ namespace dorneTix
         /// </summary>
         int getStartingIndex()
         {
-            int retI = 0;
             for (int i = 0; i < photos.Tables[0].Rows.Count; i++)
             {
                 string absPath1 = photos.Tables[0].Rows[i]["ZDROJ"].ToString();
@@ -162,7 +161,7 @@ namespace dorneTix
                     return i;
                 }
             }
-            return retI;
+            return 0;
         }
 
         static RotateFlipType ImageOrientation(Image img)
@@ -237,7 +236,7 @@ namespace dorneTix
                 PrintDialog pd = new PrintDialog();
                 PrintDocument doc = new PrintDocument();
                 doc.DocumentName = "iSiLite photo";
-                doc.PrintPage += pqr;
+                doc.PrintPage += doc_PrintPage;
                 // Wider images print in landscape so they fill the page better.
                 if (pictureBox1.Image.Width>pictureBox1.Image.Height)
                 {
@@ -251,7 +250,7 @@ namespace dorneTix
             }
         }
 
-        private void pqr(object o, PrintPageEventArgs e)
+        private void doc_PrintPage(object o, PrintPageEventArgs e)
         {
             // The image is drawn at the top-left corner of the page margins, scaled to the margin
             // size; the scaled copy is released once drawn.

@@ -289,7 +289,7 @@ namespace dorneTix
             this.timer.Stop();
         }
 
-        private void newJobBTN_Click(object sender, EventArgs e)
+        private void newWOBTN_Click(object sender, EventArgs e)
         {
             WOeditForm weditForm = new WOeditForm();
 
@@ -298,12 +298,12 @@ namespace dorneTix
             LoadWO();
         }
 
-        private void deleteJobBTN_Click(object sender, EventArgs e)
+        private void deleteWOBTN_Click(object sender, EventArgs e)
         {
             if (this.woGrid.Selection.Count == 1)
             {
                 if (System.Windows.Forms.MessageBox.Show(String.Format(Resources.message34,
-                    ((object)this.woGrid.Selection[0]["WORKSORDERNO"].Value).ToString()), Resources.question,
+                    this.woGrid.Selection[0]["WORKSORDERNO"].Value.ToString()), Resources.question,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                 {
                     var param = new Parameters("WO_ID", this.wos.Rows[this.woGrid.Selection[0].DataSourceIndex]["WO_ID"]);                    
@@ -315,7 +315,7 @@ namespace dorneTix
             }
         }
 
-        private void editJobBTN_Click(object sender, EventArgs e)
+        private void editWOBTN_Click(object sender, EventArgs e)
         {
             if (this.woGrid.Selection.Count == 1)
             {
@@ -421,7 +421,7 @@ namespace dorneTix
                         // Job numbers go on from the highest JOBNO already in this order. A
                         // negative result is clamped to 0, so the first job of an empty order gets
                         // number 1.
-                        long jobno = this.dal.Max("T_WO_PRACE", "JOBNO", ("WO_ID=" + wo_id).ToString());
+                        long jobno = this.dal.Max("T_WO_PRACE", "JOBNO", "WO_ID=" + wo_id);
                         if (jobno < 0) jobno = 0;
                         int i = 0;                        
                         // Each dropped item must be a Row whose DataObject is a DataRowView
@@ -452,8 +452,8 @@ namespace dorneTix
                             //check if pracovni prikazy are all archived
                             foreach (DataRow rw in dt.Rows)
                             {
-                                bool tmp = (rw["ARCHIVE"] != DBNull.Value && (bool) rw["ARCHIVE"]);
-                                if (!tmp)
+                                bool archived = (rw["ARCHIVE"] != DBNull.Value && (bool) rw["ARCHIVE"]);
+                                if (!archived)
                                 {
                                     arch = false;
                                     break;
@@ -650,13 +650,13 @@ namespace dorneTix
                 if (unfinished)
                 {
                     dialResult = System.Windows.Forms.MessageBox.Show(String.Format(Resources.message40,
-                    ((object)this.woGrid.Selection[0]["WORKSORDERNO"].Value).ToString()), Resources.question,
+                    this.woGrid.Selection[0]["WORKSORDERNO"].Value.ToString()), Resources.question,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 }
                 else
                 {
                     dialResult = System.Windows.Forms.MessageBox.Show(String.Format(Resources.message38,
-                    ((object)this.woGrid.Selection[0]["WORKSORDERNO"].Value).ToString()), Resources.question,
+                    this.woGrid.Selection[0]["WORKSORDERNO"].Value.ToString()), Resources.question,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 }
 
@@ -686,7 +686,7 @@ namespace dorneTix
                 if (this.wos.Rows[indx]["LOCKED"] == DBNull.Value || !(bool)this.wos.Rows[indx]["LOCKED"])
                 {                    
                     if (System.Windows.Forms.MessageBox.Show(String.Format(Resources.message39,
-                    ((object)this.woGrid.Selection[0]["WORKSORDERNO"].Value).ToString()), Resources.question,
+                    this.woGrid.Selection[0]["WORKSORDERNO"].Value.ToString()), Resources.question,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                     {
                         long wo_id = (long)this.wos.Rows[indx]["WO_ID"];
@@ -855,21 +855,21 @@ namespace dorneTix
             this.newWOBTN.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             resources.ApplyResources(this.newWOBTN, "newWOBTN");
             this.newWOBTN.Name = "newWOBTN";
-            this.newWOBTN.Click += new System.EventHandler(this.newJobBTN_Click);
+            this.newWOBTN.Click += new System.EventHandler(this.newWOBTN_Click);
             // 
             // editWOBTN
             // 
             this.editWOBTN.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             resources.ApplyResources(this.editWOBTN, "editWOBTN");
             this.editWOBTN.Name = "editWOBTN";
-            this.editWOBTN.Click += new System.EventHandler(this.editJobBTN_Click);
+            this.editWOBTN.Click += new System.EventHandler(this.editWOBTN_Click);
             // 
             // deleteWOBTN
             // 
             this.deleteWOBTN.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             resources.ApplyResources(this.deleteWOBTN, "deleteWOBTN");
             this.deleteWOBTN.Name = "deleteWOBTN";
-            this.deleteWOBTN.Click += new System.EventHandler(this.deleteJobBTN_Click);
+            this.deleteWOBTN.Click += new System.EventHandler(this.deleteWOBTN_Click);
             // 
             // printWOBTN
             // 

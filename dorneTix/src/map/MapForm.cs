@@ -74,7 +74,7 @@ namespace dorneTix.map
             {
                 // The DNS lookup serves as a connectivity probe. Any failure switches tile loading
                 // to cache only and shows a warning.
-                System.Net.IPHostEntry e = System.Net.Dns.GetHostEntry("www.google.com");
+                System.Net.Dns.GetHostEntry("www.google.com");
                 this.MainMap.Manager.Mode = AccessMode.ServerAndCache;
             }
             catch
@@ -121,18 +121,18 @@ namespace dorneTix.map
             GMapProvider.UserAgent = Guid.NewGuid().ToString("n");
             this.MainMap.EmptyTileColor = System.Drawing.Color.WhiteSmoke;
 
-            GeoCoderStatusCode gcs = MainMap.SetPositionByKeywords("Mnichov");
+            MainMap.SetPositionByKeywords("Mnichov");
 
-            System.Array a;
+            System.Array providers;
 
             if (Program.OpenMapsOnly)
             {
                 this.MainMap.MapProvider = OpenStreetMapProviderModified.Instance;
                 
-                a = Array.CreateInstance(typeof(GMapProvider), 3);
-                a.SetValue(OpenStreetMapProviderModified.Instance, 0);
-                a.SetValue(GeodatenzentrumProvider.Instance, 1);
-                a.SetValue(NrwProvider.Instance, 2);
+                providers = Array.CreateInstance(typeof(GMapProvider), 3);
+                providers.SetValue(OpenStreetMapProviderModified.Instance, 0);
+                providers.SetValue(GeodatenzentrumProvider.Instance, 1);
+                providers.SetValue(NrwProvider.Instance, 2);
 
                 MainMap.MinZoom = 1;
                 MainMap.MaxZoom = 19;
@@ -140,20 +140,20 @@ namespace dorneTix.map
             else
             {
                 this.MainMap.MapProvider = GMapProviders.GoogleMap;
-                a = Array.CreateInstance(typeof(GMapProvider), 13);
-                a.SetValue(GMapProviders.GoogleMap, 0);
-                a.SetValue(GMapProviders.GoogleSatelliteMap, 1);
-                a.SetValue(GMapProviders.GoogleTerrainMap, 2);
-                a.SetValue(GMapProviders.GoogleHybridMap, 3);
-                a.SetValue(OpenStreetMapProviderModified.Instance, 4);
-                a.SetValue(GeodatenzentrumProvider.Instance, 5);
-                a.SetValue(GMapProviders.BingMap, 6);
-                a.SetValue(GMapProviders.BingSatelliteMap, 7);
-                a.SetValue(GMapProviders.BingHybridMap, 8);
-                a.SetValue(GMapProviders.ArcGIS_StreetMap_World_2D_Map, 9);
-                a.SetValue(GMapProviders.ArcGIS_Imagery_World_2D_Map, 10);
-                a.SetValue(GMapProviders.ArcGIS_Topo_US_2D_Map, 11);
-                a.SetValue(NrwProvider.Instance, 12);
+                providers = Array.CreateInstance(typeof(GMapProvider), 13);
+                providers.SetValue(GMapProviders.GoogleMap, 0);
+                providers.SetValue(GMapProviders.GoogleSatelliteMap, 1);
+                providers.SetValue(GMapProviders.GoogleTerrainMap, 2);
+                providers.SetValue(GMapProviders.GoogleHybridMap, 3);
+                providers.SetValue(OpenStreetMapProviderModified.Instance, 4);
+                providers.SetValue(GeodatenzentrumProvider.Instance, 5);
+                providers.SetValue(GMapProviders.BingMap, 6);
+                providers.SetValue(GMapProviders.BingSatelliteMap, 7);
+                providers.SetValue(GMapProviders.BingHybridMap, 8);
+                providers.SetValue(GMapProviders.ArcGIS_StreetMap_World_2D_Map, 9);
+                providers.SetValue(GMapProviders.ArcGIS_Imagery_World_2D_Map, 10);
+                providers.SetValue(GMapProviders.ArcGIS_Topo_US_2D_Map, 11);
+                providers.SetValue(NrwProvider.Instance, 12);
 
                 MainMap.MinZoom = 1;
                 MainMap.MaxZoom = 22;   
@@ -162,7 +162,7 @@ namespace dorneTix.map
             // Set after MinZoom and MaxZoom, so 7 lies inside both modes' ranges.
             this.MainMap.Zoom = 7;
 
-            comboBoxMapType.DataSource = a;
+            comboBoxMapType.DataSource = providers;
             comboBoxMapType.SelectedItem = this.MainMap.MapProvider;
 
             comboBoxMode.DataSource = Enum.GetValues(typeof(AccessMode));
@@ -394,8 +394,7 @@ namespace dorneTix.map
                 }
                 if (marker == null && filteredTrees != null)
                 {
-                    DataView dv = new DataView();
-                    dv = filteredTrees.Tables[0].DefaultView;
+                    DataView dv = filteredTrees.Tables[0].DefaultView;
                     // STROM_ID is compared as a quoted string; any match marks the tree as
                     // filtered and draws it red.
                     dv.RowFilter = "STROM_ID='" + tim.STROM_ID.ToString() + "'";
@@ -703,7 +702,7 @@ namespace dorneTix.map
             MainMap.ReloadMap();
         }
 
-        private void MainForm_KeyUp(object sender, KeyEventArgs e)
+        private void MapForm_KeyUp(object sender, KeyEventArgs e)
         {
             if (MainMap.Focused)
             {
@@ -735,7 +734,7 @@ namespace dorneTix.map
             }
         }
 
-        private void MainForm_KeyPress(object sender, KeyPressEventArgs e)
+        private void MapForm_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (MainMap.Focused)
             {
@@ -780,7 +779,7 @@ namespace dorneTix.map
 
         private void button2_Click(object sender, EventArgs e)
         {
-            // Kept in a field for pqr, which draws it and disposes it on the only page printed.
+            // Kept in a field for printDocument1_PrintPage, which draws it and disposes it on the only page printed.
             printImage = MainMap.ToImage();
             if (printImage != null)
             {
@@ -789,7 +788,7 @@ namespace dorneTix.map
                 PrintDocument printDocument1 = new System.Drawing.Printing.PrintDocument();
 
                 printDocument1.DocumentName = "iSiLite map";
-                printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.pqr);
+                printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
                 // Margins are in hundredths of an inch, so 10 gives a tenth of an inch on each
                 // side.
                 printDocument1.DefaultPageSettings.Margins.Top = 10;
@@ -816,7 +815,7 @@ namespace dorneTix.map
 
         Image printImage;
 
-        private void pqr(object o, PrintPageEventArgs e)
+        private void printDocument1_PrintPage(object o, PrintPageEventArgs e)
         {            
             Rectangle r = new Rectangle(e.MarginBounds.Location.X, e.MarginBounds.Location.Y,
                     e.MarginBounds.Width, e.MarginBounds.Height);
